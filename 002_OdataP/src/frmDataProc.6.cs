@@ -1,0 +1,1083 @@
+using System.Windows.Forms;
+using System;
+using System.Resources;
+using System.IO;
+using QUADATIA.CoordLib;
+using QUADATIA.CoordSetCE;
+
+namespace OdataP
+{
+	public partial class frmDataProc : Form
+	{
+		/// <summary>
+		/// Writes the corrected depth file(s) for one echo-sounding file. Sounder types 1 and 3
+		/// write one file at httPath with one line per enabled channel and row; type 2 ignores
+		/// httPath and writes "-1", "-2" and "-12" files beside ssPath. Returns false only when a
+		/// required tide correction file is missing.
+		/// </summary>
+		private bool SStoHtt(string ssPath, string httPath)
+		{
+			string text = Path.GetDirectoryName(ssPath) + "\\";
+			string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(ssPath);
+			
+            string text2 = "";
+			double num = 0.0;
+			double num2 = 0.0;
+			double x = 0.0;
+			double y = 0.0;
+
+			// A single-station tide setup needs its correction file path before anything is
+			// written; this check runs even when tide correction is off.
+			if (radSingleStat.Checked && strSingleTideCorr == "")
+			{
+				MessageBox.Show(DataProcessEnCHs.strwMsgSingleTidalCorrNotDef);
+				return false;
+			}
+
+			if (chkMulTideCorr.Checked)
+			{
+				int i;
+
+				// Station files are checked from index 1, so slot 0 of cxno is never tested here.
+				// One missing file stops the whole write before any output is created.
+				if (radMultiStats.Checked)
+				{  
+					i = 1;
+				    while (i <= cxno.Length - 1)
+					{
+						if (File.Exists(cxno[i].fnam.Trim()) == false)
+						{
+							MessageBox.Show(Convert.ToString(i) + DataProcessEnCHs.strwNumNCxxNoExist + cxno[i].fnam.Trim());
+							return false;
+						}
+						i++;
+					}
+				}
+				else if (radSingleStat.Checked)
+				{
+					string pathName = strSingleTideCorr;
+					if (File.Exists(pathName) == false)
+					{
+						MessageBox.Show(pathName + DataProcessEnCHs.strwMsgFileNoExist);
+						return false;
+					}
+				}
+			}
+			// For types 1 and 3 the output is opened at httPath with no recycle step, so an
+			// existing file is overwritten.
+			if (SounderType == 1 || SounderType == 3)
+			{
+				text2 = httPath;
+
+				StreamWriter streamWriter = new StreamWriter(text2);
+
+				int i = 0;
+				while (i <= MaxSsRow - 1)
+				{
+					int j = 0;
+					while (j <= chvNum - 1)
+					{
+						// A row is written for channel j only when both its row flag and its
+						// channel flag are set; other cells give no output line.
+						if (zb[j, i])
+						{
+							if (chon[j])
+							{
+								float num3 = 0.0f;
+								float num4 = 0.0f;
+								double num5 = 0.0;
+								float num6 = 0.0f;
+								float num7 = 0.0f;
+								SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
+								// Converts the raw position into plane x/y. When no ellipsoid is
+								// set, x and y are left as they were, which means values from the
+								// previous row are reused.
+								MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
+								string text3 = "";
+								string text4 = "";
+								string text5 = "";
+								MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
+								// Speed is called with (row, channel), while sound and the date
+								// helpers take (channel, row). Keep that order when editing the
+								// calls.
+								MultiCorrSpeed(i, j, ref num3);
+								MultiCorrSound(j, i, ref num4);
+								MultiCorrTide(text3, text4, x, y, ref num5);
+								// -9999 is the "no tide value" marker and must stay exact.
+								// Dividing it would turn it into a normal-looking depth, so only
+								// real values are scaled from centimetres to metres, e.g. 135
+								// becomes 1.35.
+								if (num5 != -9999.0)
+								{
+									num5 /= 100.0;
+								}
+								if (!chkAutoMnlUsed.Checked)
+								{
+									num6 = SsS[j, i];
+								}
+								else
+								{
+									num6 = SsS_fit[j, i];
+								}
+								// The system offsets shift x/y before the position is converted
+								// back to B/L, so the written coordinates include them. The depth
+								// offset is added to the raw depth before the speed and sound
+								// terms.
+								if (chkMulSysCorr.Checked)
+								{
+									MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
+									x += sysCorrXYHS.X;
+									y += sysCorrXYHS.Y;
+									num6 += (float)sysCorrXYHS.S;
+								}
+								// Depth = raw + system + speed + sound. Example: 12.30 + 0.05 +
+								// 0.02 + (-0.03) = 12.34.
+								num6 = num6 + num3 + num4;
+								if (chkMulTideCorr.Checked)
+								{
+									if (num5 == -9999.0)
+									{
+										num7 = -9999.0f;
+									}
+									else
+									{
+										// Water depth is the corrected depth minus the tide
+										// height. Example: 12.34 - 1.35 = 10.99.
+										num7 = num6 - (float)num5;
+									}
+								}
+								else
+								{
+									// With tide correction off, the per-row hh value and the
+									// system H offset are subtracted instead. sysCorrXYHS.H stays
+									// 0 unless the system correction was applied.
+									num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
+								}
+								string text6 = "";
+								string text7 = "";
+								MultiCorrXYedToBL(x, y, ref text6, ref text7);
+								string text8 = "";
+								text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + "," + num6.ToString("F2");
+								// A missing tide gives "*" in the last field, so the line still
+								// has the same number of fields.
+								if (num7 != -9999.0f)
+								{
+									text8 = text8 + "," + num7.ToString("F2");
+								}
+								else
+								{
+									text8 += ",*";
+								}
+								streamWriter.WriteLine(text8);
+							}
+						}
+						j++;
+					}
+					i++;
+				}
+				streamWriter.Close();
+			}
+			else if (SounderType == 2)
+			{
+				string text9 = "";
+				string text10 = "";
+				string text11 = "";
+				// The three outputs are "-1" (channel 0), "-2" (channel 1) and "-12" (the
+				// difference between channels), built from the sounding file's own directory and
+				// base name.
+				text9 = text + fileNameWithoutExtension + "-1.htt";
+				text10 = text + fileNameWithoutExtension + "-2.htt";
+				text11 = text + fileNameWithoutExtension + "-12.htt";
+				string[] vUrls = new string[]
+				{
+					text9,
+					text10,
+					text11
+				};
+				// Old copies are moved to the recycle bin first, so re-running replaces them
+				// without a plain overwrite.
+				MoveFilesToRecycleBin(vUrls);
+				StreamWriter streamWriter2 = new StreamWriter(text9);
+				StreamWriter streamWriter3 = new StreamWriter(text10);
+				StreamWriter streamWriter4 = new StreamWriter(text11);
+				int i = 0;
+				while (i <= MaxSsRow - 1)
+				{
+					// Only channel 0 controls the row flag, position, time, speed and sound terms.
+					// Channel 1 depth is read by a fixed index, so these outputs assume exactly
+					// two channels.
+					int j = 0;
+					if (zb[j, i])
+					{
+						float num3 = 0.0f;
+						float num4 = 0.0f;
+						double num5 = 0.0;
+						float num6 = 0.0f;
+						float num10 = 0.0f;
+						float num7 = 0.0f;
+						float num11 = 0.0f;
+						float z = 0.0f;
+						SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
+						MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
+						string text3 = "";
+						string text4 = "";
+						string text5 = "";
+						MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
+						MultiCorrSpeed(i, j, ref num3);
+						MultiCorrSound(j, i, ref num4);
+						MultiCorrTide(text3, text4, x, y, ref num5);
+						if (num5 != -9999.0)
+						{
+							num5 /= 100.0;
+						}
+						if (!chkAutoMnlUsed.Checked)
+						{
+							num6 = SsS[j, i];
+							num10 = SsS[1, i];
+						}
+						else
+						{
+							num6 = SsS_fit[j, i];
+							num10 = SsS_fit[1, i];
+						}
+						// The channel difference is taken from the raw depths before any
+						// correction, so system, speed and sound terms do not change it. Example:
+						// 12.80 - 12.30 = 0.50.
+						num11 = num10 - num6;
+						if (chkMulSysCorr.Checked)
+						{
+							MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
+							x += sysCorrXYHS.X;
+							y += sysCorrXYHS.Y;
+							num6 += (float)sysCorrXYHS.S;
+							// The same depth offset and the same speed and sound terms, all from
+							// channel 0, are added to both channels.
+							num10 += (float)sysCorrXYHS.S;
+						}
+						num6 = num6 + num3 + num4;
+						num10 = num10 + num3 + num4;
+						if (chkMulTideCorr.Checked)
+						{
+							if (num5 == -9999.0)
+							{
+								num7 = -9999.0f;
+								z = -9999.0f;
+							}
+							else
+							{
+								num7 = num6 - (float)num5;
+								z = num10 - (float)num5;
+							}
+						}
+						else
+						{
+							num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
+							z = num10 - hh[i] - (float)sysCorrXYHS.H;
+						}
+						string text6 = "";
+						string text7 = "";
+						MultiCorrXYedToBL(x, y, ref text6, ref text7);
+						string text8 = "";
+						text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + ",";
+						string text12 = "";
+						string text13 = "";
+						string text14 = "";
+						string text15 = "";
+						string text16 = "";
+						if (num7 != -9999.0f)
+						{
+							text15 = num7.ToString("F2");
+							text16 = z.ToString("F2");
+						}
+						else
+						{
+							text15 = "*";
+							text16 = "*";
+						}
+						text12 = text8 + num6.ToString("F2") + "," + text15;
+						text13 = text8 + num10.ToString("F2") + "," + text16;
+						// The difference file repeats the difference in both depth fields, so its
+						// layout matches the other two files.
+						text14 = text8 + num11.ToString("F2") + "," + num11.ToString("F2");
+						streamWriter2.WriteLine(text12);
+						streamWriter3.WriteLine(text13);
+						streamWriter4.WriteLine(text14);
+					}
+					i++;
+				}
+				streamWriter2.Close();
+				streamWriter3.Close();
+				streamWriter4.Close();
+			}
+			return true;
+		}
+		/// <summary>
+		/// Looks up a speed correction by linear interpolation in g_SpdF. The table is assumed to
+		/// be sorted by speed, and each interval includes its low end but not its high end. Speeds
+		/// outside the table, or a table with fewer than two rows, give 0. Example: with rows
+		/// 4→0.02 and 6→0.06, a speed of 5 gives 0.04.
+		/// </summary>
+		private void GetSpeedCorr(float speedNow, ref float speedCorrValue)
+		{
+			speedCorrValue = 0.0f;
+			int i = 0;
+			while (i <= g_SpdF.Length - 2)
+			{
+				int speedShip = g_SpdF[i].SpeedShip;
+				int speedShip2 = g_SpdF[i + 1].SpeedShip;
+				float spdCorr = g_SpdF[i].SpdCorr;
+				float spdCorr2 = g_SpdF[i + 1].SpdCorr;
+				if (speedNow >= (float)speedShip && speedNow < (float)speedShip2)
+				{
+					// Two neighbouring rows with the same speed can never match, because the
+					// interval is empty, so the division by zero is not reached.
+					speedCorrValue = spdCorr + (spdCorr2 - spdCorr) * (speedNow - (float)speedShip) / (float)(speedShip2 - speedShip);
+					break;
+				}
+				i++;
+			}
+		}
+		/// <summary>
+		/// Same interpolation over g_SoundF keyed by depth. Depths outside the table give a
+		/// correction of 0.
+		/// </summary>
+		private void GetSoundCorr(float SsDepth, ref float soundCorrOutput)
+		{
+			soundCorrOutput = 0.0f;
+			int depth = 0;
+			int depth2 = 0;
+			float depthCorr = 0.0f;
+			float depthCorr2 = 0.0f;
+			int i = 0;
+			while (i <= g_SoundF.Length - 2)
+			{
+				depth = g_SoundF[i].Depth;
+				depth2 = g_SoundF[i + 1].Depth;
+				depthCorr = g_SoundF[i].DepthCorr;
+				depthCorr2 = g_SoundF[i + 1].DepthCorr;
+				if (SsDepth >= (float)depth && SsDepth < (float)depth2)
+				{
+					soundCorrOutput = depthCorr + (depthCorr2 - depthCorr) * (SsDepth - (float)depth) / (float)(depth2 - depth);
+					break;
+				}
+				i++;
+			}
+		}
+		/// <summary>
+		/// Speed of channel j at row i, found from the distance to the previous row divided by the
+		/// time between them. Row 0 uses row 1 as its neighbour, so at least two rows are needed.
+		/// Identical times make the divisor zero.
+		/// </summary>
+		private float CalSpeed(int i, int j)
+		{
+			double num = 0.0;
+			double num2 = 0.0;
+			double num3 = 0.0;
+			double num4 = 0.0;
+			double x = 0.0;
+			double y = 0.0;
+			double x2 = 0.0;
+			double y2 = 0.0;
+			double num5 = 0.0;
+			double azi = 0.0;
+			int num6 = 0;
+			if (BLorXY == 2)
+			{
+				// Stored angles are in thousandths of an arc second; dividing by 3600000 gives
+				// degrees, then multiplying by π/180 gives radians.
+				num = (double)SsB[j, i] * 3.1415926535897931 / 3600000.0 / 180.0;
+				num2 = (double)SsL[j, i] * 3.1415926535897931 / 3600000.0 / 180.0;
+				if (i == 0)
+				{
+					num6 = 1;
+				}
+				else
+				{
+					num6 = i - 1;
+				}
+				num3 = (double)SsB[j, num6] * 3.1415926535897931 / 3600000.0 / 180.0;
+				num4 = (double)SsL[j, num6] * 3.1415926535897931 / 3600000.0 / 180.0;
+				// Without an ellipsoid, x/y stay at 0 and the distance works out as 0, so the
+				// speed is 0.
+				if (m_TempPar.pEllipser != null)
+				{
+					double h = 0.0;
+					double h2 = 0.0;
+					Coord.BLHtoxyh(m_DatumPar, m_TempPar, num, num2, h, ref x, ref y, ref h2);
+					Coord.BLHtoxyh(m_DatumPar, m_TempPar, num3, num4, h, ref x2, ref y2, ref h2);
+				}
+				p1p2ToTD(x, y, x2, y2, ref azi, ref num5);
+			}
+			else
+			{
+				num = (double)SsB[j, i];
+				num2 = (double)SsL[j, i];
+				if (i == 0)
+				{
+					num6 = 1;
+				}
+				else
+				{
+					num6 = i - 1;
+				}
+				num3 = (double)SsB[j, num6];
+				num4 = (double)SsL[j, num6];
+				p1p2ToTD(num, num2, num3, num4, ref azi, ref num5);
+			}
+			// Metres per second × 3.6 = km/h, ÷ 1.852 = knots. Example: 10 m over 2 s → 18 km/h →
+			// about 9.72 kn.
+			return Convert.ToSingle(num5 * 3.6 / Math.Abs((double)(SsTt[j, num6] - SsTt[j, i])) / 1.852);
+		}
+		/// <summary>
+		/// Finds the bearing in radians, folded into [0, 2π), and the straight-line distance from
+		/// point 1 to point 2, with x as the first axis.
+		/// </summary>
+		private void p1p2ToTD(double x1, double y1, double x2, double y2, ref double azi, ref double dist)
+		{
+			double num = 0.0;
+			double num2 = 0.0;
+			num = x2 - x1;
+			num2 = y2 - y1;
+			// A vertical step, where atan would divide by zero, is handled directly: 90°, or 270°
+			// when moving negative in y.
+			if (num == 0.0)
+			{
+				azi = 1.5707963267948966;
+				if (num2 < 0.0)
+				{
+					azi += 3.1415926535897931;
+				}
+			}
+			else
+			{
+				azi = Math.Atan(num2 / num);
+				if (num < 0.0)
+				{
+					azi += 3.1415926535897931;
+				}
+				if (azi < 0.0)
+				{
+					azi += 6.2831853071795862;
+				}
+			}
+			dist = Math.Sqrt(num * num + num2 * num2);
+		}
+		/// <summary>
+		/// Gives both geodetic B/L in radians and plane x/y for one position. Nothing is written
+		/// when no ellipsoid is set.
+		/// </summary>
+		private void MultiCorrBltoXy(int BLorXY, double Bsecs, double Lsecs, ref double B, ref double L, ref double x, ref double y)
+		{
+			if (m_TempPar.pEllipser == null)
+			{
+				return;
+			}
+			if (BLorXY == 1)
+			{
+				double x2 = 0.0;
+				double num = 0.0;
+				x2 = Bsecs;
+				num = Lsecs;
+				// Eastings of 1e7 or more carry a zone prefix; the prefix stored in
+				// SPar.YzoneBefore is removed before the inverse projection.
+				if (num >= 1.0E+07)
+				{
+					num -= (double)SPar.YzoneBefore;
+				}
+				double h = 0.0;
+				double h2 = 0.0;
+				Coord.xyhtoBLH(m_DatumPar, m_TempPar, x2, num, h, ref B, ref L, ref h2);
+			}
+			else
+			{
+				B = Bsecs * 3.1415926535897931 / 3600000.0 / 180.0;
+				L = Lsecs * 3.1415926535897931 / 3600000.0 / 180.0;
+			}
+			if (m_TempPar.pEllipser != null)
+			{
+				double h = 0.0;
+				double h2 = 0.0;
+				Coord.BLHtoxyh(m_DatumPar, m_TempPar, B, L, h, ref x, ref y, ref h2);
+			}
+		}
+		private void MultiCorrSpeed(int i, int j, ref float spdCorrValue)
+		{
+			float speedNow = 0.0f;
+			if (chkMulSpdCorr.Checked)
+			{
+				speedNow = CalSpeed(i, j);
+				GetSpeedCorr(speedNow, ref spdCorrValue);
+				return;
+			}
+			spdCorrValue = 0.0f;
+		}
+		private void MultiCorrSound(int j, int i, ref float soundCorrValue)
+		{
+			if (chkMulSoundCorr.Checked)
+			{
+				GetSoundCorr(SsS[j, i], ref soundCorrValue);
+				return;
+			}
+			soundCorrValue = 0.0f;
+		}
+		private void MultiCorrCalStrDateTime(int j, int i, ref string strDate, ref string strTime, ref string strDateTime)
+		{
+			// Sounding time is counted in seconds from 1990-01-01, and channel 0 is always the
+			// time source. Example: 86400 gives 01-02-1990 00:00.
+			DateTime dateTime = Convert.ToDateTime("1990-01-01");
+			DateTime dateTime2 = dateTime.AddSeconds((double)SsTt[0, i]);
+			strDate = dateTime2.ToString("MM-dd-yyyy");
+			strTime = dateTime2.ToString("HH:mm");
+			strDateTime = dateTime2.ToString("MM-dd-yyyy,HH:mm");
+		}
+		private void MultiCorrTide(string strDate, string strTime, double x, double y, ref double z33)
+		{
+			if (chkMulTideCorr.Checked)
+			{
+				if (radSingleStat.Checked)
+				{
+					// For a single station the setup is run again for every sounding before the
+					// lookup.
+					TideCorrSingleSt();
+					funCxx(strDate, strTime, x, y, ref z33);
+					return;
+				}
+				if (radConstTide.Checked)
+				{
+					if (txtTideConstCorr.Text == "")
+					{
+						z33 = 0.0;
+						return;
+					}
+					// The constant tide is typed in metres and stored in centimetres, matching the
+					// later ÷100. An empty box means no tide; text that is not a number throws.
+					z33 = Convert.ToSingle(txtTideConstCorr.Text);
+					z33 *= 100.0;
+					return;
+				}
+				else if (radMultiStats.Checked)
+				{
+					funCxx(strDate, strTime, x, y, ref z33);
+					return;
+				}
+			}
+			else
+			{
+				z33 = 0.0;
+			}
+		}
+		/// <summary>
+		/// With system correction on, the values come from text boxes, and empty or non-numeric
+		/// input throws. For sounder type 3 the depth offset is taken per channel from ssconst0.
+		/// </summary>
+		private void MultiCorrSys(int j, ref double xSysCorr, ref double ySysCorr, ref double DepthsysCorr, ref double HsysCorr)
+		{
+			if (chkMulSysCorr.Checked)
+			{
+				xSysCorr = Convert.ToDouble(txtXcorrIn.Text);
+				ySysCorr = Convert.ToDouble(txtYcorrIn.Text);
+				if (SounderType == 1 || SounderType == 2)
+				{
+					DepthsysCorr = Convert.ToDouble(txtScorrIn.Text);
+				}
+				else
+				{
+					DepthsysCorr = ssconst0[j];
+				}
+				HsysCorr = Convert.ToDouble(txtHcorrIn.Text);
+				return;
+			}
+			xSysCorr = 0.0;
+			ySysCorr = 0.0;
+			DepthsysCorr = 0.0;
+			HsysCorr = 0.0;
+		}
+		/// <summary>
+		/// Without an ellipsoid the result stays at 0 radians, so the output shows a zero position
+		/// instead of failing.
+		/// </summary>
+		private void MultiCorrXYedToBL(double x, double y, ref string strB, ref string strL)
+		{
+			double rad = 0.0;
+			double rad2 = 0.0;
+			if (m_TempPar.pEllipser != null)
+			{
+				double h = 0.0;
+				double h2 = 0.0;
+				Coord.xyhtoBLH(m_DatumPar, m_TempPar, x, y, h, ref rad, ref rad2, ref h2);
+			}
+			DmsDataP dmsDataP = default(DmsDataP);
+			dmsDataP.Radian = rad;
+			strB = dmsDataP.ToString(DmsDataP.StringType.DD_MM_SS, false, false);
+			dmsDataP.Radian = rad2;
+			strL = dmsDataP.ToString(DmsDataP.StringType.DD_MM_SS, false, false);
+		}
+		/// <summary>
+		/// Leaving the edit tab (0) clears both grids and turns off the edit buttons, so unsaved
+		/// edits are dropped. The tide tab (4) reloads the tide index each time it opens.
+		/// </summary>
+		private void tabProcMain_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 0)
+			{
+				dgrdDatEdit.Rows.Clear();
+				dgrdSSedit.Rows.Clear();
+				dgrdDatEdit.Visible = false;
+				dgrdSSedit.Visible = false;
+				dgrdShowNull.Visible = true;
+				btnDatDel.Enabled = false;
+				btnDatAddif.Enabled = false;
+				btnDatSave.Enabled = false;
+				pnlDatSingleView.Visible = false;
+				pnlDatDate.Visible = false;
+				lblDatSsPath.Text = DataProcessEnCHs.strwPath01;
+			}
+			else
+			{
+				lblProjRoot.Text = DataProcessEnCHs.strwProjRootPath04 + m_ProjPathRoot;
+			}
+			if (tabProcMain.SelectedIndex == 4)
+			{
+				LoadTideIndex(true);
+			}
+		}
+		private void chkDatEdit_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 0)
+			{
+				int num = 0;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 0;
+				changePicOfChkbox();
+			}
+		}
+		private void chkSysCorr_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 1)
+			{
+				int num = 1;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 1;
+				changePicOfChkbox();
+			}
+		}
+		private void chkSpeedCorr_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 2)
+			{
+				int num = 2;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 2;
+				changePicOfChkbox();
+			}
+		}
+		private void chkDatSel_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 3)
+			{
+				int num = 3;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 3;
+				changePicOfChkbox();
+			}
+		}
+		private void chkTideCorr_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 4)
+			{
+				int num = 4;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 4;
+				changePicOfChkbox();
+			}
+		}
+		private void chkMulCorr_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 5)
+			{
+				int num = 5;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 5;
+				changePicOfChkbox();
+			}
+		}
+		private void chkDataOut_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex != 6)
+			{
+				int num = 6;
+				arrIsChkChecked[num] = true;
+				checkBoxUp(num);
+				tabProcMain.SelectedIndex = 6;
+				changePicOfChkbox();
+			}
+		}
+		private void btnBack_Click(object sender, EventArgs e)
+		{
+			if (tabProcMain.SelectedIndex >= 1)
+			{
+				tabProcMain.SelectedIndex--;
+				chkImageChange(tabProcMain.SelectedIndex);
+			}
+			changePicOfChkbox();
+		}
+		private void btnNext_Click(object sender, EventArgs e)
+		{
+			// Allows a step past 6; any index past the last tab depends on the tab control.
+			if (tabProcMain.SelectedIndex <= 6)
+			{
+				tabProcMain.SelectedIndex++;
+				chkImageChange(tabProcMain.SelectedIndex);
+			}
+			changePicOfChkbox();
+		}
+		private void btnReadNavProj_Click(object sender, EventArgs e)
+		{
+			string text = "";
+			string title = DataProcessEnCHs.strwOpDialogNav_Title01;
+			string filter = DataProcessEnCHs.strwOpDialogNav_filter01;
+			if (!m_UT.openDialog(title, filter, ref text))
+			{
+				return;
+			}
+			
+			readNavPrj(text);
+			// An 8-digit false easing (from 999999 up to 99999999) is taken to hold a zone number
+			// in its first two digits. Example: 38500000 → 38000000. A 7-digit value would use two
+			// digits wrongly.
+			if (SPar.YW >= 999999.0 && SPar.YW <= 9.9999999E+07)
+			{
+				string text2 = SPar.YW.ToString();
+				text2 = text2.Substring(0, 2);
+				SPar.YzoneBefore = Convert.ToInt32(text2 + "000000");
+			}
+			else
+			{
+				SPar.YzoneBefore = 0;
+			}
+			string text3 = "";
+			string text4 = "";
+			txtProjParaShow.Clear();
+			double num = 0.0;
+			switch (SPar.ty)
+			{
+			case 1:
+				text4 = DataProcessEnCHs.strwGaussProjection3;
+				break;
+			case 2:
+				text4 = DataProcessEnCHs.strwGaussProjection6;
+				break;
+			case 3:
+				text4 = DataProcessEnCHs.strwManualProjection;
+				break;
+			case 4:
+				text4 = DataProcessEnCHs.strwMercatorProjection;
+				break;
+			case 5:
+				text4 = DataProcessEnCHs.strwUTMProjection;
+				break;
+			}
+			// The central meridian is stored in radians and shown in degrees to one decimal place.
+			num = SPar.L0 * 180.0 / 3.1415926535897931;
+			text3 = text3 + DataProcessEnCHs.strwProjectName + SPar.gno + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_CoordSys + SPar.idute + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_CentMerd + num.ToString("F1") + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_Projection + text4 + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_semimajor + SPar.a.ToString() + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_flattening + SPar.e.ToString() + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_SouthWestX + SPar.XS.ToString() + "\r\n";
+			text3 = text3 + DataProcessEnCHs.strwProjPara_SouthWestY + SPar.YW.ToString() + "\r\n";
+			txtProjParaShow.Text = text3;
+			m_ProjPathRoot = Path.GetDirectoryName(text) + "\\";
+			lblProjRoot.Text = DataProcessEnCHs.strwProjRootPath04 + m_ProjPathRoot;
+			// The correction tables are loaded by fixed file names from the folder of the
+			// navigation project.
+			initializeSysControl(m_ProjPathRoot + "sysCorr.txt");
+			lblSysFilePath.Text = DataProcessEnCHs.strwPath02 + m_ProjPathRoot + "sysCorr.txt";
+			initializeSpeedControl(m_ProjPathRoot + "speedCorr.txt");
+			initializeDgrdSound(m_ProjPathRoot + "soundCorr.txt");
+			lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + "speedCorr.txt   ……\\SoundCorr.txt";
+			LoadTideIndex(true);
+		}
+		private void btnCoordSet_Click(object sender, EventArgs e)
+		{
+			try
+			{
+                FrmCoordSysSet frmCoordSysSet = new FrmCoordSysSet();
+                frmCoordSysSet.Owner = this;
+                frmCoordSysSet.datumSet1.GeoPath = Application.StartupPath + "\\CoordSet";
+                frmCoordSysSet.datumSet1.SysPath = Application.StartupPath + "\\CoordSet";
+                frmCoordSysSet.datumSet1.ProjPath = m_ProjPathRoot;
+                frmCoordSysSet.datumSet1.DatumName = SPar.coordsys;
+				bool flag = false;
+				// If the datum file is missing or cannot be read, defaults are used so the dialog
+				// still opens.
+				if (File.Exists(Application.StartupPath + "\\CoordSet\\" + SPar.coordsys + ".dam"))
+				{
+                    m_DatumPar = DatumReader.ReadProjectDatumPar(frmCoordSysSet.datumSet1.GeoPath, frmCoordSysSet.datumSet1.ProjPath, SPar.coordsys, ref flag);
+				}
+				if (!flag)
+				{
+					m_DatumPar = new QUADATIADatumPar();
+				}
+                frmCoordSysSet.datumSet1.tempPar = m_TempPar;
+                frmCoordSysSet.datumSet1.datumPar = m_DatumPar;
+                frmCoordSysSet.datumSet1.DatumName = SPar.coordsys;
+                frmCoordSysSet.datumSet1.InitControl();
+                frmCoordSysSet.datumSet1.ShowDatum();
+				frmCoordSysSet.Text = DataProcessEnCHs.STRCOORD;
+                if (frmCoordSysSet.ShowDialog() == DialogResult.OK)
+				{
+                    // The datum is cloned so that later changes in the dialog do not alter the
+                    // stored value. Any exception in this handler is ignored without a message.
+                    m_DatumPar = (QUADATIADatumPar)frmCoordSysSet.datumSet1.datumPar.Clone();
+                    m_TempPar = frmCoordSysSet.datumSet1.tempPar;
+                    SPar.coordsys = frmCoordSysSet.datumSet1.DatumName;
+					string text = "";
+                    text = ReturnStrProjShow(SPar.gno, frmCoordSysSet.datumSet1.DatumName, m_DatumPar.PPs.Lo, m_DatumPar.ProjModel, SPar.XS, SPar.YW);
+					txtProjParaShow.Text = text;
+				}
+			}
+			catch
+			{
+			}
+		}
+		private void btnOpenSS_Click(object sender, EventArgs e)
+		{
+			string text = "";
+			string title = DataProcessEnCHs.strwOpDialogSS_Title01;
+			string filter = DataProcessEnCHs.strwOpDialogSS_Filter01;
+			if (!m_UT.openDialog(title, filter, ref text))
+			{
+				return;
+			}
+			// Data files must sit under the project root so they match its correction and tide
+			// files.
+			if (!IsPathRootEqualToProjRoot(m_ProjPathRoot, text))
+			{
+				MessageBox.Show(DataProcessEnCHs.strwMsgDirectoryDif);
+				text = "";
+				return;
+			}
+			dgrdSSedit.Rows.Clear();
+			bool isPlane = false;
+			ReadSs(text, ref g_arrSsEditNow, ref isPlane);
+			if (isPlane)
+			{
+				dgrdSSedit.Columns[3].HeaderCell.Value = "North(m)";
+				dgrdSSedit.Columns[4].HeaderCell.Value = "East(m)";
+			}
+			else
+			{
+				dgrdSSedit.Columns[3].HeaderCell.Value = "Lat(secs*1000)";
+				dgrdSSedit.Columns[4].HeaderCell.Value = "Lon(secs*1000)";
+			}
+			ViewSsEditInDgrd(dgrdSSedit, g_arrSsEditNow);
+			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + text;
+			dgrdSSedit.Visible = true;
+			dgrdShowNull.Visible = false;
+			dgrdDatEdit.Visible = false;
+			pnlDatSingleView.Visible = false;
+			pnlDatDate.Visible = false;
+			btnDatDel.Enabled = true;
+			btnDatAddif.Enabled = true;
+			btnDatSave.Enabled = true;
+		}
+		private void btnOpenDat_Click(object sender, EventArgs e)
+		{
+			string text = "";
+			string title = DataProcessEnCHs.strwOpDialogDat_Title01;
+			string filter = DataProcessEnCHs.strwOpDialogDat_Filter01;
+			if (!m_UT.openDialog(title, filter, ref text))
+			{
+				return;
+			}
+			if (!IsPathRootEqualToProjRoot(m_ProjPathRoot, text))
+			{
+				MessageBox.Show(DataProcessEnCHs.strwMsgDirectoryDif);
+				text = "";
+				return;
+			}
+			dgrdDatEdit.Rows.Clear();
+			ReadTxtDatToArr(text, ref m_DatHeader, ref g_arrDatEditNow);
+			lblDatSsPath.Visible = true;
+			lblDatDate.Visible = true;
+			lblDatLineName.Visible = true;
+			txtDatDate.Visible = true;
+			txtDatLineName.Visible = true;
+			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + text;
+			txtDatDate.Text = m_DatHeader.DatDate.ToString();
+			txtDatLineName.Text = m_DatHeader.DatLineName;
+			ViewDatEditInDgrd(dgrdDatEdit, g_arrDatEditNow);
+			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + text;
+			dgrdSSedit.Visible = false;
+			dgrdShowNull.Visible = false;
+			dgrdDatEdit.Visible = true;
+			pnlDatSingleView.Visible = true;
+			pnlDatDate.Visible = true;
+			btnDatDel.Enabled = true;
+			btnDatAddif.Enabled = true;
+			btnDatSave.Enabled = true;
+		}
+		private void dgrdDatEdit_CellClick(object sender, DataGridViewCellEventArgs e)
+		{
+			int index = 0;
+			index = dgrdDatEdit.CurrentRow.Index;
+			// The last grid row is the new-row placeholder, so the detail boxes are cleared.
+			if (index == dgrdDatEdit.Rows.Count - 1)
+			{
+				foreach (Control control in pnlDatSingleView.Controls)
+				{
+					Control control2 = control;
+					if (control2 is TextBox)
+					{
+						control2.Text = "";
+					}
+				}
+				return;
+			}
+			if (index >= dgrdDatEdit.Rows.Count)
+			{
+				return;
+			}
+			double radian = 0.0;
+			double radian2 = 0.0;
+			double rad = 0.0;
+			double rad2 = 0.0;
+			string templatedLat = dgrdDatEdit[2, index].Value.ToString();
+			string templatedLong = dgrdDatEdit[3, index].Value.ToString();
+			for (int i = 0; i <= dgrdDatEdit.ColumnCount - 1; i++)
+			{
+				// Any empty cell in the row blanks the detail view, because parsing would fail.
+				if (dgrdDatEdit[i, index].Value.ToString() == "")
+				{
+					foreach (Control control in pnlDatSingleView.Controls)
+					{
+						Control control2 = control;
+						if (control2 is TextBox)
+						{
+							control2.Text = "";
+						}
+					}
+					return;
+				}
+			}
+			DmsDataP dmsDataP = default(DmsDataP);
+			dmsDataP.FromString(templatedLat, DmsDataP.StringType.DD_MM_SS, false);
+			radian = dmsDataP.Radian;
+			dmsDataP.FromString(templatedLong, DmsDataP.StringType.DD_MM_SS, false);
+			radian2 = dmsDataP.Radian;
+			double num = 0.0;
+			double num2 = 0.0;
+			if (m_TempPar.pEllipser != null)
+			{
+				QUADATIADatumPar quadaTiaDatumPar = new QUADATIADatumPar();
+				quadaTiaDatumPar = (QUADATIADatumPar)m_DatumPar.Clone();
+				// Files with version 0 or less are assumed to be in the local ellipsoid already,
+				// so the datum conversion is turned off for them.
+				if (m_DatHeader.dblVersion <= 0.0)
+				{
+					quadaTiaDatumPar.SouceEllips = quadaTiaDatumPar.LocalEllips;
+				    quadaTiaDatumPar.ConvertModel = 0;
+				}
+				Coord.BLHtoxyh(quadaTiaDatumPar, m_TempPar, radian, radian2, num, ref rad, ref rad2, ref num2);
+			}
+			else
+			{
+				return;
+			}
+			double num3 = double.Parse(dgrdDatEdit[4, index].Value.ToString());
+			txtDatPName.Text = dgrdDatEdit[0, index].Value.ToString();
+			txtDatTime.Text = dgrdDatEdit[1, index].Value.ToString();
+			txtDatB.Text = rad.ToString("F3");
+			txtDatL.Text = rad2.ToString("F3");
+			txtDatPDOP.Text = num3.ToString("F1");
+			txtDatSatUse.Text = dgrdDatEdit[5, index].Value.ToString();
+			txtDatHeight.Text = dgrdDatEdit[6, index].Value.ToString();
+			txtDatHandS.Text = dgrdDatEdit[7, index].Value.ToString();
+			txtDatS.Text = dgrdDatEdit[8, index].Value.ToString();
+		}
+		private void dgrdDatEdit_Click(object sender, EventArgs e)
+		{
+			if (dgrdDatEdit.SelectedRows.Count == 0)
+			{
+				btnDatDel.Enabled = false;
+				return;
+			}
+			bool flag = false;
+			foreach (DataGridViewRow dataGridViewRow in dgrdDatEdit.SelectedRows)
+			{
+				// The delete button stays off if the placeholder row is among the selected rows.
+				if (dataGridViewRow.Index == dgrdDatEdit.Rows.Count - 1)
+				{
+					flag = true;
+				}
+			}
+			if (!flag)
+			{
+				btnDatDel.Enabled = true;
+				return;
+			}
+			btnDatDel.Enabled = false;
+		}
+		private void dgrdSSedit_Click(object sender, EventArgs e)
+		{
+			if (dgrdSSedit.SelectedRows.Count == 0)
+			{
+				btnDatDel.Enabled = false;
+				return;
+			}
+			bool flag = false;
+			foreach (DataGridViewRow dataGridViewRow in dgrdSSedit.SelectedRows)
+			{
+				if (dataGridViewRow.Index == dgrdSSedit.Rows.Count - 1)
+				{
+					flag = true;
+				}
+			}
+			if (!flag)
+			{
+				btnDatDel.Enabled = true;
+				return;
+			}
+			btnDatDel.Enabled = false;
+		}
+		private void btnDatSave_Click(object sender, EventArgs e)
+		{
+			// The nav grid is copied back to its array before the dialog, so cancelling still
+			// keeps the grid edits in memory; cancelling also skips saving the sounding grid.
+			if (dgrdDatEdit.Visible)
+			{
+				ReadDgrdDat2Arr(dgrdDatEdit, ref g_arrDatEditNow);
+				string path = "";
+				string title = DataProcessEnCHs.strwSaveDialogDat1_Title01;
+				string filter = DataProcessEnCHs.strwSaveDialogDat1_Filter01;
+				if (m_UT.saveDialog(title, filter, ref path))
+				{
+					SaveDatEdited(path, m_DatHeader, g_arrDatEditNow);
+				}
+				else
+				{
+					return;
+				}
+			}
+			if (dgrdSSedit.Visible)
+			{
+				ReadDgrdSs2Arr(dgrdSSedit, g_arrSsEditNow);
+				string path2 = "";
+				string title2 = DataProcessEnCHs.strwSaveDialogSs1_Title01;
+				string filter2 = DataProcessEnCHs.strwSaveDialogSs1_Filter01;
+				if (m_UT.saveDialog(title2, filter2, ref path2))
+				{
+					SaveSsEdited(path2, g_arrSsEditNow);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,497 @@
+namespace QUADATIA.Data
+{
+    using System;
+
+    /// <summary>
+    /// Holds one angle as whole degrees, whole minutes and fractional seconds beside its radian
+    /// value. Setting Radian keeps both forms in step.
+    /// </summary>
+    public struct Dms
+    {
+        /// <summary>
+        /// Small nudge so that values just under a whole degree or minute are not truncated one
+        /// unit low.
+        /// </summary>
+        private const double q = 3E-09;
+        public double d;
+        public double m;
+        public double s;
+        private double radianValue;
+
+        public double Radian
+        {
+            get
+            {
+                return this.radianValue;
+            }
+            set
+            {
+                this.radianValue = value;
+                // The 3E-09 degree bias and the 1E-07 minute bias stop values like 29.9999999
+                // degrees from splitting into 29° 59′ 60″. Worked example: 0.5 rad gives
+                // 28.6478897°, so d = 28, m = 38 and s ≈ 52.40.
+                double num = ((this.radianValue * 180.0) / 3.1415926535897931) + 3E-09;
+                // The casts truncate toward zero, so for a negative radian d, m and s are all
+                // negative. Callers that format the angle take the absolute values and add the
+                // sign separately.
+                this.d = (int) num;
+                this.m = (int) ((((num - this.d) * 60.0) + 1E-07));
+                this.s = (num - this.d) - (this.m / 60.0);
+                this.s *= 3600.0;
+            }
+        }
+        /// <summary>
+        /// Parses an angle text into this instance. A leading '-' and a trailing W/S each negate
+        /// the result, so "-…W" comes out positive. Returns false if parsing throws.
+        /// </summary>
+        public bool FromString(string src, StringType strType, bool isLat)
+        {
+            int num = -1;
+            bool flag = true;
+            src = src.Trim();
+            bool flag2 = false;
+            // An empty or all-blank src throws here, outside the try block, so it reaches the
+            // caller as an exception.
+            flag2 = src.Substring(0, 1) == "-";
+            src = src.Trim(new char[] { '-' });
+            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            // Index into "NEWSnews". Values 2, 3, 6 and 7 are W and S (either case), which make
+            // the angle negative. -1 means there is no hemisphere letter.
+            num = new string(chArray).IndexOf(src[src.Length - 1]);
+            try
+            {
+                switch (strType)
+                {
+                    case StringType.DD_MM_SS:
+                    {
+                        string[] strArray = src.Split(new char[] { ':' });
+                        this.d = double.Parse(strArray[0]);
+                        this.m = double.Parse(strArray[1]);
+                        if (num != -1)
+                        {
+                            this.s = double.Parse(strArray[2].TrimEnd(chArray));
+                        }
+                        else
+                        {
+                            this.s = double.Parse(strArray[2]);
+                        }
+                        break;
+                    }
+                    // Packed degrees and decimal minutes. Longitude uses three degree digits and
+                    // latitude two. For example, "11630.5E" gives 116° 30′ 30″ and "3930.25N"
+                    // gives 39° 30′ 15″.
+                    case StringType.DDMM_MM:
+                        if (!isLat)
+                        {
+                            this.d = double.Parse(src.Substring(0, 3));
+                            if (num == -1)
+                            {
+                                this.m = double.Parse(src.Substring(3));
+                            }
+                            else
+                            {
+                                this.m = double.Parse(src.Substring(3).TrimEnd(chArray));
+                            }
+                        }
+                        else
+                        {
+                            this.d = double.Parse(src.Substring(0, 2));
+                            if (num == -1)
+                            {
+                                this.m = double.Parse(src.Substring(2));
+                            }
+                            else
+                            {
+                                this.m = double.Parse(src.Substring(2).TrimEnd(chArray));
+                            }
+                        }
+                        // Moves the fractional minutes into seconds so that d, m and s stay in the
+                        // same form as the other cases.
+                        this.s = (this.m - ((int) this.m)) * 60.0;
+                        this.m = (int) this.m;
+                        break;
+
+                    case StringType.Radian:
+                        if (num != -1)
+                        {
+                            this.radianValue = double.Parse(src.TrimEnd(chArray));
+                        }
+                        else
+                        {
+                            this.radianValue = double.Parse(src);
+                        }
+                        double num2 = (this.radianValue * 180.0) / 3.1415926535897931;
+                        this.d = (int) num2;
+                        this.m = (int) ((num2 - this.d) * 60.0);
+                        this.s = ((num2 - this.d) - (this.m * 60.0)) * 3600.0;
+                        break;
+                }
+            }
+            catch
+            {
+                flag = false;
+            }
+            finally
+            {
+                if (strType != StringType.Radian)
+                {
+                    this.radianValue = (((this.d + (this.m / 60.0)) + (this.s / 3600.0)) * 3.1415926535897931) / 180.0;
+                }
+                if (flag2)
+                {
+                    this.radianValue = -this.radianValue;
+                }
+                if ((((num == 2) || (num == 3)) || (num == 6)) || (num == 7))
+                {
+                    this.radianValue = -this.radianValue;
+                }
+                // Goes through the setter again so that d, m and s pick up the sign and the
+                // rounding bias.
+                this.Radian = this.radianValue;
+            }
+            return flag;
+        }
+
+        /// <summary>
+        /// Same parsing as the instance overload, but it works on the shared static tempDms and
+        /// returns only the radian value.
+        /// </summary>
+        public static bool FromString(string src, StringType strType, bool isLat, out double radian)
+        {
+            int num = -1;
+            bool flag = true;
+            src = src.Trim();
+            bool flag2 = false;
+            flag2 = src.Substring(0, 1) == "-";
+            src = src.Trim(new char[] { '-' });
+            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            num = new string(chArray).IndexOf(src[src.Length - 1]);
+            try
+            {
+                switch (strType)
+                {
+                    case StringType.DD_MM_SS:
+                    {
+                        string[] strArray = src.Split(new char[] { ':' });
+                        tempDms.d = double.Parse(strArray[0]);
+                        tempDms.m = double.Parse(strArray[1]);
+                        if (num != -1)
+                        {
+                            tempDms.s = double.Parse(strArray[2].TrimEnd(chArray));
+                        }
+                        else
+                        {
+                            tempDms.s = double.Parse(strArray[2]);
+                        }
+                        break;
+                    }
+                    case StringType.DDMM_MM:
+                        if (!isLat)
+                        {
+                            tempDms.d = double.Parse(src.Substring(0, 3));
+                            if (num == -1)
+                            {
+                                tempDms.m = double.Parse(src.Substring(3));
+                            }
+                            else
+                            {
+                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(chArray));
+                            }
+                        }
+                        else
+                        {
+                            tempDms.d = double.Parse(src.Substring(0, 2));
+                            if (num == -1)
+                            {
+                                tempDms.m = double.Parse(src.Substring(2));
+                            }
+                            else
+                            {
+                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(chArray));
+                            }
+                        }
+                        tempDms.s = (tempDms.m - ((int) tempDms.m)) * 60.0;
+                        tempDms.m = (int) tempDms.m;
+                        break;
+
+                    case StringType.Radian:
+                        if (num != -1)
+                        {
+                            tempDms.radianValue = double.Parse(src.TrimEnd(chArray));
+                        }
+                        else
+                        {
+                            tempDms.radianValue = double.Parse(src);
+                        }
+                        double num2 = (tempDms.radianValue * 180.0) / 3.1415926535897931;
+                        tempDms.d = (int) num2;
+                        tempDms.m = (int) ((num2 - tempDms.d) * 60.0);
+                        tempDms.s = ((num2 - tempDms.d) - (tempDms.m * 60.0)) * 3600.0;
+                        break;
+                }
+            }
+            catch
+            {
+                flag = false;
+            }
+            finally
+            {
+                if (strType != StringType.Radian)
+                {
+                    tempDms.radianValue = (((tempDms.d + (tempDms.m / 60.0)) + (tempDms.s / 3600.0)) * 3.1415926535897931) / 180.0;
+                }
+                if (flag2)
+                {
+                    tempDms.radianValue = -tempDms.radianValue;
+                }
+                if ((((num == 2) || (num == 3)) || (num == 6)) || (num == 7))
+                {
+                    tempDms.radianValue = -tempDms.radianValue;
+                }
+                tempDms.Radian = tempDms.radianValue;
+            }
+            radian = tempDms.radianValue;
+            return flag;
+        }
+
+        /// <summary>
+        /// Formats a radian value. With showMask the sign is shown as a "(N)", "(S)", "(E)" or
+        /// "(W)" suffix, otherwise as a leading '-'. Returns "" if formatting throws.
+        /// </summary>
+        public static string ToString(double radian, StringType strType, bool showMask, bool isLat)
+        {
+            try
+            {
+                tempDms.Radian = radian;              
+                string str = string.Empty;
+                switch (strType)
+                {
+                    case StringType.DD_MM_SS:
+                        str = $"{(int)Math.Abs(tempDms.d):d2}:{(int)Math.Abs(tempDms.m):d2}:{Math.Abs(tempDms.s):F7}";
+                        break;
+
+                    case StringType.DD_MM_SS2:
+                        str = $"{(int)Math.Abs(tempDms.d):d2}°{(int)Math.Abs(tempDms.m):d2}′{Math.Abs(tempDms.s):F7}″";
+                        break;
+
+                    case StringType.DDMM_MM:
+                        // Degrees are padded to three digits and followed by decimal minutes. For
+                        // example, 116° 30′ 30″ becomes "11630.5000000".
+                        str = $"{(int)Math.Abs(tempDms.d):d3}{Math.Abs(tempDms.m) + (Math.Abs(tempDms.s)/60):F7}";
+                        break;
+
+                    case StringType.DD_MMSS:
+                        str = $"{(int)Math.Abs(tempDms.d):d3}{(int)Math.Abs(tempDms.m):d2}";
+                        // Stripping "0." appends the seconds digits with no separator. Seconds
+                        // under 1 then add six digits, and larger seconds keep their own point.
+                        str = str + $"{Math.Abs(tempDms.s):F6}".Replace("0.", "");
+                        break;
+
+                    case StringType.Radian:
+                        // The radian text is returned as it is, without a mask or a sign prefix.
+                        return tempDms.radianValue.ToString();
+                }
+                if (showMask)
+                {
+                    if (tempDms.radianValue < 0.0)
+                    {
+                        if (isLat)
+                        {
+                            return (str + "(S)");
+                        }
+                        return (str + "(W)");
+                    }
+                    if (isLat)
+                    {
+                        return (str + "(N)");
+                    }
+                    return (str + "(E)");
+                }
+                if (tempDms.radianValue < 0.0)
+                {
+                    return ("-" + str);
+                }
+                return str;
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Output for the AngleType formats. This overload never adds a sign or hemisphere marker,
+        /// so negative angles print as their magnitude.
+        /// </summary>
+        public static string ToString(double radian, AngleType agType, bool showMask, bool isLat)
+        {
+            try
+            {
+                tempDms.Radian = radian;
+                string str = string.Empty;
+                switch (agType)
+                {
+                    case AngleType.DDMM:
+                        // The third field is the seconds turned into fractional minutes, scaled by
+                        // 1e7. For example, 30″ gives 0.5′, which prints as 5000000.
+                        str = $"{(int)Math.Abs(tempDms.d):d2}:{(int)Math.Abs(tempDms.m):d2}:{(int)((Math.Abs(tempDms.s))*1e+7/60)}";
+                        break;
+
+                    case AngleType.DDMMSS:
+                        str = $"{(int)Math.Abs(tempDms.d):d2}:{(int)Math.Abs(tempDms.m):d2}:{Math.Abs(tempDms.s):F7}";
+                        break;
+
+                    case AngleType.DMS:
+                        str = $"{(int)Math.Abs(tempDms.d):d2}°{(int)Math.Abs(tempDms.m):d2}′{Math.Abs(tempDms.s):F7}″";
+                        break;
+
+                    case AngleType.DpM:
+                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}{(int)((Math.Abs(tempDms.s)) * 1e+7 / 60)}";
+                        break;
+
+                    case AngleType.DpMS:
+                        // Builds two-digit seconds followed by their decimals, then keeps 7
+                        // characters. For example, 15.123″ gives "15123…", so 39° 30′ 15.123″
+                        // prints as "39.3015123…".
+                        string source = tempDms.s.ToString();
+                        string[] strArray1 = source.Split(new char[] { '.' });
+                        strArray1[0] = strArray1[0].PadLeft(2, '0');
+                        string str2 = $"{strArray1[0]}{strArray1[1]}";
+                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}" + $"{str2.Substring(0, 7)}";
+                        break;
+
+                    case AngleType.Radian:
+                        // Keeps the first 13 characters of the default double text. Shorter text
+                        // throws, and the method then returns "".
+                        str = tempDms.radianValue.ToString().Substring(0, 13);
+                        break;
+
+                    case AngleType.Degree:
+                        {
+                            string text1 = ((tempDms.radianValue * 180.0) / 3.1415926535897931).ToString();
+                            string[] strArray = text1.Split(new char[] { '.' });
+                            // Keeps 9 decimal places by cutting the text, with no rounding. A
+                            // whole-degree value has no '.', which throws and gives "".
+                            strArray[1] = strArray[1].Substring(0, 9);
+                            str = strArray[0] + ("." + strArray[1]);
+                            break;
+                        }
+                }
+                return str;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Parses AngleType text into radians. A trailing N/E/W/S is dropped first, then a leading
+        /// '-'. Failures throw, because there is no catch here, and the method always returns true
+        /// when it does not throw.
+        /// </summary>
+        public static bool TryParse(string src, AngleType agType, ref double radian)
+        {
+            double num = 0.0;
+            double num2 = 0.0;
+            double num3 = 0.0;
+            int num4 = -1;
+            src = src.Trim();
+            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            string[] strArray;
+            num4 = new string(chArray).IndexOf(src[src.Length - 1]);
+            if (num4 > -1)
+            {
+                src = src.Substring(0, src.Length - 1);
+            }
+            bool flag = false;
+            if (src.Substring(0, 1) == "-")
+            {
+                src = src.Substring(1);
+                flag = true;
+            }
+            switch (agType)
+            {
+                case AngleType.Radian:
+                    radian = double.Parse(src);
+                    break;
+
+                case AngleType.Degree:
+                    radian = (double.Parse(src) * 3.1415926535897931) / 180.0;
+                    break;
+
+                case AngleType.DDMMSS:
+                    strArray = src.Split(new char[] { ':' });
+                    num = double.Parse(strArray[0]);
+                    num2 = double.Parse(strArray[1]);
+                    num3 = double.Parse(strArray[2]);
+                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    break;
+
+                case AngleType.DDMM:
+                    strArray = src.Split(new char[] { ':' });
+                    num = double.Parse(strArray[0]);
+                    num2 = double.Parse(strArray[1]);
+                    radian = ((num + (num2 / 60.0)) * 3.1415926535897931) / 180.0;
+                    break;
+
+                case AngleType.DMS:
+                    strArray = src.Split(new char[] { '°' });
+                    num = double.Parse(strArray[0]);
+                    strArray = strArray[1].Split(new char[] { '′' });
+                    num2 = double.Parse(strArray[0]);
+                    num3 = double.Parse(strArray[1].Substring(0, strArray[1].Length - 1));
+                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    break;
+
+                case AngleType.DpMS:
+                    strArray = src.Split(new char[] { '.' });
+                    num = double.Parse(strArray[0]);
+                    num2 = double.Parse(strArray[1].Substring(0, 2));
+                    // The digits after the first two following the point are seconds with an
+                    // implied point. For example, "39.3015123" gives 39°, 30′ and 15.123″.
+                    num3 = double.Parse("0." + strArray[1].Substring(2)) * 100.0;
+                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    break;
+
+                case AngleType.DpM:
+                    strArray = src.Split(new char[] { '.' });
+                    num = double.Parse(strArray[0]);
+                    num2 = double.Parse(strArray[1]);
+                    // The digits after the point are minutes ×100, divided by 6000 to give
+                    // degrees. For example, "39.3050" gives 39 + 3050/6000 = 39.5083°.
+                    radian = ((num + (num2 / 6000.0)) * 3.1415926535897931) / 180.0;
+                    break;
+            }
+            // W or S negates the angle unless a '-' was also given, in which case the two cancel
+            // out.
+            if ((((num4 == 2) || (num4 == 3)) || (num4 == 6)) || (num4 == 7))
+            {
+                if (flag == false)
+                {
+                    radian *= -1.0;
+                }
+            }
+            else if (flag)
+            {
+                radian *= -1.0;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Shared scratch value used by the static methods. Concurrent calls overwrite each other's
+        /// d, m, s and radian.
+        /// </summary>
+        private static Dms tempDms = default(Dms);
+
+        public enum StringType
+        {
+            DDMM_MM,
+            DD_MM_SS,
+            DD_MM_SS2,
+            DD_MMSS,
+            Radian
+        }
+    }
+}
