@@ -84,9 +84,10 @@ namespace QUADATIA.Data
                         newHDPoint.Xyh.h = double.Parse(contents[3]);
                         newHDPoint.TrueType = int.Parse(contents[4]);
                         // The bool result of FromString is ignored, so a B or L that fails to
-                        // parse does not fail the line.
-                        Data.Dms.FromString(contents[5], Data.Dms.StringType.DD_MM_SS, true, out newHDPoint.Blh.B);
-                        Data.Dms.FromString(contents[6], Data.Dms.StringType.DD_MM_SS, false, out newHDPoint.Blh.L);
+                        // parse does not fail the line. The "(N)" mask of ToCsvString becomes a
+                        // plain hemisphere letter, which FromString reads.
+                        Data.Dms.FromString(contents[5].Replace("(", "").Replace(")", ""), Data.Dms.StringType.DD_MM_SS, true, out newHDPoint.Blh.B);
+                        Data.Dms.FromString(contents[6].Replace("(", "").Replace(")", ""), Data.Dms.StringType.DD_MM_SS, false, out newHDPoint.Blh.L);
                         newHDPoint.Blh.H = double.Parse(contents[7]);
                         return true;                    
                     default:
@@ -149,7 +150,7 @@ namespace QUADATIA.Data
                 {
                     Data.Dms.TryParse(items[index], agType, ref this.Blh.L);
                 }
-                index = OutPutList.IndexOf("H");
+                index = OutPutList.LastIndexOf("H");
                 if (index > -1)
                 {
                     this.Blh.H = double.Parse(items[index]);
