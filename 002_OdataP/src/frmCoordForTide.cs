@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using CoordLib;
 using Microsoft.VisualBasic.FileIO;
 using System.Resources;
 

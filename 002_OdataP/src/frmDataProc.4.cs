@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 using System.Text.RegularExpressions;
-using COORDLib;
-using CoordSetCE;
 using System.Runtime;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.FileIO;

@@ -3,9 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Text;
 using System.Drawing;
-using COMMFUN;
-using CoordLib;
-using CoordSetCE;
 
 namespace OdataP {
     public partial class frmDataProc : Form {

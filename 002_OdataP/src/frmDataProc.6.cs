@@ -403,8 +403,9 @@ namespace OdataP
 				{
 					double h = 0.0;
 					double h2 = 0.0;
-					Coord.BLHtoxyh(m_DatumPar, m_TempPar, num, num2, h, ref x, ref y, ref h2);
-					Coord.BLHtoxyh(m_DatumPar, m_TempPar, num3, num4, h, ref x2, ref y2, ref h2);
+					double hEllip = 0.0;
+					Coord.BlhToXyh(m_DatumPar, m_TempPar, num, num2, h, ref x, ref y, ref h2, ref hEllip);
+					Coord.BlhToXyh(m_DatumPar, m_TempPar, num3, num4, h, ref x2, ref y2, ref h2, ref hEllip);
 				}
 				p1p2ToTD(x, y, x2, y2, ref azi, ref num5);
 			}
@@ -486,7 +487,7 @@ namespace OdataP
 				}
 				double h = 0.0;
 				double h2 = 0.0;
-				Coord.xyhtoBLH(m_DatumPar, m_TempPar, x2, num, h, ref B, ref L, ref h2);
+				Coord.XyhToBlh(m_DatumPar, m_TempPar, x2, num, h, ref B, ref L, ref h2);
 			}
 			else
 			{
@@ -497,7 +498,8 @@ namespace OdataP
 			{
 				double h = 0.0;
 				double h2 = 0.0;
-				Coord.BLHtoxyh(m_DatumPar, m_TempPar, B, L, h, ref x, ref y, ref h2);
+				double hEllip = 0.0;
+				Coord.BlhToXyh(m_DatumPar, m_TempPar, B, L, h, ref x, ref y, ref h2, ref hEllip);
 			}
 		}
 		private void MultiCorrSpeed(int i, int j, ref float spdCorrValue)
@@ -604,7 +606,7 @@ namespace OdataP
 			{
 				double h = 0.0;
 				double h2 = 0.0;
-				Coord.xyhtoBLH(m_DatumPar, m_TempPar, x, y, h, ref rad, ref rad2, ref h2);
+				Coord.XyhToBlh(m_DatumPar, m_TempPar, x, y, h, ref rad, ref rad2, ref h2);
 			}
 			DmsDataP dmsDataP = default(DmsDataP);
 			dmsDataP.Radian = rad;
@@ -840,7 +842,7 @@ namespace OdataP
                     m_TempPar = frmCoordSysSet.datumSet1.tempPar;
                     SPar.coordsys = frmCoordSysSet.datumSet1.DatumName;
 					string text = "";
-                    text = ReturnStrProjShow(SPar.gno, frmCoordSysSet.datumSet1.DatumName, m_DatumPar.PPs.Lo, m_DatumPar.ProjModel, SPar.XS, SPar.YW);
+                    text = ReturnStrProjShow(SPar.gno, frmCoordSysSet.datumSet1.DatumName, m_DatumPar.ProjParams.Lo, m_DatumPar.ProjModel, SPar.XS, SPar.YW);
 					txtProjParaShow.Text = text;
 				}
 			}
@@ -986,7 +988,8 @@ namespace OdataP
 					quadaTiaDatumPar.SouceEllips = quadaTiaDatumPar.LocalEllips;
 				    quadaTiaDatumPar.ConvertModel = 0;
 				}
-				Coord.BLHtoxyh(quadaTiaDatumPar, m_TempPar, radian, radian2, num, ref rad, ref rad2, ref num2);
+				double hEllip = 0.0;
+				Coord.BlhToXyh(quadaTiaDatumPar, m_TempPar, radian, radian2, num, ref rad, ref rad2, ref num2, ref hEllip);
 			}
 			else
 			{

@@ -580,8 +580,8 @@ namespace OdataP
                             double B = DmsD.Radian;
                             DmsD.FromString(HttFOne.L, DmsDataP.StringType.DD_MM_SS, true);
                             double L = DmsD.Radian;
-                            double x = 999.99, y = 999.99, hide = 0, ellheiAbso = 0;
-                            Coord.BLHtoxyh(m_DatumPar, m_TempPar, B, L, hide, out x, out y, out ellheiAbso);
+                            double x = 999.99, y = 999.99, hide = 0, ellheiAbso = 0, hEllip = 0;
+                            Coord.BlhToXyh(m_DatumPar, m_TempPar, B, L, hide, ref x, ref y, ref ellheiAbso, ref hEllip);
                             // An asterisk means no depth value and is written as 0.
                             if (HttFOne.H == "*")
                                 HttFOne.H = "0";
@@ -785,7 +785,7 @@ namespace OdataP
             bool blnSet = false;
             // Always reads from the shared CoordSet folder, which the steps above have just
             // brought in line with the project.
-            m_DatumPar = DatumReader.ReadDatumPar(Application.StartupPath + "\\CoordSet\\" + SPar.coordsys + ".dam", out blnSet, Application.StartupPath + "\\CoordSet\\");
+            m_DatumPar = DatumReader.ReadDatumPar(Application.StartupPath + "\\CoordSet\\" + SPar.coordsys + ".dam", ref blnSet, Application.StartupPath + "\\CoordSet\\");
             if (blnSet)
             {
                 m_DatumPar = myCoordSysSet.datumSet1.datumPar;

@@ -309,6 +309,7 @@ namespace OdataP
         private ToolStripMenuItem mnuItemSsAuto;
         private ToolStripMenuItem mnuItemHhandle;
         private ToolStripMenuItem mnuItemHauto;
+        private System.ComponentModel.IContainer components = null;
         /// <summary>
         /// Holds one flag per entry and nothing else, so an index outside its length throws. Its
         /// length and meaning come only from where it is filled, not from this declaration.

@@ -2,10 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using MyDevelpmentLibrary;
-using CoordSetCE;
-using mwdefine;
-using CoordLib;
 using Microsoft.VisualBasic;
 
 ////////////////////////////////////////////////////////////////////////////////
