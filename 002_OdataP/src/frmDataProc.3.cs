@@ -801,9 +801,9 @@ namespace OdataP
         }
 
         /// <summary>
-        /// Writes each sounding as a tagged line. A record reads N, D, T, B, L, S, E, H in that
-        /// order. Type 2 adds a Z field for the low-frequency depth, and type 3 adds an ID field
-        /// for the channel. S and H use three decimals.
+        /// Writes each sounding as a tagged line. A record reads N, D, T, X, Y, S, E, H in that
+        /// order, the tags the .ss readers look for. Type 2 adds a Z field for the low-frequency
+        /// depth, and type 3 adds an ID field for the channel. S and H use three decimals.
         /// </summary>
         private void SaveSsEdited(string PathSs, SsFileFormat[] arrSsF)
         {
@@ -831,7 +831,7 @@ namespace OdataP
                 {
                     strLine = "";
                     strLine = strLine + "N" + arrSsF[i].N + "D" + arrSsF[i].date + "T" + arrSsF[i].time 
-                        + "B" + arrSsF[i].north + "L" + arrSsF[i].east + "S" + arrSsF[i].S.ToString("F3") + "E" + arrSsF[i].Err + "H" + arrSsF[i].surfaceH.ToString("F3");
+                        + "X" + arrSsF[i].north + "Y" + arrSsF[i].east + "S" + arrSsF[i].S.ToString("F3") + "E" + arrSsF[i].Err + "H" + arrSsF[i].surfaceH.ToString("F3");
                     if (SounderType == 2)
                     {
                         strLine = strLine + "Z" + arrSsF[i].LowFreqS.ToString("F3");

@@ -488,8 +488,9 @@ namespace OdataP
         /// <param name="arrDatF"></param>
         private void ReadDgrdDat2Arr(DataGridView dgrd, ref DatFileFormat[] arrDatF)
         {
-            // RowCount - 2 skips the grid's empty new-entry row. arrDatF must hold at least
-            // RowCount - 1 elements, and an empty cell throws on Value.ToString().
+            // RowCount - 2 skips the grid's empty new-entry row, and arrDatF is first sized to the
+            // RowCount - 1 rows left. An empty cell throws on Value.ToString().
+            Array.Resize(ref arrDatF, dgrd.RowCount - 1);
             for (int i = 0; i <= dgrd.RowCount - 2; i++)
             {
                 arrDatF[i].DatPointName = dgrd[0, i].Value.ToString();
@@ -510,10 +511,11 @@ namespace OdataP
         /// </summary>
         /// <param name="dgrd"></param>
         /// <param name="arrSsFormat"></param>
-        private void ReadDgrdSs2Arr(DataGridView dgrd, SsFileFormat[] arrSsFormat )
+        private void ReadDgrdSs2Arr(DataGridView dgrd, ref SsFileFormat[] arrSsFormat )
         {
             // Column 8 holds the low-frequency depth for type 2 and the channel number for type 3.
             // For type 1 it is not read.
+            Array.Resize(ref arrSsFormat, dgrdSSedit.RowCount - 1);
             for (int i = 0; i <= dgrdSSedit.RowCount - 2; i++)
             {
                 arrSsFormat[i].N = Convert.ToInt32(dgrdSSedit[0, i].Value.ToString());

@@ -1072,7 +1072,7 @@ namespace OdataP
 			}
 			if (dgrdSSedit.Visible)
 			{
-				ReadDgrdSs2Arr(dgrdSSedit, g_arrSsEditNow);
+				ReadDgrdSs2Arr(dgrdSSedit, ref g_arrSsEditNow);
 				string path2 = "";
 				string title2 = DataProcessEnCHs.strwSaveDialogSs1_Title01;
 				string filter2 = DataProcessEnCHs.strwSaveDialogSs1_Filter01;

@@ -127,8 +127,8 @@ namespace OdataP
         private void btnSoundSave_Click(object sender, EventArgs e)
         {
             DgrdSoundToArr(dgrdSoundCorr, ref g_SoundF);
-            SaveSoundEdited(m_ProjPathRoot + "SoundCorr.txt", g_SoundF);
-            MessageBox.Show(DataProcessEnCHs.strwSaveMsgPathSound01 + m_ProjPathRoot + "SoundCorr.txt");
+            SaveSoundEdited(m_ProjPathRoot + "soundCorr.txt", g_SoundF);
+            MessageBox.Show(DataProcessEnCHs.strwSaveMsgPathSound01 + m_ProjPathRoot + "soundCorr.txt");
         }
 
         private void btnSpeedDelLine_Click(object sender, EventArgs e)
