@@ -5,7 +5,7 @@ namespace QUADATIA.CoordLib
     /// <summary>
     /// Cassini-Soldner projection about (B0, L0), the usual series (EPSG guidance note 7-2). x is
     /// northing and y easting in metres, B and L in radians. Scale factor and false offsets are
-    /// applied by Coord.Btox and removed by Coord.ProjectInverse, not here.
+    /// applied by Coord.Btox and removed by Coord.XyToBlh, not here.
     /// </summary>
     public class CassiniSoldner
     {

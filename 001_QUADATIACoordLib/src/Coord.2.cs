@@ -1,10 +1,8 @@
 using System;
-using CMathAligorithm;
 using System.IO;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using QUADATIA.COM;
 
 namespace QUADATIA.CoordLib
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
-using QUADATIA.CMathAligorithm;
 using System.Windows.Forms;
 
 namespace QUADATIA.CoordLib
@@ -837,7 +836,7 @@ namespace QUADATIA.CoordLib
         /// <param name="pB">常数向量，返回时为解向量。</param>
         /// <param name="pnIndex">列交换记录。</param>
         /// <returns>矩阵奇异时返回false。</returns>
-        private static bool SolveLinearEquations(double[] pd, int nLen, double[] pB, int[] pnIndex)
+        private static bool InvertMatrixGaussJordan(double[] pd, int nLen, double[] pB, int[] pnIndex)
         {
             // Gauss-Jordan elimination with full pivoting on a row-major nLen×nLen matrix. pd and
             // pB are overwritten, and pnIndex needs at least nLen entries. When false is returned,
@@ -956,7 +955,7 @@ namespace QUADATIA.CoordLib
         /// <param name="dT">等量纬度参数。</param>
         /// <param name="dE">椭球第一偏心率。</param>
         /// <returns>剩余迭代次数。</returns>
-        private static int IterateLatitude(ref double dLat, double dEps, int nMaxIter, double dT, double dE)
+        private static int SolveLatitudeIteratively(ref double dLat, double dEps, int nMaxIter, double dT, double dE)
         {
             // Fixed-point iteration on LatitudeFromIsometric with Aitken's delta-squared
             // acceleration: two plain steps, then an extrapolation from the three values.

@@ -178,7 +178,7 @@ namespace QUADATIA.CoordLib
 
 		//Map projection coordinates and elevations are converted to the original coordinates
 		//x: north y: east***
-		public static void ProjectInverse(Coord.ProjectionEnum nModel, double ea, double ef, QUADATIAProjPars par, double dx, double dy, double dh, ref double dB, ref double dL, ref double dH, bool bNorth, bool bEast)
+		public static void XyToBlh(Coord.ProjectionEnum nModel, double ea, double ef, QUADATIAProjPars par, double dx, double dy, double dh, ref double dB, ref double dL, ref double dH, bool bNorth, bool bEast)
 		{
 			bool bG = false;
 			string s, s1, s2;

@@ -1,4 +1,3 @@
-using CMathAligorithm;
 using System;
 
 namespace QUADATIA.CoordLib {
@@ -160,7 +159,12 @@ namespace QUADATIA.CoordLib {
             TGO,
             Grid,
             FreeSurvey,
-            PolynomialFitting
+            PolynomialFitting,
+            FourPar = Four,
+            EightPar = TGO,
+            XyGrid = Grid,
+            MultiQuadraticSurface = FreeSurvey,
+            PolyFit = PolynomialFitting
         };
 
         /// <summary>

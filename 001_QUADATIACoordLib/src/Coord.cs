@@ -1,8 +1,5 @@
 using System;
 using System.Windows.Forms;
-using QUADATIA.Global;
-using QUADATIA.Measurement;
-using QUADATIA.Algorithm;
 
 namespace QUADATIA.CoordLib
 {
@@ -17,9 +14,9 @@ namespace QUADATIA.CoordLib
         //接收机类型
         public static string ReceiverID;
         //使用的当前日期的部分信息
-        public static int Now_Year;
-        public static int Now_Month;
-        public static int Now_Day;
+        public static int Now_Year = System.DateTime.Now.Year;
+        public static int Now_Month = System.DateTime.Now.Month;
+        public static int Now_Day = System.DateTime.Now.Day;
         //是否是使用加密生成的数据
         public static int IsEncrypted;
         // 影响坐标转换矩阵
@@ -49,7 +46,7 @@ namespace QUADATIA.CoordLib
         /// <param name="m_X"></param>X坐标
         /// <param name="m_Y"></param>Y坐标
         /// <param name="m_Z"></param>Z坐标
-        public static void BtoX(double a, double f, double B, double L, double H, ref double m_X, ref double m_Y, ref double m_Z)
+        public static void BlhToXyz(double a, double f, double B, double L, double H, ref double m_X, ref double m_Y, ref double m_Z)
         {
             double N;
             // f is inverse flattening here (1/f is used), so e2 = 2/f - 1/f². For f = 298.257 this
@@ -103,7 +100,7 @@ namespace QUADATIA.CoordLib
         /// <param name="B"></param>
         /// <param name="L"></param>
         /// <param name="H"></param>
-        public static void XtoB(double A, double f, double X, double Y,
+        public static void XyzToBlh(double A, double f, double X, double Y,
             double Z, ref double B, ref double L, ref double H)
         {
             // The variable a is reused: here it is the semi-minor axis, and inside the loop it
@@ -306,7 +303,7 @@ namespace QUADATIA.CoordLib
         /// <param name="X"></param>
         /// <param name="Y"></param>
         /// <param name="Z"></param>
-        public static void XtoX(Coord.ConvertEnum nModel, QUADATIASevenPar sPar, ref double X, ref double Y, ref double Z)
+        public static void ApplyDatumTransform(Coord.ConvertEnum nModel, QUADATIASevenPar sPar, ref double X, ref double Y, ref double Z)
         {
             // Bursa and Modensky both follow the same path. helmertformula 0 selects the
             // small-angle form; any other value selects the full rotation matrix.

@@ -279,6 +279,9 @@ namespace QUADATIA.CoordLib
                 _F = value;
             }
         }
+        // Short names used by Coord: A = SemiMajorAxis, F = Flattening (the inverse flattening).
+        public double A { get { return _A; } set { _A = value; } }
+        public double F { get { return _F; } set { _F = value; } }
         public override string ToString()
         {
             return _Name;
@@ -805,11 +808,11 @@ namespace QUADATIA.CoordLib
                         double par3_k1 = double.Parse(szLine.Substring(53, 16)) * 1E6;
                         double par3_k2 = double.Parse(szLine.Substring(69, 16)) * 1E6;
                         datum.HeightModel = (int)EnumHeightModel.QUADATIA_HGT_IN_1PARM_PLANE;
-                        datum.TgoHFixParams.E0 = par3_lng;
-                        datum.TgoHFixParams.N0 = par3_lat;
-                        datum.TgoHFixParams.H0 = par3_h;
-                        datum.TgoHFixParams.Kb = par3_k1;
-                        datum.TgoHFixParams.Kl = par3_k2;
+                        datum.TgoHFixParams.Easting = par3_lng;
+                        datum.TgoHFixParams.Northing = par3_lat;
+                        datum.TgoHFixParams.Height = par3_h;
+                        datum.TgoHFixParams.ScaleB = par3_k1;
+                        datum.TgoHFixParams.ScaleL = par3_k2;
                         break;
                 }
             }

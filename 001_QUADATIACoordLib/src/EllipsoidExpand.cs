@@ -103,10 +103,10 @@ namespace QUADATIA.CoordLib
                 return d;
             }
             double X = 0, Y = 0, Z = 0, B1 = 0, L1 = 0, H1 = 0;
-            Coord.BtoX(m_A, m_F, B, L, H, ref X, ref Y, ref Z);
-            Coord.XtoB(m_A + m_DeltaA, 1 / (1 / m_F + m_DeltaF), X + m_TX, Y + m_TY, Z + m_TZ, ref B1, ref L1, ref H1);
+            Coord.BlhToXyz(m_A, m_F, B, L, H, ref X, ref Y, ref Z);
+            Coord.XyzToBlh(m_A + m_DeltaA, 1 / (1 / m_F + m_DeltaF), X + m_TX, Y + m_TY, Z + m_TZ, ref B1, ref L1, ref H1);
             d[0] = B1 - B;
-            // XtoB gives L in (−π, π], so the difference is brought back near 0.
+            // XyzToBlh gives L in (−π, π], so the difference is brought back near 0.
             d[1] = L1 - L - 2 * Math.PI * Math.Round((L1 - L) / (2 * Math.PI));
             d[2] = H1 - H;
             return d;

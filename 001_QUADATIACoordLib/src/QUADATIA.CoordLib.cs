@@ -444,6 +444,16 @@ namespace QUADATIA.CoordLib
             }
         }
 
+        // Short names used by DatumReader and ctl7ParaEditor: DX/DY/DZ = TranslationX/Y/Z (m),
+        // sWX/sWY/sWZ = RotationX/Y/ZSeconds, K = Scale (ppm).
+        public double DX { get { return this.TranslationX; } set { this.TranslationX = value; } }
+        public double DY { get { return this.TranslationY; } set { this.TranslationY = value; } }
+        public double DZ { get { return this.TranslationZ; } set { this.TranslationZ = value; } }
+        public double sWX { get { return this.RotationXSeconds; } set { this.RotationXSeconds = value; } }
+        public double sWY { get { return this.RotationYSeconds; } set { this.RotationYSeconds = value; } }
+        public double sWZ { get { return this.RotationZSeconds; } set { this.RotationZSeconds = value; } }
+        public double K { get { return this.Scale; } set { this.Scale = value; } }
+
         /// <summary>
         /// Compares only the seven transformation values; IsEncrypted and EncryptionPWD do not take
         /// part.

@@ -277,20 +277,20 @@ namespace QUADATIA.CoordLib
                 // Boxes are read in N, E, U order. The first unparsable box stops the rest, so
                 // earlier coefficients update while later ones keep their previous values. The
                 // catch swallows the error silently.
-                this.PolyRegression.N.A00 = this.t(this.tbna00.Text);
-                this.PolyRegression.N.A01 = this.t(this.tbna01.Text);
-                this.PolyRegression.N.A10 = this.t(this.tbna10.Text);
-                this.PolyRegression.N.A11 = this.t(this.tbna11.Text);
+                this.PolyRegression.North.A00 = this.t(this.tbna00.Text);
+                this.PolyRegression.North.A01 = this.t(this.tbna01.Text);
+                this.PolyRegression.North.A10 = this.t(this.tbna10.Text);
+                this.PolyRegression.North.A11 = this.t(this.tbna11.Text);
 
-                this.PolyRegression.E.A00 = this.t(this.tbEa00.Text);                
-                this.PolyRegression.E.A01 = this.t(this.tbEa01.Text);
-                this.PolyRegression.E.A10 = this.t(this.tbEa10.Text);
-                this.PolyRegression.E.A11 = this.t(this.tbEa11.Text);
+                this.PolyRegression.East.A00 = this.t(this.tbEa00.Text);                
+                this.PolyRegression.East.A01 = this.t(this.tbEa01.Text);
+                this.PolyRegression.East.A10 = this.t(this.tbEa10.Text);
+                this.PolyRegression.East.A11 = this.t(this.tbEa11.Text);
 
-                this.PolyRegression.U.A00 = this.t(this.tbua00.Text);
-                this.PolyRegression.U.A01 = this.t(this.tbua01.Text);
-                this.PolyRegression.U.A10 = this.t(this.tbua10.Text);
-                this.PolyRegression.U.A11 = this.t(this.tbua11.Text);
+                this.PolyRegression.Up.A00 = this.t(this.tbua00.Text);
+                this.PolyRegression.Up.A01 = this.t(this.tbua01.Text);
+                this.PolyRegression.Up.A10 = this.t(this.tbua10.Text);
+                this.PolyRegression.Up.A11 = this.t(this.tbua11.Text);
             }
             catch
             {
@@ -304,21 +304,21 @@ namespace QUADATIA.CoordLib
         {
             // Each coefficient goes to its own box, so the order of these assignments does not
             // matter.
-            this.tbna00.Text = this.PolyRegression.N.A00.ToString();            
-            this.tbna10.Text = this.PolyRegression.N.A10.ToString();
-            this.tbna01.Text = this.PolyRegression.N.A01.ToString();
-            this.tbna11.Text = this.PolyRegression.N.A11.ToString();
+            this.tbna00.Text = this.PolyRegression.North.A00.ToString();            
+            this.tbna10.Text = this.PolyRegression.North.A10.ToString();
+            this.tbna01.Text = this.PolyRegression.North.A01.ToString();
+            this.tbna11.Text = this.PolyRegression.North.A11.ToString();
 
 
-            this.tbEa00.Text = this.PolyRegression.E.A00.ToString();
-            this.tbEa10.Text = this.PolyRegression.E.A10.ToString();
-            this.tbEa01.Text = this.PolyRegression.E.A01.ToString();
-            this.tbEa11.Text = this.PolyRegression.E.A11.ToString();
+            this.tbEa00.Text = this.PolyRegression.East.A00.ToString();
+            this.tbEa10.Text = this.PolyRegression.East.A10.ToString();
+            this.tbEa01.Text = this.PolyRegression.East.A01.ToString();
+            this.tbEa11.Text = this.PolyRegression.East.A11.ToString();
 
-            this.tbua00.Text = this.PolyRegression.U.A00.ToString();
-            this.tbua10.Text = this.PolyRegression.U.A10.ToString();
-            this.tbua01.Text = this.PolyRegression.U.A01.ToString();
-            this.tbua11.Text = this.PolyRegression.U.A11.ToString();
+            this.tbua00.Text = this.PolyRegression.Up.A00.ToString();
+            this.tbua10.Text = this.PolyRegression.Up.A10.ToString();
+            this.tbua01.Text = this.PolyRegression.Up.A01.ToString();
+            this.tbua11.Text = this.PolyRegression.Up.A11.ToString();
         }
 
         /// <summary>

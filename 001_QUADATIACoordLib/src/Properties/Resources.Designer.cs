@@ -166,5 +166,41 @@ namespace QUADATIA.CoordLib.Properties {
                 return ResourceManager.GetString("txtY0", resourceCulture);
             }
         }
+
+        internal static string puVWk12iN() {
+            return ResourceManager.GetString("puVWk12iN", resourceCulture);
+        }
+
+        internal static string wSt8jhmQL() {
+            return ResourceManager.GetString("wSt8jhmQL", resourceCulture);
+        }
+
+        internal static string G1rZuhTpI() {
+            return ResourceManager.GetString("G1rZuhTpI", resourceCulture);
+        }
+
+        internal static string ItJogV1FY() {
+            return ResourceManager.GetString("ItJogV1FY", resourceCulture);
+        }
+
+        internal static string VeNsOVwKj() {
+            return ResourceManager.GetString("VeNsOVwKj", resourceCulture);
+        }
+
+        internal static string I1ppby65m() {
+            return ResourceManager.GetString("I1ppby65m", resourceCulture);
+        }
+
+        internal static string dFtSofHW5() {
+            return ResourceManager.GetString("dFtSofHW5", resourceCulture);
+        }
+
+        internal static string NvvXHMl4M() {
+            return ResourceManager.GetString("NvvXHMl4M", resourceCulture);
+        }
+
+        internal static string DLkiMvsdr() {
+            return ResourceManager.GetString("DLkiMvsdr", resourceCulture);
+        }
     }
 }
