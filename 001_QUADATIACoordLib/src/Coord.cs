@@ -14,9 +14,9 @@ namespace QUADATIA.CoordLib
         //接收机类型
         public static string ReceiverID;
         //使用的当前日期的部分信息
-        public static int Now_Year = System.DateTime.Now.Year;
-        public static int Now_Month = System.DateTime.Now.Month;
-        public static int Now_Day = System.DateTime.Now.Day;
+        public static int Now_Year = DateTime.Now.Year;
+        public static int Now_Month = DateTime.Now.Month;
+        public static int Now_Day = DateTime.Now.Day;
         //是否是使用加密生成的数据
         public static int IsEncrypted;
         // 影响坐标转换矩阵

@@ -1,6 +1,5 @@
 using System;
 
-using QUADATIA.Coordinate;
 
 namespace QUADATIA.CoordLib
 {

@@ -14,10 +14,10 @@ namespace Algorithm
         private Matrix<double> m;
 
         /// <summary>
-        /// Relative tolerance for the singular values in InvertUV: a singular value at or below
-        /// Eps times the largest counts as zero.
+        /// Tolerance for InvertUV (see there). 0: every nonzero singular value is inverted, which
+        /// the uncentred normal equations of the plane height fit need.
         /// </summary>
-        public double Eps = 1e-15;
+        public double Eps = 0;
 
         /// <summary>1 x 1 zero matrix.</summary>
         public Matrix() : this(1, 1)
