@@ -182,7 +182,7 @@ namespace OdataP
 
             initializeSpeedControl(m_ProjPathRoot + @"speedCorr.txt");
             initializeDgrdSound(m_ProjPathRoot + @"soundCorr.txt");
-            lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + @"speedCorr.txt   ……\SoundCorr.txt";
+            lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + @"speedCorr.txt   ……\soundCorr.txt";
 
             btnSpeedDelLine.Enabled = false;
             btnSoundDelLine.Enabled = false;
@@ -820,9 +820,10 @@ namespace OdataP
             try
             {
                 string strLine = "";
-                // Multi-channel files keep their stored header, so it goes out first and the saved
-                // file keeps the layout it was read with.
-                if (SounderType == 3 && strMultiSsHead != "")
+                // A file read with a header line (multi-channel, V or Version marker) keeps it, so it
+                // goes out first and the saved file keeps the layout (channels, B/L or X/Y) it was
+                // read with.
+                if (strMultiSsHead != "")
                 {
                     sWriter.WriteLine(strMultiSsHead);
                 }

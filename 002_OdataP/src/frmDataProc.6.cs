@@ -804,7 +804,7 @@ namespace OdataP
 			lblSysFilePath.Text = DataProcessEnCHs.strwPath02 + m_ProjPathRoot + "sysCorr.txt";
 			initializeSpeedControl(m_ProjPathRoot + "speedCorr.txt");
 			initializeDgrdSound(m_ProjPathRoot + "soundCorr.txt");
-			lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + "speedCorr.txt   ……\\SoundCorr.txt";
+			lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + "speedCorr.txt   ……\\soundCorr.txt";
 			LoadTideIndex(true);
 		}
 		private void btnCoordSet_Click(object sender, EventArgs e)

@@ -786,7 +786,8 @@ namespace OdataP
             // Always reads from the shared CoordSet folder, which the steps above have just
             // brought in line with the project.
             m_DatumPar = DatumReader.ReadDatumPar(Application.StartupPath + "\\CoordSet\\" + SPar.coordsys + ".dam", ref blnSet, Application.StartupPath + "\\CoordSet\\");
-            if (blnSet)
+            // A .dam that could not be read gives null: the dialog's default datum is used instead.
+            if (!blnSet)
             {
                 m_DatumPar = myCoordSysSet.datumSet1.datumPar;
             }
@@ -807,7 +808,7 @@ namespace OdataP
             lblSysFilePath.Text = DataProcessEnCHs.strwPath02 + m_ProjPathRoot + "sysCorr.txt";
             initializeSpeedControl(m_ProjPathRoot + "speedCorr.txt");
             initializeDgrdSound(m_ProjPathRoot + "soundCorr.txt");
-            lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + "speedCorr.txt   ……\\SoundCorr.txt";
+            lblPathSpeedCorr.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot + "speedCorr.txt   ……\\soundCorr.txt";
             lblSsSelFromPath.Text = DataProcessEnCHs.strwPath01 + m_ProjPathRoot;
             lblWaveNowPath.Text = DataProcessEnCHs.strwTidalStationPath04 + m_ProjPathRoot;
             lblProjFilePath.Text = DataProcessEnCHs.strwPath03 + m_ProjPathRoot;
