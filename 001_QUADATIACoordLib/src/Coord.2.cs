@@ -208,6 +208,7 @@ namespace QUADATIA.CoordLib
                     SevenPar.RotationZ = 0;
                     SevenPar.RotationY = 0;
                     SevenPar.Scale = 0;
+                    SevenPar.EncryptionPWD = datumPar.EncryptionPWD;
 
                     if (datumPar.IsEncrypted == 1)
                         SevenPar.Encrypt(datumPar.EncryptionPWD);
@@ -574,6 +575,7 @@ namespace QUADATIA.CoordLib
                     SevenPar.RotationZ = 0;
                     SevenPar.RotationY = 0;
                     SevenPar.Scale = 0;
+                    SevenPar.EncryptionPWD = datumPar.EncryptionPWD;
 
                     if (datumPar.IsEncrypted == 1)
                         SevenPar.Encrypt(datumPar.EncryptionPWD);

@@ -208,6 +208,7 @@ namespace QUADATIA.CoordLib
                     {
                         // Uses the input x, y from before the plane correction.
                         h = h + TGOHFixCalus(datumPar.TgoHFixParams, saveX, saveY);
+                        H = h;
                     }
 
                     if (datumPar.HeightModel == (int)HeightEnum.MultiQuadraticSurface)
@@ -218,7 +219,9 @@ namespace QUADATIA.CoordLib
                         H = h;
                     }
                     //投影面改正及高程改正完成后，进行坐标转换
-                    if (datumPar.ConvertModel == 1 || datumPar.ConvertModel == 2)
+                    // In mode 0 the four-parameter plane of BlhToXyh comes from the source
+                    // projection without any datum step, so its inverse takes the last branch.
+                    if ((datumPar.ConvertModel == 1 || datumPar.ConvertModel == 2) && (processingmode == 1 || datumPar.PaneModel != (int)PaneEnum.FourPar))
                     {
                         XyToBlh((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.LocalEllips].A, tempPar.pEllipser[datumPar.LocalEllips].F,
                             datumPar.ProjParams, x, y, h, ref B, ref L, ref H, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
@@ -230,12 +233,12 @@ namespace QUADATIA.CoordLib
                         else
                             X2XBursa_Inverse(datumPar.SevenParams, ref X84, ref Y84, ref Z84);
                         XyzToBlh(tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, X84, Y84, Z84, ref B, ref L, ref H);
-                        if (dFixH != -1.0)
+                        if (dFixH != -1.0 && processingmode == 0)
                         {
                             H = dFixH;
                         }
                     }
-                    else if (datumPar.ConvertModel == 4)
+                    else if (datumPar.ConvertModel == 4 && (processingmode == 1 || datumPar.PaneModel != (int)PaneEnum.FourPar))
                     {
                         XyToBlh((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.LocalEllips].A, tempPar.pEllipser[datumPar.LocalEllips].F,
                              datumPar.ProjParams, x, y, h, ref B, ref L, ref H, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
@@ -545,6 +548,7 @@ namespace QUADATIA.CoordLib
                         sevenPar.RotationZ = 0.0;
                         sevenPar.RotationY = 0.0;
                         sevenPar.Scale = 0.0;
+                        sevenPar.EncryptionPWD = datumPar.EncryptionPWD;
                         if (datumPar.IsEncrypted == 1)
                             sevenPar.Encrypt(datumPar.EncryptionPWD);
 

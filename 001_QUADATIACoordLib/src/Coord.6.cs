@@ -561,7 +561,7 @@ namespace QUADATIA.CoordLib
 			//Calculates the X value of the initial coordinates
 			double dx = a * dh * Math.Pow(dy, dl) * k0;
 			double dx1 = 0;
-			if (Math.Abs(B0 - Math.PI / 2) <= 0.000000000001)
+			if (Math.Abs(B0 - Math.PI / 2) > 0.000000000001)
 			{
 				dx1 = a * dh * Math.Pow(dt, dl) * k0;
 			}
@@ -596,7 +596,7 @@ namespace QUADATIA.CoordLib
 			
 			//Calculate the initial coordinates of the coordinate value x2 the formula of the special
 			double dj1 = 0;
-			if (Math.Abs(B0-Math.PI/2) <=0.000000000001)
+			if (Math.Abs(B0-Math.PI/2) >0.000000000001)
 			{
 				dj1 = a * di * Math.Pow(df, dh);
 			}

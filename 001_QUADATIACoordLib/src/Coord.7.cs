@@ -589,7 +589,7 @@ namespace QUADATIA.CoordLib
             TanBe = at + Sin(2.0 * at) * (0.5 * e1 + 0.20833333333333334 * Pow(e1, 2) + 0.08333333333333333 * Pow(e1, 3) + 0.03611111111111111 * Pow(e1, 4)) + Sin(4.0 * at) * (0.14583333333333334 * Pow(e1, 2) + 0.12083333333333333 * Pow(e1, 3) + 0.07039930555555556 * Pow(e1, 4)) + Sin(6.0 * at) * (0.058333333333333334 * Pow(e1, 3) + 0.07232142857142858 * Pow(e1, 4)) + Sin(8.0 * at) * (0.026531498015873015 * Pow(e1, 4));
             B = TanBe;
             // Atan rather than Atan2, so Bo·(Sigmaom - L) comes out within (-π/2, π/2).
-            k0 = Atan((viyi * Cos(B2) - tima * Sin(B2)) / Cos(Bo * Yd / m));
+            k0 = Atan((viyi * Cos(B3) - tima * Sin(B3)) / Cos(Bo * Yd / m));
             L = Sigmaom - k0 / Bo;
         }
 

@@ -89,11 +89,6 @@ namespace QUADATIA.CoordLib {
 
                 Lc = L0 - Asin(K * Tan(V)) / A;
 
-                // x and y are value parameters, so scaling them here does not change the caller's
-                // values.
-                x *= Kc;
-                y *= Kc;
-
                 // The grid coordinates are rotated by B2 onto the skew axes.
                 Sf = y * Cos(B2) - x * Sin(B2);
                 t = x * Cos(B2) + y * Sin(B2);
@@ -112,7 +107,7 @@ namespace QUADATIA.CoordLib {
                       + Sin(4 * X) * (7.0 / 48.0 * Pow(e2, 2) + 29.0 / 240.0 * Pow(e2, 3) + 811.0 / 11520.0 * Pow(e2, 4))
                       + Sin(6 * X) * (7.0 / 120.0 * Pow(e2, 3) + 81.0 / 1120.0 * Pow(e2, 4))
                       + Sin(8 * X) * (4279.0 / 161280.0 * Pow(e2, 4));
-                L = Lc - Atan((Sh * Cos(B2) - Sn * Sin(B2)) / Cos(A * t / DR)) / A;
+                L = Lc - Atan((Sh * Cos(V) - Sn * Sin(V)) / Cos(A * t / DR)) / A;
             }
         }
 

@@ -829,9 +829,8 @@ namespace QUADATIA.CoordLib
             {
                 List<QUADATIAEllipser> ellis = new List<QUADATIAEllipser>();
 
-                // On a Chinese UI the first column is used as the name, otherwise the second. The
-                // UI culture name must have at least two characters.
-                bool iscn = CultureInfo.CurrentUICulture.Name.Substring(0, 2) == "zh";
+                // On a Chinese UI the first column is used as the name, otherwise the second.
+                bool iscn = CultureInfo.CurrentUICulture.Name.StartsWith("zh");
                 Encoding coding = System.Text.Encoding.ASCII;
                 try
                 {
@@ -919,7 +918,7 @@ namespace QUADATIA.CoordLib
             {
                 List<string> countries = new List<string>();
 
-                bool iscn = CultureInfo.CurrentUICulture.Name.Substring(0, 2) == "zh";
+                bool iscn = CultureInfo.CurrentUICulture.Name.StartsWith("zh");
                 Encoding coding = System.Text.Encoding.ASCII;
                 try
                 {

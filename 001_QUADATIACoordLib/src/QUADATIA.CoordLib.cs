@@ -268,10 +268,10 @@ namespace QUADATIA.CoordLib
             double dblrndDX = LcgRandom.NextInt(10000000);
             double dblrndDY = LcgRandom.NextInt(10000000);
             double dblrndDZ = LcgRandom.NextInt(10000000);
-            double dblrndWX = LcgRandom.NextInt(100);
-            double dblrndWY = LcgRandom.NextInt(100);
-            double dblrndWZ = LcgRandom.NextInt(100);
-            double dblrndK = LcgRandom.NextInt(100);
+            double dblrndWX = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndWY = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndWZ = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndK = System.Math.Max(1, LcgRandom.NextInt(100));
 
             this.TranslationX += dblrndDX;
             this.TranslationY += dblrndDY;
@@ -291,10 +291,10 @@ namespace QUADATIA.CoordLib
             double dblrndDX = LcgRandom.NextInt(10000000);
             double dblrndDY = LcgRandom.NextInt(10000000);
             double dblrndDZ = LcgRandom.NextInt(10000000);
-            double dblrndWX = LcgRandom.NextInt(100);
-            double dblrndWY = LcgRandom.NextInt(100);
-            double dblrndWZ = LcgRandom.NextInt(100);
-            double dblrndK = LcgRandom.NextInt(100);
+            double dblrndWX = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndWY = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndWZ = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndK = System.Math.Max(1, LcgRandom.NextInt(100));
 
             // Each step inverts its Encrypt counterpart: subtracting undoes the translation
             // offsets, multiplying undoes the divisions of the rotations and scale.
@@ -603,11 +603,11 @@ namespace QUADATIA.CoordLib
             // draws in this order.
             LcgRandom.Seed = pwd + 6.0;
             double dblrndA = LcgRandom.NextInt(10000000);
-            double dblrndB = LcgRandom.NextInt(100);
-            double dblrndC = LcgRandom.NextInt(100);
-            double dblrndD = LcgRandom.NextInt(100);
-            double dblrndE = LcgRandom.NextInt(100);
-            double dblrndF = LcgRandom.NextInt(100);
+            double dblrndB = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndC = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndD = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndE = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndF = System.Math.Max(1, LcgRandom.NextInt(100));
 
             this.Offset += dblrndA;
             this.Factor1 /= dblrndB;
@@ -622,11 +622,11 @@ namespace QUADATIA.CoordLib
             // their plain values.
             LcgRandom.Seed = pwd + 6.0;
             double dblrndA = LcgRandom.NextInt(10000000);
-            double dblrndB = LcgRandom.NextInt(100);
-            double dblrndC = LcgRandom.NextInt(100);
-            double dblrndD = LcgRandom.NextInt(100);
-            double dblrndE = LcgRandom.NextInt(100);
-            double dblrndF = LcgRandom.NextInt(100);
+            double dblrndB = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndC = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndD = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndE = System.Math.Max(1, LcgRandom.NextInt(100));
+            double dblrndF = System.Math.Max(1, LcgRandom.NextInt(100));
 
             this.Offset -= dblrndA;
             this.Factor1 *= dblrndB;
