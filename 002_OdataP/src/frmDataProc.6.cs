@@ -820,7 +820,7 @@ namespace OdataP
 				bool flag = false;
 				// If the datum file is missing or cannot be read, defaults are used so the dialog
 				// still opens.
-				if (File.Exists(Application.StartupPath + "\\CoordSet\\" + SPar.coordsys + ".dam"))
+				if (File.Exists(frmCoordSysSet.datumSet1.ProjPath + "\\" + SPar.coordsys + ".dam"))
 				{
                     m_DatumPar = DatumReader.ReadProjectDatumPar(frmCoordSysSet.datumSet1.GeoPath, frmCoordSysSet.datumSet1.ProjPath, SPar.coordsys, ref flag);
 				}

@@ -104,116 +104,116 @@ namespace QUADATIA.CoordSetCE
 
             this.label1.Location = new System.Drawing.Point(3, 6);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(130, 18);
+            this.label1.Size = new System.Drawing.Size(150, 18);
             this.label1.Text = "Datum name";
 
-            this.tbName.Location = new System.Drawing.Point(136, 3);
+            this.tbName.Location = new System.Drawing.Point(156, 3);
             this.tbName.Name = "tbName";
-            this.tbName.Size = new System.Drawing.Size(190, 23);
+            this.tbName.Size = new System.Drawing.Size(176, 23);
             this.tbName.TabIndex = 1;
 
             this.label2.Location = new System.Drawing.Point(3, 30);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(130, 18);
+            this.label2.Size = new System.Drawing.Size(150, 18);
             this.label2.Text = "Source ellipsoid";
 
             this.cbSouceEllips.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbSouceEllips.Location = new System.Drawing.Point(136, 27);
+            this.cbSouceEllips.Location = new System.Drawing.Point(156, 27);
             this.cbSouceEllips.Name = "cbSouceEllips";
-            this.cbSouceEllips.Size = new System.Drawing.Size(190, 23);
+            this.cbSouceEllips.Size = new System.Drawing.Size(176, 23);
             this.cbSouceEllips.TabIndex = 2;
 
             this.label3.Location = new System.Drawing.Point(3, 54);
             this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(130, 18);
+            this.label3.Size = new System.Drawing.Size(150, 18);
             this.label3.Text = "Local ellipsoid";
 
             this.cbLocalEllips.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbLocalEllips.Location = new System.Drawing.Point(136, 51);
+            this.cbLocalEllips.Location = new System.Drawing.Point(156, 51);
             this.cbLocalEllips.Name = "cbLocalEllips";
-            this.cbLocalEllips.Size = new System.Drawing.Size(190, 23);
+            this.cbLocalEllips.Size = new System.Drawing.Size(176, 23);
             this.cbLocalEllips.TabIndex = 3;
 
             this.label4.Location = new System.Drawing.Point(3, 78);
             this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(130, 18);
+            this.label4.Size = new System.Drawing.Size(150, 18);
             this.label4.Text = "Projection";
 
             this.cbProjModel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbProjModel.Location = new System.Drawing.Point(136, 75);
+            this.cbProjModel.Location = new System.Drawing.Point(156, 75);
             this.cbProjModel.Name = "cbProjModel";
-            this.cbProjModel.Size = new System.Drawing.Size(190, 23);
+            this.cbProjModel.Size = new System.Drawing.Size(176, 23);
             this.cbProjModel.TabIndex = 4;
 
             this.label5.Location = new System.Drawing.Point(3, 102);
             this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(130, 18);
+            this.label5.Size = new System.Drawing.Size(150, 18);
             this.label5.Text = "Central meridian(d:m:s)";
 
-            this.tbLo.Location = new System.Drawing.Point(136, 99);
+            this.tbLo.Location = new System.Drawing.Point(156, 99);
             this.tbLo.Name = "tbLo";
-            this.tbLo.Size = new System.Drawing.Size(190, 23);
+            this.tbLo.Size = new System.Drawing.Size(176, 23);
             this.tbLo.TabIndex = 5;
 
             this.label6.Location = new System.Drawing.Point(3, 126);
             this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(130, 18);
+            this.label6.Size = new System.Drawing.Size(150, 18);
             this.label6.Text = "Origin latitude(d:m:s)";
 
-            this.tbBo.Location = new System.Drawing.Point(136, 123);
+            this.tbBo.Location = new System.Drawing.Point(156, 123);
             this.tbBo.Name = "tbBo";
-            this.tbBo.Size = new System.Drawing.Size(190, 23);
+            this.tbBo.Size = new System.Drawing.Size(176, 23);
             this.tbBo.TabIndex = 6;
 
             this.label7.Location = new System.Drawing.Point(3, 150);
             this.label7.Name = "label7";
-            this.label7.Size = new System.Drawing.Size(130, 18);
+            this.label7.Size = new System.Drawing.Size(150, 18);
             this.label7.Text = "False northing(m)";
 
-            this.tbNF.Location = new System.Drawing.Point(136, 147);
+            this.tbNF.Location = new System.Drawing.Point(156, 147);
             this.tbNF.Name = "tbNF";
-            this.tbNF.Size = new System.Drawing.Size(190, 23);
+            this.tbNF.Size = new System.Drawing.Size(176, 23);
             this.tbNF.TabIndex = 7;
 
             this.label8.Location = new System.Drawing.Point(3, 174);
             this.label8.Name = "label8";
-            this.label8.Size = new System.Drawing.Size(130, 18);
+            this.label8.Size = new System.Drawing.Size(150, 18);
             this.label8.Text = "False easting(m)";
 
-            this.tbEF.Location = new System.Drawing.Point(136, 171);
+            this.tbEF.Location = new System.Drawing.Point(156, 171);
             this.tbEF.Name = "tbEF";
-            this.tbEF.Size = new System.Drawing.Size(190, 23);
+            this.tbEF.Size = new System.Drawing.Size(176, 23);
             this.tbEF.TabIndex = 8;
 
             this.label9.Location = new System.Drawing.Point(3, 198);
             this.label9.Name = "label9";
-            this.label9.Size = new System.Drawing.Size(130, 18);
+            this.label9.Size = new System.Drawing.Size(150, 18);
             this.label9.Text = "Scale factor";
 
-            this.tbKo.Location = new System.Drawing.Point(136, 195);
+            this.tbKo.Location = new System.Drawing.Point(156, 195);
             this.tbKo.Name = "tbKo";
-            this.tbKo.Size = new System.Drawing.Size(190, 23);
+            this.tbKo.Size = new System.Drawing.Size(176, 23);
             this.tbKo.TabIndex = 9;
 
             this.label10.Location = new System.Drawing.Point(3, 222);
             this.label10.Name = "label10";
-            this.label10.Size = new System.Drawing.Size(130, 18);
+            this.label10.Size = new System.Drawing.Size(150, 18);
             this.label10.Text = "Projection height(m)";
 
-            this.tbPH.Location = new System.Drawing.Point(136, 219);
+            this.tbPH.Location = new System.Drawing.Point(156, 219);
             this.tbPH.Name = "tbPH";
-            this.tbPH.Size = new System.Drawing.Size(190, 23);
+            this.tbPH.Size = new System.Drawing.Size(176, 23);
             this.tbPH.TabIndex = 10;
 
             this.label11.Location = new System.Drawing.Point(3, 246);
             this.label11.Name = "label11";
-            this.label11.Size = new System.Drawing.Size(130, 18);
+            this.label11.Size = new System.Drawing.Size(150, 18);
             this.label11.Text = "Datum transform";
 
             this.cbConvertModel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbConvertModel.Location = new System.Drawing.Point(136, 243);
+            this.cbConvertModel.Location = new System.Drawing.Point(156, 243);
             this.cbConvertModel.Name = "cbConvertModel";
-            this.cbConvertModel.Size = new System.Drawing.Size(190, 23);
+            this.cbConvertModel.Size = new System.Drawing.Size(176, 23);
             this.cbConvertModel.TabIndex = 11;
             this.cbConvertModel.SelectedIndexChanged += new System.EventHandler(this.cbConvertModel_SelectedIndexChanged);
 
