@@ -129,7 +129,7 @@ namespace Tests
             using (var f = new OdataPForm())
             {
                 string dat = f.PathOf("line1.dat");
-                File.WriteAllLines(dat, new[] { "Survey01,2020-03-15,L01,3380000,38500000,*,*,*,*",
+                File.WriteAllLines(dat, new[] { "Survey01,2020-03-15,L01,3380000,38500000,NewVersion1.0,*,*,*",
                     "P001,10:00:01,30:30:10.1234,117:20:30.5678,1.2,9,1.250,0.000,2.000",
                     "P002,10:00:02,30:30:10.5234,117:20:31.0678,1.3,9,1.260,0.000,2.000",
                     "P003,10:00:03,30:30:10.9234,117:20:31.5678,1.1,10,1.270,5.100,2.000" });
@@ -158,7 +158,7 @@ namespace Tests
                 object[] save = { grid, read[2] };
                 f.Call("ReadDgrdDat2Arr", save);
                 f.Call("SaveDatEdited", f.PathOf("line1b.dat"), read[1], save[1]);
-                Assert.Equal(new[] { "Survey01,2020-03-15,L01,3380000,38500000,*,*,*,*",
+                Assert.Equal(new[] { "Survey01,2020-03-15,L01,3380000,38500000,NewVersion1.0,*,*,*",
                     "P001,10:00:01,30:30:10.1234,117:20:30.5678,1.2,9,1.250,0.000,2.000",
                     "P001A,10:00:01,30:30:10.3234,117:20:30.8178,1.2,9,1.255,0.000,2.000" }, File.ReadAllLines(f.PathOf("line1b.dat")));
             }

@@ -414,7 +414,9 @@ namespace OdataP
                         myDatHead.DatLineName = header[2];
                         myDatHead.XMapWestSouth = header[3];
                         myDatHead.YMapWestSouth = header[4];
-                        myDatHead.DatHeadLast = "*,*,*,*";
+                        // The fields after the map corner are kept as read, so a saved file keeps
+                        // its NewVersion1.0 marker.
+                        myDatHead.DatHeadLast = header.Length > 5 ? string.Join(",", header, 5, header.Length - 5) : "*,*,*,*";
                         // Any header containing "NewVersion1.0" is marked version 1.0. All others
                         // are 0.0.
                         if (LineData.IndexOf("NewVersion1.0")>=0)
