@@ -2122,18 +2122,21 @@ namespace OdataP
             resources.ApplyResources(this.chkMulSoundCorr, "chkMulSoundCorr");
             this.chkMulSoundCorr.Name = "chkMulSoundCorr";
             this.chkMulSoundCorr.UseVisualStyleBackColor = true;
+            this.chkMulSoundCorr.Click += new System.EventHandler(this.chkMulSoundCorr_Click);
             // 
             // chkMulSpdCorr
             // 
             resources.ApplyResources(this.chkMulSpdCorr, "chkMulSpdCorr");
             this.chkMulSpdCorr.Name = "chkMulSpdCorr";
             this.chkMulSpdCorr.UseVisualStyleBackColor = true;
+            this.chkMulSpdCorr.Click += new System.EventHandler(this.chkMulSpdCorr_Click);
             // 
             // chkMulSysCorr
             // 
             resources.ApplyResources(this.chkMulSysCorr, "chkMulSysCorr");
             this.chkMulSysCorr.Name = "chkMulSysCorr";
             this.chkMulSysCorr.UseVisualStyleBackColor = true;
+            this.chkMulSysCorr.Click += new System.EventHandler(this.chkMulSysCorr_Click);
             // 
             // lstMulCorrResult
             // 

@@ -97,9 +97,6 @@ namespace OdataP {
                 }
                 double d1 = 0;
                 double d2 = 0;
-                // BLorXY is forced to 1 here, so only the plane-coordinate branch below is ever
-                // used.
-                BLorXY = 1;
                 if (BLorXY == 2) {
                     // Geodetic branch: latitude in milliseconds of arc is turned into radians,
                     // then radii of curvature are taken from the ellipsoid values above.
@@ -335,8 +332,9 @@ namespace OdataP {
                     // resizes them for every station, and icxMax is the row limit for all of them.
                     if (icxMax <= i) {
                         icxMax += 200;
-                        m_UT.ArrayResize(hcx, cxxNoMax + 1, icxMax, ref hcx);
-                        m_UT.ArrayResize(tcx, cxxNoMax + 1, icxMax, ref tcx);
+                        // Never fewer rows than now: ArrayResize copies nothing into a smaller array.
+                        m_UT.ArrayResize(hcx, Math.Max(cxxNoMax + 1, hcx.GetLength(0)), icxMax, ref hcx);
+                        m_UT.ArrayResize(tcx, Math.Max(cxxNoMax + 1, tcx.GetLength(0)), icxMax, ref tcx);
                     }
 
                     strLine = sr.ReadLine();

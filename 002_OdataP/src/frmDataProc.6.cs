@@ -25,6 +25,10 @@ namespace OdataP
 			double num2 = 0.0;
 			double x = 0.0;
 			double y = 0.0;
+			// Station files are read afresh on each run, so a station file picked or edited since the
+			// last run is the one used.
+			cxRead = new bool[cxRead.Length];
+			icxMax = 0; hcx = new float[9, 9]; tcx = new double[9, 9];
 
 			// A single-station tide setup needs its correction file path before anything is
 			// written; this check runs even when tide correction is off.

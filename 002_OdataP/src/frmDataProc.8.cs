@@ -351,6 +351,9 @@ namespace OdataP
             // project root.
             string httOut = m_ProjPathRoot + Path.GetFileNameWithoutExtension(inSsFile) + ".htt";
             bool blnConvert = SStoHtt(inSsFile, httOut);
+            // The single-station setup took over region 1 and station 1: the regions and stations
+            // are read back from the project for the next run.
+            if (radSingleStat.Checked) LoadTideIndex(false);
             if (blnConvert == false)
             {
                 MessageBox.Show(DataProcessEnCHs.strwMsgLoseToConvertToHtt);
