@@ -32,7 +32,7 @@ namespace QUADATIA.CoordLib
             double X84, Y84, Z84;
             X84 = 0; Y84 = 0; Z84 = 0;
             // -1 means no simple height correction was made. Once set, it replaces H after the
-            // datum transform, and a corrected height of exactly -1.0 is treated as unset.
+            // datum transform in mode 0, and a corrected height of exactly -1.0 is treated as unset.
             double dFixH = -1;
 
             double saveX = x;

@@ -328,6 +328,7 @@ namespace QUADATIA.CoordLib
                 if (iRet == -1)
                 {
                     succeed = false;
+                    sr.Close();
                     return null;
                 }
                 sr.Close();
