@@ -1548,24 +1548,28 @@ namespace OdataP
             resources.ApplyResources(this.mnuItemSsHandle, "mnuItemSsHandle");
             this.mnuItemSsHandle.CheckOnClick = true;
             this.mnuItemSsHandle.Name = "mnuItemSsHandle";
+            this.mnuItemSsHandle.Click += new System.EventHandler(this.mnuItemSsHandle_Click);
             // 
             // mnuItemSsAuto
             // 
             resources.ApplyResources(this.mnuItemSsAuto, "mnuItemSsAuto");
             this.mnuItemSsAuto.CheckOnClick = true;
             this.mnuItemSsAuto.Name = "mnuItemSsAuto";
+            this.mnuItemSsAuto.Click += new System.EventHandler(this.mnuItemSsAuto_Click);
             // 
             // mnuItemHhandle
             // 
             resources.ApplyResources(this.mnuItemHhandle, "mnuItemHhandle");
             this.mnuItemHhandle.CheckOnClick = true;
             this.mnuItemHhandle.Name = "mnuItemHhandle";
+            this.mnuItemHhandle.Click += new System.EventHandler(this.mnuItemHhandle_Click);
             // 
             // mnuItemHauto
             // 
             resources.ApplyResources(this.mnuItemHauto, "mnuItemHauto");
             this.mnuItemHauto.CheckOnClick = true;
             this.mnuItemHauto.Name = "mnuItemHauto";
+            this.mnuItemHauto.Click += new System.EventHandler(this.mnuItemHauto_Click);
             // 
             // picVscroll
             // 
@@ -1870,11 +1874,13 @@ namespace OdataP
             // 
             resources.ApplyResources(this.txtWaveSplitTime, "txtWaveSplitTime");
             this.txtWaveSplitTime.Name = "txtWaveSplitTime";
+            this.txtWaveSplitTime.Click += new System.EventHandler(this.txtWaveSplitTime_Click);
             // 
             // txtWaveNewDay
             // 
             resources.ApplyResources(this.txtWaveNewDay, "txtWaveNewDay");
             this.txtWaveNewDay.Name = "txtWaveNewDay";
+            this.txtWaveNewDay.Click += new System.EventHandler(this.txtWaveNewDay_Click);
             // 
             // label6
             // 

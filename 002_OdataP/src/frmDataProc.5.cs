@@ -448,10 +448,10 @@ namespace OdataP {
                 int j = 0;
                 while (LineOld != null) {
                     arr2 = LineOld.Split(new char[] { ':' });
-                    // Each region starts with a header whose text before the colon, minus its last
-                    // character, must match strwTideRegionNum. After it comes one line "m,a,b,c,n"
+                    // Each region starts with a header whose text before the colon, less its region
+                    // number, must match strwTideRegionNum. After it comes one line "m,a,b,c,n"
                     // and then n+1 vertex lines. Any other header stops reading.
-                    if (arr2[0].Substring(0, arr2[0].Length - 1) == DataProcessEnCHs.strwTideRegionNum) {
+                    if (arr2[0].TrimEnd("0123456789".ToCharArray()) == DataProcessEnCHs.strwTideRegionNum) {
                         j += 1;
                         LineOld = sr.ReadLine();
                         arr = LineOld.Split(new char[] { ',' });

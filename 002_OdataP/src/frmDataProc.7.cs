@@ -878,7 +878,7 @@ namespace OdataP
                     lblSsSelFromPath.Text = DataProcessEnCHs.strwPath03 + path;
                     lblProjFilePath.Text = DataProcessEnCHs.strwPath03 + path;
                     g_fltSsSelInterval = System.Convert.ToSingle(txtDSelInterval.Text);
-                    SelectSsByDistance(1);
+                    SelectSsByDistance(0);
                     lstSsFilesForCorr.Items.Clear();
                     lstSsFilesForCorr.Items.Add(System.IO.Path.GetFileName(path));
                     picDataSelect.Invalidate(); picHscroll.Invalidate(); picVscroll.Invalidate();
