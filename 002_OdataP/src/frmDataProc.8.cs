@@ -257,6 +257,10 @@ namespace OdataP
                         ab[i].b = 1;
                         ab[i].c = 1;
                     }
+                    // Links to later stations move up with their rows.
+                    if (ab[i].a > drItem.Index + 1) ab[i].a--;
+                    if (ab[i].b > drItem.Index + 1) ab[i].b--;
+                    if (ab[i].c > drItem.Index + 1) ab[i].c--;
                 }
                 // Rows are removed while looping over SelectedRows, so later rows move up. The ab
                 // links are tested against the index as it stands at that moment.
