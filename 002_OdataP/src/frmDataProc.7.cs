@@ -868,8 +868,9 @@ namespace OdataP
                     }
 
                     // One-element arrays mark "no fit yet". The paint checks and chkAutoMnlUsed
-                    // test for this.
+                    // test for this, so a tick left from the last file's fit is cleared.
                     hh_fit = new float[1]; SsS_fit = new float[1, 1];
+                    chkAutoMnlUsed.Checked = false;
 
                     // The vertical scroll range reaches 10 beyond the deepest value read.
                     VscrollPic.Maximum = System.Convert.ToInt32(depthMax) + 10;
