@@ -171,6 +171,21 @@ namespace Tests
         }
 
         [Fact]
+        public void DistanceOnAGeodeticTrackUsesTheRadiusOfEachDirection()
+        {
+            using (var f = new OdataPForm())
+            {
+                // 150 m a ping due east at 39°N on the method's ellipsoid, B and L in thousandths of a second.
+                double b = 39 * Math.PI / 180, n = 6378245 / Math.Sqrt(1 - 0.00669342 * Math.Pow(Math.Sin(b), 2));
+                double step = 150 / (n * Math.Cos(b)) * 180 / Math.PI * 3600000;
+                f.Get<TextBox>("txtDSelInterval").Text = "400";
+                Open(f, "lineBL.ss", new[] { "V6.0 CH1POS2H1SD1" }.Concat(Enumerable.Range(0, 10).Select(i => string.Format(
+                    "N{0}D03-15-2020T10:00:{0:00}X140400000.000Y{1:F3}S6.00E0H1.20", i + 1, 421200000 + i * step))).ToArray());
+                Assert.Equal(new[] { 0, 1, 4, 7, 9 }, Kept(f));
+            }
+        }
+
+        [Fact]
         public void FilterSmoothsAndPointsAreDraggedInTheModeChosenOnTheMenu()
         {
             using (var f = new OdataPForm())

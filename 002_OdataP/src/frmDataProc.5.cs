@@ -99,13 +99,14 @@ namespace OdataP {
                 double d2 = 0;
                 if (BLorXY == 2) {
                     // Geodetic branch: latitude in milliseconds of arc is turned into radians,
-                    // then radii of curvature are taken from the ellipsoid values above.
+                    // then radii of curvature are taken from the ellipsoid values above: the
+                    // meridian radius M north-south, the parallel's radius N·cos B east-west.
                     double l = SsB[i, IRow] / 3600000 / 180 * Math.PI;
                     double w = Math.Sqrt(1 - eccSq * (Math.Sin(l) * Math.Sin(l)));
                     double M = semiMajor * (1 - eccSq) / w / w / w;
                     double N = semiMajor / w;
-                    d1 = Math.Abs(SsB[i, IRow] - SsB[i, IRow - 1]) / 3600000 / 180 * Math.PI * N;
-                    d2 = Math.Abs(SsL[i, IRow] - SsL[i, IRow - 1]) / 3600000 / 180 * Math.PI * M;
+                    d1 = Math.Abs(SsB[i, IRow] - SsB[i, IRow - 1]) / 3600000 / 180 * Math.PI * M;
+                    d2 = Math.Abs(SsL[i, IRow] - SsL[i, IRow - 1]) / 3600000 / 180 * Math.PI * N * Math.Cos(l);
                 } else {
                     d1 = Math.Abs(SsB[i, IRow] - SsB[i, IRow - 1]);
                     d2 = Math.Abs(SsL[i, IRow] - SsL[i, IRow - 1]);
