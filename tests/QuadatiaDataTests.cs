@@ -13,6 +13,7 @@ public class QuadatiaDataTests
     [InlineData(Dms.StringType.DD_MM_SS, true, true)]
     [InlineData(Dms.StringType.DD_MM_SS, false, true)]
     [InlineData(Dms.StringType.DDMM_MM, false, false)]
+    [InlineData(Dms.StringType.DDMM_MM, true, true)]
     [InlineData(Dms.StringType.Radian, false, true)]
     public void DmsTextRoundTrips(Dms.StringType type, bool mask, bool isLat)
     {
@@ -36,6 +37,21 @@ public class QuadatiaDataTests
         double back = 0;
         Dms.TryParse(Dms.ToString(Angle, type, false, true), type, ref back);
         Assert.InRange(back - Angle, -1e-8, 1e-8);
+    }
+
+    [Fact]
+    public void AngleTypeTextReadsBack()
+    {
+        // A whole degree, a value whose seconds are nearly 0, its negative,
+        // and 39°30'15.123"; DpM keeps hundredths of a minute.
+        foreach (double deg in new[] { 40, 39.5, -39.5, Angle * 180 / Math.PI })
+            foreach (var (type, tol) in new[] { (AngleType.Degree, Tol), (AngleType.DpMS, Tol), (AngleType.DDMM, Tol), (AngleType.DpM, 1.5e-6) })
+            {
+                double rad = deg * Math.PI / 180, back = 0;
+                string text = Dms.ToString(rad, type, false, true);
+                Dms.TryParse(text, type, ref back);
+                Assert.True(Math.Abs(Math.Abs(back) - Math.Abs(rad)) < tol, type + " " + deg + ": " + text);
+            }
     }
 
     [Fact]

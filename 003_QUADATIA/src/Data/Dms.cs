@@ -275,9 +275,9 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.DDMM_MM:
-                        // Degrees are padded to three digits and followed by decimal minutes. For
-                        // example, 116° 30′ 30″ becomes "11630.5000000".
-                        str = $"{(int)Math.Abs(tempDms.d):d3}{Math.Abs(tempDms.m) + (Math.Abs(tempDms.s)/60):F7}";
+                        // Degrees are padded to three digits (two for a latitude) and followed by
+                        // decimal minutes. For example, 116° 30′ 30″ becomes "11630.5000000".
+                        str = $"{((int)Math.Abs(tempDms.d)).ToString(isLat ? "d2" : "d3")}{Math.Abs(tempDms.m) + (Math.Abs(tempDms.s)/60):F7}";
                         break;
 
                     case StringType.DD_MMSS:
@@ -346,14 +346,15 @@ namespace QUADATIA.Data
                         break;
 
                     case AngleType.DpM:
-                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}{(int)((Math.Abs(tempDms.s)) * 1e+7 / 60)}";
+                        // Minutes ×100 in four digits, as TryParse reads them: 39° 30.5′ gives "39.3050".
+                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Round((Math.Abs(tempDms.m) + (Math.Abs(tempDms.s) / 60)) * 100):d4}";
                         break;
 
                     case AngleType.DpMS:
                         // Builds two-digit seconds followed by their decimals, then keeps 7
                         // characters. For example, 15.123″ gives "15123…", so 39° 30′ 15.123″
                         // prints as "39.3015123…".
-                        string source = tempDms.s.ToString();
+                        string source = Math.Abs(tempDms.s).ToString("F5");
                         string[] strArray1 = source.Split(new char[] { '.' });
                         strArray1[0] = strArray1[0].PadLeft(2, '0');
                         string str2 = $"{strArray1[0]}{strArray1[1]}";
@@ -368,10 +369,9 @@ namespace QUADATIA.Data
 
                     case AngleType.Degree:
                         {
-                            string text1 = ((tempDms.radianValue * 180.0) / 3.1415926535897931).ToString();
+                            string text1 = ((tempDms.radianValue * 180.0) / 3.1415926535897931).ToString("F10");
                             string[] strArray = text1.Split(new char[] { '.' });
-                            // Keeps 9 decimal places by cutting the text, with no rounding. A
-                            // whole-degree value has no '.', which throws and gives "".
+                            // Keeps 9 of the 10 decimal places by cutting the text.
                             strArray[1] = strArray[1].Substring(0, 9);
                             str = strArray[0] + ("." + strArray[1]);
                             break;
@@ -431,7 +431,7 @@ namespace QUADATIA.Data
                 case AngleType.DDMM:
                     strArray = src.Split(new char[] { ':' });
                     num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]);
+                    num2 = double.Parse(strArray[1]) + (double.Parse(strArray[2]) / 1e+7);
                     radian = ((num + (num2 / 60.0)) * 3.1415926535897931) / 180.0;
                     break;
 
