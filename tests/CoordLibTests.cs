@@ -129,18 +129,22 @@ public class CoordLibTests
     }
 
     [Theory]
-    // Gauss 6-degree zone 20 on Krasovsky, 31N 118E: hand-computed with the Krueger n-series.
+    // Gauss 6-degree zone 20 on Krasovsky, 31N 118E and 120E (the zone edge): hand-computed with the Krueger n-series.
     [InlineData(Coord.ProjectionEnum.Guass6, 6378245, 298.3, 0, 117, 0, 0, 1, 0, 500000, 31, 118, 3431464.569, 20595508.161, 3)]
+    [InlineData(Coord.ProjectionEnum.Guass6, 6378245, 298.3, 0, 117, 0, 0, 1, 0, 500000, 31, 120, 3434901.622, 20786579.527, 3)]
     // UTM (k0 0.9996) on Clarke 1866, 40.5N 73.5W, meridian 75W: Snyder, Map Projections (1987), p. 61.
     [InlineData(Coord.ProjectionEnum.UTM, 6378206.4, 294.9786982, 0, -75, 0, 0, 0.9996, 0, 0, 40.5, -73.5, 4484124.4, 127106.5, 1)]
     // EPSG guidance note 7-2 examples: Jamaica National Grid (Lambert 1SP), Texas South Central in US feet
-    // (Lambert 2SP), RSO Borneo (Hotine oblique Mercator, variant A).
+    // (Lambert 2SP), RSO Borneo (Hotine oblique Mercator, variants A and B), Makassar / NEIEZ (Mercator, 3S).
     [InlineData(Coord.ProjectionEnum.Lambert_1CCP, 6378206.4, 294.9786982, 18, -77, 0, 0, 1, 150000, 250000,
         17 + 55 / 60.0 + 55.80 / 3600, -(76 + 56 / 60.0 + 37.26 / 3600), 142493.51, 255966.58, 2)]
     [InlineData(Coord.ProjectionEnum.Lambert_2CCP, 6378206.4, 294.9786982, 27 + 50 / 60.0, -99, 28 + 23 / 60.0, 30 + 17 / 60.0, 1, 0, 609601.2192,
         28.5, -96, 77650.94, 903277.80, 2)]
     [InlineData(Coord.ProjectionEnum.Mecator_Hotine_Oblique, 6377298.556, 300.8017, 4, 115, 53 + 18 / 60.0 + 56.9537 / 3600, 53 + 7 / 60.0 + 48.3685 / 3600, 0.99984, 0, 0,
         5 + 23 / 60.0 + 14.1129 / 3600, 115 + 48 / 60.0 + 19.8196 / 3600, 596562.78, 679245.73, 2)]
+    [InlineData(Coord.ProjectionEnum.Mecator_Oblique, 6377298.556, 300.8017, 4, 115, 53 + 18 / 60.0 + 56.9537 / 3600, 53 + 7 / 60.0 + 48.3685 / 3600, 0.99984, 442857.65, 590476.87,
+        5 + 23 / 60.0 + 14.1129 / 3600, 115 + 48 / 60.0 + 19.8196 / 3600, 596562.78, 679245.73, 2)]
+    [InlineData(Coord.ProjectionEnum.Mecator, 6377397.155, 299.15281, 0, 110, 0, 0, 0.997, 900000, 3900000, -3, 120, 569150.82, 5009726.58, 2)]
     // The others there and back only.
     [InlineData(Coord.ProjectionEnum.Guas3, 6378245, 298.3, 0, 117, 0, 0, 1, 0, 500000, 31.2, 117.6, double.NaN, 0, 0)]
     [InlineData(Coord.ProjectionEnum.Guass_Userdefine, 6378245, 298.3, 0, 117.5, 0, 0, 1, 0, 500000, 31.2, 117.6, double.NaN, 0, 0)]
@@ -167,6 +171,7 @@ public class CoordLibTests
             Assert.Equal(north, x, digits);
             Assert.Equal(east, y, digits);
         }
+        pp.Add = 0; // a 6-degree datum whose zone is not set yet
         Coord.XyhToBlh(p, t, x, y, h, ref B, ref L, ref H);
         Near(lat * D, B, 1e-9);
         Near(lon * D, L, 1e-9);
@@ -182,23 +187,27 @@ public class CoordLibTests
     [InlineData(3, 0, 0, 0, 0, 0)]
     [InlineData(4, 0, 0, 0, 1, 0)]
     [InlineData(0, 0, 0, 0, 1, 0)]
-    // PaneModel: four-parameter (alone, on the source plane with Bursa and a height fix in mode 0, after
-    // Bursa in mode 1), TGO, XY grid, free, polynomial fit
+    // PaneModel: four-parameter (alone, on the source plane with Bursa in mode 0 with and without a height
+    // fix, after Bursa in mode 1), TGO, XY grid, free, polynomial fit
     [InlineData(0, 1, 0, 0, 0, 0)]
     [InlineData(1, 1, 1, 1, 0, 0)]
+    [InlineData(1, 1, 0, 0, 0, 0)]
     [InlineData(1, 1, 0, 0, 1, 0)]
     [InlineData(0, 2, 0, 0, 0, 0)]
     [InlineData(0, 3, 0, 0, 0, 0)]
     [InlineData(0, 4, 0, 0, 0, 0)]
     [InlineData(0, 5, 0, 0, 0, 0)]
-    // Height: fix constant / plane / curve, constant after Bursa in mode 1, TGO, grid, free
+    // Height: fix constant / plane / curve, plane after Bursa in mode 0, constant after Bursa in mode 1,
+    // TGO, grid, free (alone, after Bursa)
     [InlineData(0, 0, 1, 1, 0, 0)]
     [InlineData(0, 0, 1, 2, 0, 0)]
     [InlineData(0, 0, 1, 3, 0, 0)]
+    [InlineData(1, 0, 1, 2, 0, 0)]
     [InlineData(1, 0, 1, 1, 1, 0)]
     [InlineData(0, 0, 2, 0, 0, 0)]
     [InlineData(0, 0, 3, 0, 0, 0)]
     [InlineData(0, 0, 4, 0, 0, 0)]
+    [InlineData(1, 0, 4, 0, 0, 0)]
     // the second XY grid
     [InlineData(0, 0, 0, 0, 0, 0, true)]
     public void ModelsThereAndBack(int cm, int pane, int hm, int hfix, int mode, int helm, bool grid2 = false)
@@ -218,9 +227,7 @@ public class CoordLibTests
         if (cm + pane + hm + mode > 0 || grid2)
             Assert.True(Math.Abs(x - x0) + Math.Abs(y - y0) + Math.Abs(h - h0) > 0.01, "the model changes nothing");
 
-        // XyhToBlh takes the free height model (and, in mode 0 under a datum, the height fix) at the
-        // caller's B, L: here a guess some metres off.
-        double B = B0 + 1e-6, L = L0 - 1e-6, H = 0;
+        double B = 0, L = 0, H = 0; // as the README passes them
         Coord.XyhToBlh(p, t, x, y, h, ref B, ref L, ref H);
         Near(B0, B, 1e-9);
         Near(L0, L, 1e-9);
@@ -340,14 +347,15 @@ public class CoordLibTests
             known.Factor3 = 1e-9; known.Factor4 = 2e-9; known.Factor5 = -1e-9;
             known.OriginX = xs[7]; known.OriginY = ys[7];
         }
-        var pts = new QUADATIACalusH[8];
+        var pts = new QUADATIACalusH[10]; // two unused entries behind the eight
         for (int i = 0; i < 8; i++)
             pts[i] = new QUADATIACalusH { X = xs[i], Y = ys[i], H = 30 + i, Z = 30 + i + Coord.HFixCalus(model, known, xs[i], ys[i]) };
         var p = new ZHDHFixPar();
         var p2 = new ZHDHFixPar();
         var matrix = new Algorithm.Matrix();
         double rms = 0, sigma = 0;
-        Assert.True(Coord.GetHFixPar((QUADATIACalusH[])pts.Clone(), 8, model, ref p));
+        Assert.True(Coord.GetHFixPar(pts, 8, model, ref p));
+        Array.Resize(ref pts, 8); // the overload below fits the whole array
         Assert.True(Coord.GetHFixPar((QUADATIACalusH[])pts.Clone(), model, ref p2, ref matrix, ref rms, ref sigma));
         foreach (ZHDHFixPar r in new[] { p, p2 })
         {

@@ -24,8 +24,7 @@ public class GridProjectionTests
         var par = new QUADATIAProjPars(false) { Lo = 114 * D, Bc = 30 * D, PH = 800, EF = 500000 };
         double H = 35, x = 0, y = 0, B = 0, L = 0, h = 0;
         Coord.Btox(Coord.ProjectionEnum.Guass_Userdefine, 6378137, 298.257223563, par, 30.4 * D, 114.3 * D, ref H, ref x, ref y, true, true);
-        // The point now stands on the raised ellipsoid: about 800 m lower, unless no method is set.
-        Assert.InRange(H, method == ExpandMethod.unknow ? 35 : 34 - 800, method == ExpandMethod.unknow ? 35 : 36 - 800);
+        Assert.Equal(35, H); // the raised ellipsoid moves x, y only
         Coord.XyToBlh(Coord.ProjectionEnum.Guass_Userdefine, 6378137, 298.257223563, par, x, y, H, ref B, ref L, ref h, true, true);
         Assert.Equal(30.4 * D, B, 9);
         Assert.Equal(114.3 * D, L, 9);

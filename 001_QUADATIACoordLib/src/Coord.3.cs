@@ -31,8 +31,8 @@ namespace QUADATIA.CoordLib
 
             double X84, Y84, Z84;
             X84 = 0; Y84 = 0; Z84 = 0;
-            // -1 means no simple height correction was made. Once set, it replaces H after the
-            // datum transform in mode 0, and a corrected height of exactly -1.0 is treated as unset.
+            // -1 means no simple height correction was made. In mode 0 under a datum the correction
+            // is taken after the datum step, and a height of exactly -1.0 is treated as unset.
             double dFixH = -1;
 
             double saveX = x;
@@ -180,18 +180,6 @@ namespace QUADATIA.CoordLib
                             {
                                 H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, x, y);
                             }
-                            else
-                            {
-                                double hX, hY;
-                                hX = 0.0; hY = 0.0;
-                                // B and L still hold the caller's incoming values, because nothing
-                                // in this branch has set them yet. The correction is therefore
-                                // evaluated at their projection on the source ellipsoid. H written
-                                // here is overwritten on the next line.
-                                Btox((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F,
-                                   datumPar.ProjParams, B, L, ref H, ref hX, ref hY, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
-                                H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, hX, hY);
-                            }
                         }
                         else//不使用高程改正值
                         {
@@ -213,8 +201,13 @@ namespace QUADATIA.CoordLib
 
                     if (datumPar.HeightModel == (int)HeightEnum.MultiQuadraticSurface)
                     {
-                        // Also evaluated at the caller's incoming B, L. This is a separate if, so
-                        // it runs regardless of the simple or eight-parameter branch above.
+                        // Evaluated at the point's own B, L, from x, y on the ellipsoid the step below
+                        // projects on. This is a separate if, so it runs regardless of the simple or
+                        // eight-parameter branch above.
+                        int nEllips = processingmode == 1 || (datumPar.ConvertModel == 1 || datumPar.ConvertModel == 2 || datumPar.ConvertModel == 4) && datumPar.PaneModel != (int)PaneEnum.FourPar ? datumPar.LocalEllips : datumPar.SouceEllips;
+                        double fH = h;
+                        XyToBlh((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[nEllips].A, tempPar.pEllipser[nEllips].F,
+                            datumPar.ProjParams, x, y, h, ref B, ref L, ref fH, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
                         h = h + FreeHFixCalus(datumPar.FreeHFixParams, B, L);
                         H = h;
                     }
@@ -226,17 +219,13 @@ namespace QUADATIA.CoordLib
                         XyToBlh((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.LocalEllips].A, tempPar.pEllipser[datumPar.LocalEllips].F,
                             datumPar.ProjParams, x, y, h, ref B, ref L, ref H, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
                         // The Cartesian step uses h, not H. In mode 0, h is still uncorrected, and
-                        // the corrected height is restored afterwards from dFixH.
+                        // the corrected height is taken afterwards.
                         BlhToXyz(tempPar.pEllipser[datumPar.LocalEllips].A, tempPar.pEllipser[datumPar.LocalEllips].F, B, L, h, ref X84, ref Y84, ref Z84);
                         if (helmertformula == 0)
                             XtoX_Bursa_Simple_False__(datumPar.SevenParams, ref X84, ref Y84, ref Z84);
                         else
                             X2XBursa_Inverse(datumPar.SevenParams, ref X84, ref Y84, ref Z84);
                         XyzToBlh(tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, X84, Y84, Z84, ref B, ref L, ref H);
-                        if (dFixH != -1.0 && processingmode == 0)
-                        {
-                            H = dFixH;
-                        }
                     }
                     else if (datumPar.ConvertModel == 4 && (processingmode == 1 || datumPar.PaneModel != (int)PaneEnum.FourPar))
                     {
@@ -265,6 +254,14 @@ namespace QUADATIA.CoordLib
                             XyToBlh((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F,
                                  datumPar.ProjParams, x, y, h, ref B, ref L, ref shadowH, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
                         }
+                    }
+                    // As BlhToXyh does: the correction at the source projection of the point's own B, L.
+                    if (dFixH != -1.0 && processingmode == 0 && datumPar.ConvertModel != 0)
+                    {
+                        double hX = 0.0, hY = 0.0, hH = h;
+                        Btox((ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F,
+                           datumPar.ProjParams, B, L, ref hH, ref hX, ref hY, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
+                        H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, hX, hY);
                     }
                 }
                 else
@@ -590,9 +587,9 @@ namespace QUADATIA.CoordLib
                             {
                                 // Outside mode 1, the four-parameter step starts from the source
                                 // projection hX, hY, so the x, y produced by the datum branch
-                                // above are discarded.
+                                // above are discarded, and h is the height HH that goes with them.
                                 FourParamXYTransform(datumPar.FourParams, ref hX, ref hY);
-                                x = hX; y = hY;
+                                x = hX; y = hY; h = HH;
                             }
                         }
 

@@ -1,6 +1,7 @@
 namespace QUADATIA.CoordLib
 {
     using System;
+    using System.Linq;
     using SevenParameterTransform;
 
     public partial class Coord
@@ -100,11 +101,11 @@ namespace QUADATIA.CoordLib
                             break;
 
                         case HFixEnum.Pane:
-                            par = FitPlaneModel(pXYZArray, ref num, ref num2, ref matrix);
+                            par = FitPlaneModel(pXYZArray.Take(nUsed).ToArray(), ref num, ref num2, ref matrix);
                             break;
 
                         case HFixEnum.Curve:
-                            par = FitCurveModel(pXYZArray, ref num, ref num2, ref matrix);
+                            par = FitCurveModel(pXYZArray.Take(nUsed).ToArray(), ref num, ref num2, ref matrix);
                             break;
                     }
                     // Factors that this model never assigns keep whatever value par had on entry,

@@ -212,8 +212,8 @@ namespace QUADATIA.CoordLib
 
 					if (par.Add == 0)
 					{
-						par.Add = (int)((par.Lo * 180.0 / Math.PI + 3) / 6.0);
-						par.Lo = par.Add * 6 * Math.PI / 180.0;
+						par.Add = (int)(par.Lo * 180.0 / Math.PI / 6.0) + 1;
+						par.Lo = (par.Add * 6 - 3) * Math.PI / 180.0;
 					}
 					break;
 				}
@@ -390,8 +390,7 @@ namespace QUADATIA.CoordLib
 			dDeltaF = 0;
 
 			// A nonzero projection height replaces the ellipsoid by an adjusted one. The
-			// translation method passes −H0. Because H is passed by ref, the caller's height also
-			// receives the shift.
+			// translation method passes −H0. The shift moves B, L only; the height stays.
 			if (H0 != 0)
 			{
 				switch (expandmethod)
@@ -430,10 +429,8 @@ namespace QUADATIA.CoordLib
 				e2 = (a * a - bb * bb) / (a * a);
 				double ddb = EllipsoidExpand.GetDeltaB(B, L, H);
 				double ddl = EllipsoidExpand.GetDeltaL(B, L, H);
-				double ddh = EllipsoidExpand.GetDeltaH(B, L, H);
 				B = B + ddb;
 				L = L + ddl;
-				H = H + ddh;
         }
         // These decimals equal the fractions in Gauss_BL2xy000, such as 45/64 = 0.703125 and
         // 11025/16384 = 0.67291259765625.
@@ -728,19 +725,18 @@ namespace QUADATIA.CoordLib
 			dq = a / Math.Sqrt(1 - e2 * Math.Pow(Math.Sin(dk), 2));
 			dw = Math.Sqrt(1 + dr);
 
-			m_B = dk - (1.0 / 2.0) * Math.Pow(dw, 2) * dh * Math.Pow(y / dq, 2) + (1.0 / 24.0) * (5 + 3 * Math.Pow(dh, 2) + dr - 9 * Math.Pow(dr, 2)) * Math.Pow(dw, 2) * dh * Math.Pow(y / dq, 4) - (1.0 / 720.0) * (61 + 90 * Math.Pow(dh, 2) + 45 * Math.Pow(dr, 2)) * Math.Pow(dw, 2) * dh * Math.Pow(y / dq, 6);
+			m_B = dk - (1.0 / 2.0) * Math.Pow(dw, 2) * dh * Math.Pow(y / dq, 2) + (1.0 / 24.0) * (5 + 3 * Math.Pow(dh, 2) + dr - 9 * dr * Math.Pow(dh, 2)) * Math.Pow(dw, 2) * dh * Math.Pow(y / dq, 4) - (1.0 / 720.0) * (61 + 90 * Math.Pow(dh, 2) + 45 * Math.Pow(dh, 4)) * Math.Pow(dw, 2) * dh * Math.Pow(y / dq, 6);
 			de = ((1 / Math.Cos(dk)) * y / dq) - (1.0 / 6.0) * (1 + 2 * Math.Pow(dh, 2) + dr) * (1 / Math.Cos(dk)) * Math.Pow(y / dq, 3) + (1.0 / 120.0) * (5 + 28 * Math.Pow(dh, 2) + 24 * Math.Pow(dh, 4) + 6 * dr + 8 * dr * Math.Pow(dh, 2)) * (1 / Math.Cos(dk)) * Math.Pow(y / dq, 5);
 			m_L = de + L0;
-			// The height shift is removed only when H0 is nonzero. Otherwise m_H keeps the value
-			// the caller passed.
+			// The B, L shift is removed only when H0 is nonzero, and m_H is then h (the forward
+			// leaves the height as it is). Otherwise m_H keeps the value the caller passed.
 			if (H0 != 0)
 			{
 				double ddb = EllipsoidExpand.GetDeltaB(m_B, m_L, H0);
 				double ddl = EllipsoidExpand.GetDeltaL(m_B, m_L, H0);
-				double ddh = EllipsoidExpand.GetDeltaH(m_B, m_L, H0);
 				m_B = m_B - ddb;
 				m_L = m_L - ddl;
-				m_H = h - ddh;
+				m_H = h;
 			}
 		}
     }

@@ -55,7 +55,7 @@ namespace QUADATIA.CoordLib
             A = Math.Pow(10, A * Math.Log10(EulerNumber));
 
             // Only BL[0] is read back.
-            FindRoots(r, A, 0, Math.PI / 2, 0.2, 1E-12, BL, 1);
+            FindRoots(r, A, -Math.PI / 2, Math.PI / 2, 0.2, 1E-12, BL, 1);
             m_B = BL[0];
         }
 
@@ -507,9 +507,6 @@ namespace QUADATIA.CoordLib
             m2 = vu * Cos(B2) - vv * Sin(B2);
             x = m2;
             y = m1;
-            // Dividing by Kc cancels the Kc factor already carried in m.
-            x = x / Kc;
-            y = y / Kc;
         }
         #endregion
 
@@ -569,9 +566,6 @@ namespace QUADATIA.CoordLib
             }
 
 
-            // x and y are value parameters, so scaling them by Kc does not reach the caller.
-            x = x * Kc;
-            y = y * Kc;
             Xd = y * Cos(B2) - x * Sin(B2);
             // Undoes the B2 rotation, then adds back the centre offset that the forward method
             // subtracts.
@@ -694,8 +688,7 @@ namespace QUADATIA.CoordLib
             a0 = (-1 * fangup * Cos(Lambada) + QIU * Sin(Lambada)) / LuZuoBiao;
             g = m * Math.Log((1 - a0) / (1 + a0)) / (2 * Bo);
             h2 = m / Bo * Atan((QIU * Cos(Lambada) + fangup * Sin(Lambada)) / Cos(Bo * (L - X1)));
-            // Rotation by B2. Unlike Mecator_Oblique_Btox there is no division by Kc here, so the
-            // Kc factor carried in m stays in x and y.
+            // Rotation by B2. The Kc factor carried in m stays in x and y.
             y = g * Cos(B2) + h2 * Sin(B2);
             x = h2 * Cos(B2) - g * Sin(B2);
         }
