@@ -29,6 +29,34 @@ namespace Tests
             using (var sw = new StreamWriter(path)) d.DataTextOut(sw, null, true);
         }
 
+        /// <summary>Clicks while a timer answers what the click opens: an open-file dialog is given
+        /// path, a message box is closed. Gives the texts of the boxes.</summary>
+        static System.Collections.Generic.List<string> ClickAnswering(OdataPForm f, string handler, string path)
+        {
+            const BindingFlags Field = BindingFlags.Instance | BindingFlags.NonPublic;
+            var boxes = new System.Collections.Generic.List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form w in new System.Collections.ArrayList(Application.OpenForms))
+                    if (w.GetType().Name == "MessageBoxForm")
+                    {
+                        boxes.Add((string)w.GetType().GetField("msgbox_text", Field).GetValue(w));
+                        w.Close();
+                    }
+                    else if (w.GetType().Name == "DialogForm")
+                    {
+                        object d = w.GetType().GetField("owner", Field).GetValue(w);
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Field).GetValue(d)).Text = path;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", Field).GetValue(d)).PerformClick();
+                    }
+            };
+            timer.Start();
+            try { f.Click(handler); }
+            finally { timer.Stop(); }
+            return boxes;
+        }
+
         [Fact]
         public void StepButtonsAndBackNextMoveBetweenPages()
         {
@@ -249,6 +277,93 @@ namespace Tests
                 Assert.Equal(7, spd.RowCount);
                 Assert.Equal("0.010", snd[1, 1].Value.ToString());
                 Assert.Equal(13, snd.RowCount);
+            }
+        }
+
+        [Fact]
+        public void OpenNvgProjectFillsTheBoxFromItsDam()
+        {
+            using (var f = new OdataPForm())
+            {
+                string name = "t" + Guid.NewGuid().ToString("N");
+                File.WriteAllLines(f.PathOf("survey.nvg"), new[] { "Version:0.1", "CoordSys:" + name, "Country:China",
+                    "XS:3380000", "YW:38500000", "Width:5000", "Height:4000" });
+                WriteDam(f.PathOf(name + ".dam"), Datum(120));
+                try { Assert.Empty(ClickAnswering(f, "btnOpNvgProj_Click", f.PathOf("survey.nvg"))); }
+                finally { File.Delete(Path.Combine(Application.StartupPath, "CoordSet", name + ".dam")); }
+                Assert.NotEqual(0, f.Get<SurveyPar>("SPar").a); // the tide map draws
+                Assert.Contains("120.0", C<TextBox>(f, "txtProjParaShow").Text);
+            }
+        }
+
+        [Fact]
+        public void RefusedOrUnreadableNavFileLeavesTheProjectAsItWas()
+        {
+            using (var f = new OdataPForm())
+            {
+                string other = f.PathOf("other");
+                Directory.CreateDirectory(other);
+                File.WriteAllLines(Path.Combine(other, "v6.nav"), new[] { "NavProject VER 6.0" });
+                File.WriteAllLines(Path.Combine(other, "bad.nav"), new[] { "NavProject VER 5.0", "[Project]", "Name:Other", "Zone:x" });
+                foreach (string nav in new[] { "v6.nav", "bad.nav" })
+                    Assert.Single(ClickAnswering(f, "btnReadNavProj_Click", Path.Combine(other, nav)));
+                Assert.Equal(f.Root, f.Form.m_ProjPathRoot);
+                Assert.Empty(Directory.GetFiles(other, "*.txt"));
+                Assert.Null(f.Get<SurveyPar>("SPar").gno);
+            }
+        }
+
+        [Fact]
+        public void DatBAndLWithHemisphereLettersKeepTheirSeconds()
+        {
+            using (var f = new OdataPForm())
+            {
+                File.WriteAllLines(f.PathOf("line2.dat"), new[] { "Survey01,2020-03-15,L02,3380000,38500000,NewVersion1.0,*,*,*",
+                    "P001,10:00:01,31:12:03.2150,117:36:05.4120,1.2,9,1.250,0.000,2.000",
+                    "P002,10:00:02,31:12:03.2150N,117:36:05.4120E,1.2,9,1.250,0.000,2.000" });
+                Assert.Empty(ClickAnswering(f, "btnOpenDat_Click", f.PathOf("line2.dat")));
+                f.Form.m_DatumPar = Datum(117);
+                var grid = C<DataGridView>(f, "dgrdDatEdit");
+                var xy = new string[2];
+                for (int r = 0; r < 2; r++)
+                {
+                    grid.CurrentCell = grid[0, r];
+                    f.Call("dgrdDatEdit_CellClick", grid, new DataGridViewCellEventArgs(0, r));
+                    xy[r] = C<TextBox>(f, "txtDatB").Text + " " + C<TextBox>(f, "txtDatL").Text;
+                }
+                Assert.Equal(xy[0], xy[1]);
+            }
+        }
+
+        [Fact]
+        public void OpenSsReadsTheEditedDepthFile()
+        {
+            using (var f = new OdataPForm())
+            {
+                File.WriteAllLines(f.PathOf("a.ss1"), new[] { "VersionSsEdited:1.0",
+                    "N1D03-15-2020T10:00:01X3380100.123Y38500200.456S8.12E0H0.60M7.97" });
+                Assert.Empty(ClickAnswering(f, "btnOpenSS_Click", f.PathOf("a.ss1")));
+                var grid = C<DataGridView>(f, "dgrdSSedit");
+                Assert.Equal("3380100.123", grid[3, 0].Value.ToString());
+                Assert.Equal("0.600", grid[grid.ColumnCount - 1, 0].Value.ToString());
+            }
+        }
+
+        [Fact]
+        public void BlankRowsInTheSpeedAndSoundGridsAreNotSaved()
+        {
+            using (var f = new OdataPForm())
+            {
+                foreach (string t in new[] { "Speed", "Sound" })
+                {
+                    string file = f.PathOf(t.ToLower() + "Corr.txt");
+                    int rows = File.ReadAllLines(file).Length;
+                    var grid = C<DataGridView>(f, "dgrd" + t + "Corr");
+                    grid.CurrentCell = grid[0, 2];
+                    f.Click("btn" + t + "InsertLine_Click");
+                    Assert.Single(ClickAnswering(f, "btn" + t + "Save_Click", null));
+                    Assert.Equal(rows, File.ReadAllLines(file).Length);
+                }
             }
         }
     }

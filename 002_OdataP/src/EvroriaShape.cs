@@ -423,11 +423,12 @@ namespace OdataP
 					//引数が度分秒表記のとき　変換
 					case StringType.DD_MM_SS:
 						// Needs three colon-separated parts; fewer parts or a non-numeric part is
-						// caught and returns false.
+						// caught and returns false. A hemisphere letter after the seconds is left
+						// out here; finally gives S and W their sign.
 						string[] nums=src.Split(':');
 						d=double.Parse(nums[0]);
 						m=double.Parse(nums[1]);
-						s=double.Parse(nums[2]);
+						s=double.Parse(nums[2].TrimEnd('N','n','S','s','E','e','W','w'));
 						break;
 					//引数が度分小数表示のとき　変換
 					case StringType.DDMM_MM:

@@ -390,17 +390,20 @@ namespace OdataP
         /// colon. Lines are read by position, so adding or removing a line in the file shifts every
         /// field after it. Out-of-range or missing values fall back to defaults rather than
         /// failing. Any parse error is shown to the user, and the reader is closed in every case.
+        /// A missing, refused or unreadable file returns false with SPar as it was.
         /// </summary>
-        private void readNavPrj(string strNavPath)
+        private bool readNavPrj(string strNavPath)
         {
             //读取参数文件-->
             if (!File.Exists(strNavPath))
             {
                 MessageBox.Show(strNavPath + DataProcessEnCHs.strwNavFileNotExist);
+                return false;
             }
             else
             {
                 StreamReader SR = new StreamReader(File.OpenRead(strNavPath), Encoding.Default);
+                SurveyPar oldSPar = SPar;
                 try
                 {
                     string strNext;
@@ -424,7 +427,7 @@ namespace OdataP
                         if (version >= 6)
                         {
                             MessageBox.Show(DataProcessEnCHs.strCanNotRecognizeVersion);
-                            return;
+                            return false;
                         }
 
                         // This line is read only to advance the reader; its content is not used.
@@ -535,12 +538,15 @@ namespace OdataP
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.ToString());
+                    SPar = oldSPar;
+                    return false;
                 }
                 finally
                 {
                     SR.Close();
                 }
             }
+            return true;
         }
 
         /// <summary>

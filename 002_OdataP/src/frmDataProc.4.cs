@@ -372,9 +372,10 @@ namespace OdataP
                 }
                 else
                 {
-                    // A line with neither Z nor ID ends with the track height, and the rest of the
-                    // line is parsed as surfaceH.
-                    tempSsData = LineSs.Substring(startIndex + 1);
+                    // A line with neither Z nor ID ends with the track height, up to the M of an
+                    // edited depth where there is one, and that text is parsed as surfaceH.
+                    NextstartIndex = LineSs.IndexOf("M", startIndex + 1);
+                    tempSsData = NextstartIndex >= 0 ? LineSs.Substring(startIndex + 1, NextstartIndex - startIndex - 1) : LineSs.Substring(startIndex + 1);
                     SsFormat.surfaceH = Convert.ToSingle(tempSsData);
                 }
             }
@@ -765,32 +766,36 @@ namespace OdataP
 
         private void DgrdSpdToArr(DataGridView dgrd, ref SpdFileFormat[] arrSpdF)
         {
-            // The array is sized to the grid rows minus the new-entry row. A row with an empty
-            // cell keeps whatever that slot already held.
+            // The array is sized to the grid rows minus the new-entry row, then cut to the rows
+            // that were filled: a row with an empty cell is left out.
+            int k = 0;
             Array.Resize(ref arrSpdF, dgrd.RowCount - 1);
             for (int i = 0; i <= dgrd.RowCount - 2; i++)
             {
                 if (dgrd[0, i].Value.ToString() != "" && dgrd[1, i].Value.ToString() !="")
                 {
-                    arrSpdF[i].SpeedShip = Convert.ToInt32(dgrd[0, i].Value.ToString());
-                    arrSpdF[i].SpdCorr = Convert.ToSingle(dgrd[1, i].Value.ToString());
+                    arrSpdF[k].SpeedShip = Convert.ToInt32(dgrd[0, i].Value.ToString());
+                    arrSpdF[k++].SpdCorr = Convert.ToSingle(dgrd[1, i].Value.ToString());
                 }
             }
+            Array.Resize(ref arrSpdF, k);
         }
         //将dgrd中的声速改正值赋给数组对中arrsndf中
         private void DgrdSoundToArr(DataGridView dgrd, ref SoundFileFormat[] arrSndF)
         {
             // As with speed, the placeholder row is dropped, and rows with an empty cell are left
-            // unchanged.
+            // out.
+            int k = 0;
             Array.Resize(ref arrSndF, dgrd.RowCount - 1);
             for (int i = 0; i <= dgrd.RowCount - 2; i++)
             {
                 if (dgrd[0, i].Value.ToString() != "" && dgrd[1, i].Value.ToString() != "")
                 {
-                    arrSndF[i].Depth = Convert.ToInt32(dgrd[0, i].Value.ToString());
-                    arrSndF[i].DepthCorr = Convert.ToSingle(dgrd[1, i].Value.ToString());
+                    arrSndF[k].Depth = Convert.ToInt32(dgrd[0, i].Value.ToString());
+                    arrSndF[k++].DepthCorr = Convert.ToSingle(dgrd[1, i].Value.ToString());
                 }
             }
+            Array.Resize(ref arrSndF, k);
         }
         #endregion
 

@@ -753,7 +753,10 @@ namespace OdataP
 				return;
 			}
 			
-			readNavPrj(text);
+			if (!readNavPrj(text))
+			{
+				return;
+			}
 			// An 8-digit false easing (from 999999 up to 99999999) is taken to hold a zone number
 			// in its first two digits. Example: 38500000 → 38000000. A 7-digit value would use two
 			// digits wrongly.

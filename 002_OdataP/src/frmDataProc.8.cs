@@ -811,6 +811,10 @@ namespace OdataP
             strCtlOut = strCtlOut + DataProcessEnCHs.strwProjPara_SouthWestX + "\r\n";
             strCtlOut = strCtlOut + DataProcessEnCHs.strwProjPara_SouthWestY + "\r\n";
             txtProjParaShow.Text = strCtlOut;
+            // A .dam that was read fills the box with its values, and with them SPar.a, SPar.e and
+            // SPar.L0, which the tide map needs to draw.
+            if (blnSet)
+                txtProjParaShow.Text = ReturnStrProjShow(SPar.gno, SPar.coordsys, m_DatumPar.ProjParams.Lo, m_DatumPar.ProjModel, SPar.XS, SPar.YW);
             initializeSysControl(m_ProjPathRoot + "sysCorr.txt");
             lblSysFilePath.Text = DataProcessEnCHs.strwPath02 + m_ProjPathRoot + "sysCorr.txt";
             initializeSpeedControl(m_ProjPathRoot + "speedCorr.txt");
