@@ -139,7 +139,7 @@ namespace Tests
                 Assert.Equal(Depth(17) + (kind == "dual" ? 0.4 : kind == "multi" ? 1.0 : kind == "edited" ? -0.25 : 0), s[channels - 1, 17], 2);
                 Assert.Equal(1.2, f.Get<float[]>("hh")[17], 2);
                 // The lines kept for a save are the data lines, without the version header.
-                Assert.Equal(kind == "multi" ? 61 : 60, f.Get<System.Collections.Generic.List<string>>("m_SsFileLineForSsEdited").Count);
+                Assert.Equal(60, f.Get<System.Collections.Generic.List<string>>("m_SsFileLineForSsEdited").Count);
 
                 int[] seen = new int[4];
                 string[] steps = { "btnChnNext_Click", "btnChnNext_Click", "btnChnPrev_Click", "btnChnPrev_Click" };
@@ -149,13 +149,33 @@ namespace Tests
         }
 
         [Fact]
+        public void EditedDepthsOfAFileWithAVHeaderAreSavedOnTheirOwnRows()
+        {
+            using (var f = new OdataPForm())
+            {
+                Open(f, "bl.ss", new[] { "V6.0 CH1POS2H1SD1" }.Concat(Enumerable.Range(0, 5).Select(i => string.Format(
+                    "N{0}D03-15-2020T10:00:{0:00}X140400000.000Y{1}.000S{2}.00E0H1.20", i + 1, 421200000 + 5000 * i, 6 + i))).ToArray());
+                f.Get<float[,]>("SsS")[0, 1] = 9;
+                // btnSaveSsEdited_Click ends in a message box (as does a read that throws), which a timer closes.
+                using (var t = new Timer { Interval = 200, Enabled = true })
+                {
+                    t.Tick += (s, e) => { foreach (Form w in Application.OpenForms.Cast<Form>().Where(w => w != f.Form).ToArray()) w.Close(); };
+                    f.Click("btnSaveSsEdited_Click");
+                    Open(f, "bl.ss1", File.ReadAllLines(f.PathOf("bl.ss1")));
+                }
+                float[,] s1 = f.Get<float[,]>("SsS");
+                Assert.Equal(new[] { 6f, 9, 8, 9, 10 }, Enumerable.Range(0, 5).Select(i => s1[0, i]));
+            }
+        }
+
+        [Fact]
         public void SoundingsAreKeptByDistanceByGpsFixOrByDraggingAMark()
         {
             using (var f = new OdataPForm())
             {
                 Open(f, "line.ss", Line60());
-                // 2.24 m a ping, 5 m apart: the first sounding, the next, then every second one.
-                Assert.Equal(new[] { 0 }.Concat(Enumerable.Range(0, 30).Select(k => 2 * k + 1)), Kept(f));
+                // 2.24 m a ping, 5 m apart: every second sounding from the first, and the last.
+                Assert.Equal(Enumerable.Range(0, 30).Select(k => 2 * k).Concat(new[] { 59 }), Kept(f));
                 f.Click("btnGpsOnly_Click");
                 Assert.Equal(Enumerable.Range(0, 20).Select(k => 3 * k).Concat(new[] { 59 }), Kept(f));
 
@@ -166,7 +186,7 @@ namespace Tests
 
                 f.Get<TextBox>("txtDSelInterval").Text = "9";
                 f.Click("btnSsDistanSel_Click");
-                Assert.Equal(new[] { 0 }.Concat(Enumerable.Range(0, 15).Select(k => 4 * k + 1)).Concat(new[] { 59 }), Kept(f));
+                Assert.Equal(Enumerable.Range(0, 15).Select(k => 4 * k).Concat(new[] { 59 }), Kept(f));
             }
         }
 
@@ -181,7 +201,7 @@ namespace Tests
                 f.Get<TextBox>("txtDSelInterval").Text = "400";
                 Open(f, "lineBL.ss", new[] { "V6.0 CH1POS2H1SD1" }.Concat(Enumerable.Range(0, 10).Select(i => string.Format(
                     "N{0}D03-15-2020T10:00:{0:00}X140400000.000Y{1:F3}S6.00E0H1.20", i + 1, 421200000 + i * step))).ToArray());
-                Assert.Equal(new[] { 0, 1, 4, 7, 9 }, Kept(f));
+                Assert.Equal(new[] { 0, 3, 6, 9 }, Kept(f));
             }
         }
 
@@ -328,6 +348,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AStationRadioGivesTheZoneTheStationsItShowsAndAZoneShownKeepsItsOwn()
+        {
+            using (var f = new OdataPForm())
+            {
+                Stations(f, "TG01", "TG02", "TG03");
+                File.WriteAllText(f.PathOf("TidePolyXY.txt"), Zone(1, "2,1,3,0", 3000000, 500000) + Zone(2, "3,2,3,1", 3000500, 500000));
+                f.Call("LoadTideIndex", true);
+                f.Click("btnTideAreaAdd_Click");   // zone 3 takes zone 1's links 1,3
+                abcset[] ab = f.Get<abcset[]>("ab");
+                var bar = f.Get<HScrollBar>("HBarTideArea");
+                f.Get<RadioButton>("radTideCorr3stat").Checked = true;
+                Assert.Equal(new[] { 1, 2, 3 }, new[] { ab[3].a, ab[3].b, ab[3].c });
+                Assert.Equal("TG01 TG02 TG03", string.Join(" ", new[] { 1, 2, 3 }.Select(n => f.Get<ComboBox>("cboTideCombin" + n).Text)));
+                bar.Value = 1;
+                bar.Value = 2;
+                Assert.Equal(new[] { 1, 3, 2, 3, 1 }, new[] { ab[1].a, ab[1].b, ab[2].a, ab[2].b, ab[2].c });
+                f.Get<RadioButton>("radTideCorr2stat").Checked = true;
+                Assert.Equal(new[] { 1, 2 }, new[] { ab[2].a, ab[2].b });
+            }
+        }
+
+        [Fact]
         public void ZonesUpToThirtyLoadAgainAndAreEditedOnThePannedZoomedMapWithADxfBackground()
         {
             using (var f = new OdataPForm())
@@ -377,6 +419,7 @@ namespace Tests
                     "0", "ENDSEC", "0", "SECTION", "2", "ENTITIES", "0", "LWPOLYLINE", "8", "pier", "100", "AcDbPolyline", "90", "3", "70", "1",
                     "10", "500010.0", "20", "3000010.0", "10", "500080.0", "20", "3000010.0", "10", "500080.0", "20", "3000060.0",
                     "0", "TEXT", "8", "pier", "62", "3", "10", "500020.0", "20", "3000040.0", "40", "2.0", "1", "Pier A",
+                    "0", "TEXT", "8", "pier", "10", "500040.0", "20", "3000040.0", "40", "2.0", "1", "Pier B",
                     "0", "ENDSEC", "0", "EOF" });
                 var layers = new System.Collections.Generic.List<CReadDxfList.LayerAndColorDxfIndex>();
                 new CReadDxfList().ReadColorOfLayerFromDxf(dxf, layers);
@@ -385,6 +428,7 @@ namespace Tests
                 var line = (EvroriaGrapLine)f.Get<System.Collections.Generic.List<EvroriaShape>>("m_shapes")[0];
                 Assert.Equal(4, line.m_line.Count);   // closed: the first vertex again
                 Assert.Equal(Color.FromArgb(255, 0, 255), line.m_color);   // its layer's colour
+                Assert.Equal(Color.FromArgb(255, 0, 255), ((EvroriaGrapText)f.Get<System.Collections.Generic.List<EvroriaShape>>("m_shapes")[2]).m_color);   // Pier B too
                 Assert.True(Pixels(f, "picTideCorr", "picTideCorr_Paint", Color.FromArgb(255, 0, 255)) > 100);   // the pier
                 Assert.True(Pixels(f, "picTideCorr", "picTideCorr_Paint", Color.FromArgb(0, 128, 0)) > 100);   // the map frame
             }

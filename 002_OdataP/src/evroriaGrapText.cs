@@ -37,9 +37,7 @@ namespace OdataP
                 {
 
                     case "8":
-                        // The layer name on the next line is read but not stored, so m_nameOfLayer
-                        // keeps its prior value for the layer colour lookup.
-                        stb = sr.ReadLine();
+                        m_nameOfLayer = sr.ReadLine().Trim();
                         break;
                     case "62":
                         isSetColorIndex = true;

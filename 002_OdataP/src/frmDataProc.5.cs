@@ -80,9 +80,10 @@ namespace OdataP {
             double Distan = 0;
             int Ichv;
             // A start of 0 means a fresh pass: row 0 is kept for every channel and distance is
-            // measured from row 1 onward.
+            // measured from row 1 onward, the running total starting at 0 from that kept row.
             if (Istart == 0) {
                 Istart = 1;
+                MyInterval = 0;
                 Ichv = 0;
                 while (Ichv <= chvNum - 1) {
                     zb[Ichv, 0] = true;

@@ -889,9 +889,9 @@ namespace OdataP
         }
  
         /// <summary>
-        /// Loads every line of the file except those starting with "Ver", using the system ANSI
-        /// code page. This keeps the header of a previously saved edited file from being written
-        /// into a new one.
+        /// Loads every line of the file except those starting with "V", using the system ANSI
+        /// code page. This keeps a header line ("Version…" or "V6.0 CH…"), which readSsFile skips,
+        /// from being written into a new one as data.
         /// </summary>
         private void ReadSsFileLineForSsEditedFile(string path)
         {
@@ -902,7 +902,7 @@ namespace OdataP
             str = sr.ReadLine();
             while (str != null)
             {
-                if (!str.StartsWith("Ver", StringComparison.Ordinal))//否则会把新的SS文件的Ver记录下来
+                if (!str.StartsWith("V", StringComparison.Ordinal))//否则会把新的SS文件的Ver记录下来
                 {
                     m_SsFileLineForSsEdited.Add(str);
                 }               

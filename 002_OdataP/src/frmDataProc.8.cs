@@ -16,7 +16,9 @@ namespace OdataP
             if (radTideCorr3stat.Checked)
             {
                 // Index ic selects the current entry in ab; m = 3 marks a three-station
-                // combination, matching the three combos filled below.
+                // combination, matching the three combos filled below. A zone switched to three
+                // stations here drops its old links, so FreshWaveCorr takes the combos' choice.
+                if (ab[ic].m != 3) { ab[ic].a = 0; ab[ic].b = 0; ab[ic].c = 0; }
                 ab[ic].m = 3;
                 // Each combo is set only when the first combo holds enough items, which assumes
                 // all three combos hold the same list.

@@ -1033,6 +1033,7 @@ namespace OdataP
 		{
 			if (radTideCorr2stat.Checked == true)
 			{
+				if (ab[ic].m != 2) { ab[ic].a = 0; ab[ic].b = 0; }
 				ab[ic].m = 2;
 				if (cboTideCombin1.Items.Count >= 1)
                 {
