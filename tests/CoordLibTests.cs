@@ -234,16 +234,21 @@ public class CoordLibTests
         Assert.Equal(H0, H, 3);
     }
 
-    [Fact]
-    public void ConvertBlhToXyhAgreesWithBlhToXyhAndGivesTheLocalLatitude()
+    [Theory]
+    [InlineData(1, 2, 1, 1)]
+    [InlineData(0, 0, 0, 1)] // four parameters from the source plane, h the input height
+    [InlineData(0, 0, 0, 3)] // an expert user's h stays 0
+    public void ConvertBlhToXyhAgreesWithBlhToXyhAndGivesTheLocalLatitude(int hm, int hfix, int mode, int userType)
     {
         var t = Table();
-        var p = Datum(1, 1, 1, 2, 1, 0);
+        var p = Datum(1, 1, hm, hfix, mode, 0);
+        p.UserType = userType;
         double x = 0, y = 0, h = 0, hEllip = 0, x2 = 0, y2 = 0, h2 = 0, x3 = 0, y3 = 0, h3 = 0, B54 = 0, L54 = 0, H54 = 0;
         Coord.BlhToXyh(p, t, B0, L0, H0, ref x, ref y, ref h, ref hEllip);
         Coord.ConvertBlhToXyh(p, t, B0, L0, H0, ref x2, ref y2, ref h2);
         Coord.ConvertBlhToXyhWithGeodetic(p, t, B0, L0, H0, ref x3, ref y3, ref h3, ref B54, ref L54, ref H54);
         Near(x, x2, 1e-6); Near(y, y2, 1e-6); Near(h, h2, 1e-6);
+        if (mode == 0) Assert.Equal(userType >= 3 ? 0 : H0, h);
         Assert.Equal(x2, x3); Assert.Equal(y2, y3); Assert.Equal(h2, h3);
         // B54, L54 are the Beijing 1954 latitude and longitude under the final x, y.
         double hh = 0, xb = 0, yb = 0;

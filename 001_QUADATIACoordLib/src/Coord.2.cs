@@ -152,7 +152,8 @@ namespace QUADATIA.CoordLib
                 // LNorth and HNorth receive the source-ellipsoid plane coordinates. Four-parameter
                 // mode in processing mode 0 and free mode (PaneModel 4) start from these instead
                 // of from the x, y computed by the datum branch, so in those modes the
-                // seven-parameter result is replaced.
+                // seven-parameter result is replaced; the four-parameter step also gives back the
+                // input height h_utilize that goes with them (an expert user keeps 0).
                 double BNorth = H54;
                 double LNorth = 0;
                 double HNorth = 0;
@@ -254,6 +255,7 @@ namespace QUADATIA.CoordLib
                             Coord.FourParamXYTransform(datumPar.FourParams, ref LNorth, ref HNorth);
                             x = LNorth;
                             y = HNorth;
+                            if (datumPar.UserType < 3) h = h_utilize;
                         }
                     }
                     if (datumPar.PaneModel == 5)
@@ -621,6 +623,7 @@ namespace QUADATIA.CoordLib
                             Coord.FourParamXYTransform(datumPar.FourParams, ref LNorth, ref HNorth);
                             x = LNorth;
                             y = HNorth;
+                            if (datumPar.UserType < 3) h = h_utilize;
                         }
                     }
                     if (datumPar.PaneModel == 5)

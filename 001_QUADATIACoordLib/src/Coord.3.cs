@@ -587,9 +587,10 @@ namespace QUADATIA.CoordLib
                             {
                                 // Outside mode 1, the four-parameter step starts from the source
                                 // projection hX, hY, so the x, y produced by the datum branch
-                                // above are discarded, and h is the height HH that goes with them.
+                                // above are discarded, and h is the height HH that goes with them
+                                // (still 0.0 for an expert user).
                                 FourParamXYTransform(datumPar.FourParams, ref hX, ref hY);
-                                x = hX; y = hY; h = HH;
+                                x = hX; y = hY; if (datumPar.UserType < 3) h = HH;
                             }
                         }
 
