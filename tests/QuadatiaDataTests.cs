@@ -24,10 +24,21 @@ public class QuadatiaDataTests
         Assert.Equal(-Angle, dms.Radian, 9);
     }
 
+    [Fact]
+    public void DmsTextKeepsItsFields()
+    {
+        // A negative angle of whole 30 minutes, and seconds of 10.5.
+        Dms.FromString("-39:30:00", Dms.StringType.DD_MM_SS, true, out double r);
+        Assert.StartsWith("-39:30:0.00", Dms.ToString(r, Dms.StringType.DD_MM_SS, false, true));
+        double l = (116 + 30 / 60.0 + 10.5 / 3600) * Math.PI / 180;
+        Assert.StartsWith("1163010.5000", Dms.ToString(l, Dms.StringType.DD_MMSS, false, false));
+    }
+
     [Theory]
     [InlineData(AngleType.DDMMSS, "39:30:15.123")]
     [InlineData(AngleType.DMS, "39°30′15.123″")]
     [InlineData(AngleType.DpMS, "39.3015123")]
+    [InlineData(AngleType.DDMM, "39:30.25205")]
     [InlineData(AngleType.Degree, "39.504200833")]
     public void AngleTypeTextParsesAndFormats(AngleType type, string text)
     {
@@ -42,16 +53,19 @@ public class QuadatiaDataTests
     [Fact]
     public void AngleTypeTextReadsBack()
     {
-        // A whole degree, a value whose seconds are nearly 0, its negative,
+        // Zero, a whole degree, a value whose seconds are nearly 0, its negative,
         // and 39°30'15.123"; DpM keeps hundredths of a minute.
-        foreach (double deg in new[] { 40, 39.5, -39.5, Angle * 180 / Math.PI })
-            foreach (var (type, tol) in new[] { (AngleType.Degree, Tol), (AngleType.DpMS, Tol), (AngleType.DDMM, Tol), (AngleType.DpM, 1.5e-6) })
+        foreach (double deg in new[] { 0, 40, 39.5, -39.5, Angle * 180 / Math.PI })
+            foreach (var (type, tol) in new[] { (AngleType.Degree, Tol), (AngleType.DpMS, Tol), (AngleType.DDMM, Tol), (AngleType.DpM, 1.5e-6), (AngleType.Radian, Tol) })
             {
                 double rad = deg * Math.PI / 180, back = 0;
                 string text = Dms.ToString(rad, type, false, true);
                 Dms.TryParse(text, type, ref back);
                 Assert.True(Math.Abs(Math.Abs(back) - Math.Abs(rad)) < tol, type + " " + deg + ": " + text);
             }
+        double dpm = 0;
+        Dms.TryParse("39.305", AngleType.DpM, ref dpm); // 30.5' in three digits
+        Assert.Equal(39 + 30.5 / 60, dpm * 180 / Math.PI, 9);
     }
 
     [Fact]

@@ -27,15 +27,15 @@ namespace QUADATIA.Data
             set
             {
                 this.radianValue = value;
-                // The 3E-09 degree bias and the 1E-07 minute bias stop values like 29.9999999
-                // degrees from splitting into 29° 59′ 60″. Worked example: 0.5 rad gives
+                // The 3E-09 degree bias and the 1E-07 minute bias, away from zero, stop values like
+                // 29.9999999 degrees from splitting into 29° 59′ 60″. Worked example: 0.5 rad gives
                 // 28.6478897°, so d = 28, m = 38 and s ≈ 52.40.
-                double num = ((this.radianValue * 180.0) / 3.1415926535897931) + 3E-09;
+                double num = ((this.radianValue * 180.0) / 3.1415926535897931) + ((this.radianValue < 0.0) ? -3E-09 : 3E-09);
                 // The casts truncate toward zero, so for a negative radian d, m and s are all
                 // negative. Callers that format the angle take the absolute values and add the
                 // sign separately.
                 this.d = (int) num;
-                this.m = (int) ((((num - this.d) * 60.0) + 1E-07));
+                this.m = (int) ((((num - this.d) * 60.0) + ((num < 0.0) ? -1E-07 : 1E-07)));
                 this.s = (num - this.d) - (this.m / 60.0);
                 this.s *= 3600.0;
             }
@@ -282,9 +282,10 @@ namespace QUADATIA.Data
 
                     case StringType.DD_MMSS:
                         str = $"{(int)Math.Abs(tempDms.d):d3}{(int)Math.Abs(tempDms.m):d2}";
-                        // Stripping "0." appends the seconds digits with no separator. Seconds
-                        // under 1 then add six digits, and larger seconds keep their own point.
-                        str = str + $"{Math.Abs(tempDms.s):F6}".Replace("0.", "");
+                        // Stripping a leading "0." appends the seconds digits with no separator.
+                        // Seconds under 1 then add six digits, and larger seconds keep their own point.
+                        string sec = $"{Math.Abs(tempDms.s):F6}";
+                        str = str + (sec.StartsWith("0.") ? sec.Substring(2) : sec);
                         break;
 
                     case StringType.Radian:
@@ -362,9 +363,8 @@ namespace QUADATIA.Data
                         break;
 
                     case AngleType.Radian:
-                        // Keeps the first 13 characters of the default double text. Shorter text
-                        // throws, and the method then returns "".
-                        str = tempDms.radianValue.ToString().Substring(0, 13);
+                        // Keeps the first 13 characters of the text with 12 decimal places.
+                        str = tempDms.radianValue.ToString("F12").Substring(0, 13);
                         break;
 
                     case AngleType.Degree:
@@ -431,7 +431,7 @@ namespace QUADATIA.Data
                 case AngleType.DDMM:
                     strArray = src.Split(new char[] { ':' });
                     num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]) + (double.Parse(strArray[2]) / 1e+7);
+                    num2 = double.Parse(strArray[1]) + ((strArray.Length > 2) ? (double.Parse(strArray[2]) / 1e+7) : 0.0);
                     radian = ((num + (num2 / 60.0)) * 3.1415926535897931) / 180.0;
                     break;
 
@@ -457,9 +457,10 @@ namespace QUADATIA.Data
                 case AngleType.DpM:
                     strArray = src.Split(new char[] { '.' });
                     num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]);
-                    // The digits after the point are minutes ×100, divided by 6000 to give
-                    // degrees. For example, "39.3050" gives 39 + 3050/6000 = 39.5083°.
+                    num2 = double.Parse("0." + strArray[1]) * 10000.0;
+                    // The digits after the point are minutes with an implied point after the first
+                    // two, read as minutes ×100 and divided by 6000 to give degrees. For example,
+                    // "39.3050" and "39.305" give 39 + 3050/6000 = 39.5083°.
                     radian = ((num + (num2 / 6000.0)) * 3.1415926535897931) / 180.0;
                     break;
             }
