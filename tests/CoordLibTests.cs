@@ -314,6 +314,25 @@ public class CoordLibTests
     }
 
     [Fact]
+    public void SevenParameterSolverKeepsAStartThatFitsExactly()
+    {
+        // Points made with the solver's own start values: the corrections are 0 from the first step.
+        Type solver = typeof(Coord).Assembly.GetType("SevenParameterTransform.SevenParameterSolver");
+        var start = new QUADATIASevenPar { TranslationX = 10, TranslationY = 10, TranslationZ = 10, RotationX = 0.1, RotationY = 0.1, RotationZ = 0.1 };
+        var src = new SpatialPoint[4];
+        var dst = new SpatialPoint[4];
+        for (int i = 0; i < 4; i++)
+        {
+            src[i].X = -2400000 + 1000 * i; src[i].Y = 4800000 - 700 * i * i; src[i].Z = 3300000 + 500 * i;
+            dst[i] = (SpatialPoint)solver.GetMethod("TransformPoint").Invoke(Activator.CreateInstance(solver, src, src), new object[] { src[i], start });
+        }
+        var s = (QUADATIASevenPar)solver.GetMethod("Solve").Invoke(Activator.CreateInstance(solver, src, dst), null);
+        Assert.Equal(10, s.TranslationX);
+        Assert.Equal(0.1, s.RotationZ);
+        Assert.Equal(0, s.Scale);
+    }
+
+    [Fact]
     public void GetFourParFindsTheParametersThePointsWereMadeWith()
     {
         var known = new QUADATIAFourPar { DX = 30.5, DY = -12.25, T = 2e-5, K = 1.000015 };
@@ -421,6 +440,8 @@ public class CoordLibTests
         QUADATIADatumPar read = WriteAndRead(p, "copy");
         Assert.True(read == p);
         Assert.False(read != p);
+        Assert.False(read == null);
+        Assert.True(read != null);
         Assert.Equal(ExpandMethod.morph, Coord.expandmethod);
         Coord.expandmethod = ExpandMethod.unknow;
         Assert.Equal(1, Coord.helmertformula);

@@ -57,6 +57,26 @@ public class CoordSysDialogTests
         Directory.Delete(proj, true);
     }
 
+    [Theory]
+    [InlineData("tbdx", "tbdy")]
+    [InlineData("tbna00", "tbna01")]
+    public void OkKeepsAParameterSetWhoseBoxDoesNotParse(string good, string bad)
+    {
+        string proj = NewProject();
+        var frm = OpenDialog(proj, new QUADATIADatumPar());
+        Set(frm, good, "4");
+        Set(frm, bad, "x");
+        frm.Shown += (s, e) => ((Button)frm.Controls.Find("btnOK", true)[0]).PerformClick();
+        Assert.Equal(DialogResult.OK, frm.ShowDialog());
+
+        bool ok = false;
+        QUADATIADatumPar read = DatumReader.ReadProjectDatumPar(frm.datumSet1.GeoPath, proj, "Survey", ref ok);
+        Assert.True(ok);
+        Assert.Equal(0.0, read.SevenParams.DX); // the old set whole, not half of the new one
+        Assert.Equal(0.0, read.PolyRegression.North.A00);
+        Directory.Delete(proj, true);
+    }
+
     [Fact]
     public void CancelLeavesDatumAndFilesAlone()
     {

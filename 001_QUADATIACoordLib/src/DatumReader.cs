@@ -664,11 +664,13 @@ namespace QUADATIA.CoordLib
             QUADATIADatumPar datum = new QUADATIADatumPar();
             // Uses the system ANSI code page, not the 936 or ASCII choice used by the list readers
             // below.
-            StreamReader sr = new StreamReader(filePath, Encoding.Default);
+            using (StreamReader sr = new StreamReader(filePath, Encoding.Default))
             while (!sr.EndOfStream)
             {
                 string szLine = sr.ReadLine();
-                // Every line must have at least four characters.
+                // A line shorter than four characters has no tag and is skipped.
+                if (szLine.Length < 4)
+                    continue;
                 string flag = szLine.Substring(0, 4);
                 switch (flag)
                 {
@@ -817,7 +819,6 @@ namespace QUADATIA.CoordLib
                         break;
                 }
             }
-            sr.Close();
             return datum;
         }
         #endregion

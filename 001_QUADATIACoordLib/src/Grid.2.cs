@@ -330,8 +330,8 @@ namespace QUADATIA.CoordLib
                             return temp;
                         }
 
-                        int[] i0New = new int[3];
-                        int[] j0New = new int[3];
+                        int[] i0New = new int[9];
+                        int[] j0New = new int[9];
                         int nSumii0;
                         nSumii0 = 0;
                         for (i0 = 1; i0 < 4; i0++)

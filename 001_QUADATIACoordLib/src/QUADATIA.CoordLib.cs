@@ -59,7 +59,7 @@ namespace QUADATIA.CoordLib
         public string GetString()
         {
             string strParInf = "";
-            strParInf = strParInf + "H0" + this.Height.ToString() + "\r\n";
+            strParInf = strParInf + "H0:" + this.Height.ToString() + "\r\n";
             strParInf = strParInf + "Kb:" + this.ScaleB.ToString() + "\r\n";
             strParInf = strParInf + "Kl:" + this.ScaleL.ToString() + "\r\n";
             strParInf = strParInf + Resources.puVWk12iN() + this.Latitude.ToString() + "\r\n";
@@ -890,7 +890,7 @@ namespace QUADATIA.CoordLib
         public string GetString()
         {
             string strParInf = "";
-            strParInf = strParInf + "E0" + this.easting.ToString() + "\r\n";
+            strParInf = strParInf + "E0:" + this.easting.ToString() + "\r\n";
             strParInf = strParInf + "H0:" + this.height.ToString() + "\r\n";
             strParInf = strParInf + "Kb:" + this.scaleB.ToString() + "\r\n";
             strParInf = strParInf + "Kl:" + this.scaleL.ToString() + "\r\n";

@@ -57,10 +57,10 @@ namespace QUADATIA.CoordLib
 				nProjModel = value; 
 				switch(nProjModel)
 				{
-					case 0://TDGCS 6
+					case 0://TDGCS 3
 						ProjParams.Add = (int)(ProjParams.Lo*180.0/Math.PI/3.0);
 						break;
-					case 1://TDGCS 3
+					case 1://TDGCS 6
 						ProjParams.Add = (int)(ProjParams.Lo*180.0/Math.PI+3.0) / 6;
 						break;
 				}
@@ -498,6 +498,8 @@ namespace QUADATIA.CoordLib
 
         public static bool operator == (QUADATIADatumPar par1, QUADATIADatumPar par2)
         {
+            if ((object)par1 == null || (object)par2 == null)
+                return (object)par1 == (object)par2;
             if (par1.nVersion != par2.nVersion)
                 return false;
             return par1.expandmethod == par2.expandmethod && 
@@ -550,6 +552,8 @@ namespace QUADATIA.CoordLib
 
         public static bool operator != (QUADATIADatumPar par1, QUADATIADatumPar par2)
         {
+            if ((object)par1 == null || (object)par2 == null)
+                return (object)par1 != (object)par2;
             if (par1.nVersion != par2.nVersion)
                 return true;
             return par1.expandmethod != par2.expandmethod || 

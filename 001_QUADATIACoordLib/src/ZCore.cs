@@ -254,15 +254,15 @@ namespace QUADATIA.CoordLib
                         {
                             mRuleType = QType.QM1;
                         }
-                        else if (qvalue[0] == 0x51 && qvalue[1] == 0x4D && qvalue[2] == 0x33)
+                        else if (qvalue[0] == 0x51 && qvalue[1] == 0x4D && qvalue[2] == 0x33 && qvalue[3] != 0x48)
                         {
                             mRuleType = QType.QM3;
                         }
-                        else if (qvalue[0] == 0x51 && qvalue[1] == 0x36)
+                        else if (qvalue[0] == 0x51 && qvalue[1] == 0x36 && qvalue[2] != 0x48)
                         {
                             mRuleType = QType.Q6;
                         }
-                        else if (qvalue[0] == 0x51 && qvalue[1] == 0x38)
+                        else if (qvalue[0] == 0x51 && qvalue[1] == 0x38 && qvalue[2] != 0x48)
                         {
                             mRuleType = QType.Q8;
                         }

@@ -181,8 +181,8 @@ namespace QUADATIA.CoordLib
         {
             try
             {
-                // Any parse failure jumps to the empty catch. Fields assigned before the bad box
-                // keep their new values, the rest keep their old ones, and the caller is not told.
+                // Any parse failure is passed on to the caller. Fields assigned before the bad box
+                // keep their new values and the rest keep their old ones.
                 this.SPs.DX = this.t(this.tbdx.Text);
                 this.SPs.DY = this.t(this.tbdy.Text);
                 this.SPs.DZ = this.t(this.tbdz.Text);
@@ -195,6 +195,7 @@ namespace QUADATIA.CoordLib
             }
             catch
             {
+                throw;
             }            
         }
 
@@ -218,7 +219,7 @@ namespace QUADATIA.CoordLib
 
         /// <summary>
         /// An empty box gives 0. Whitespace or non-numeric text makes double.Parse throw, and
-        /// SaveFromUI absorbs that. For example, "" gives 0 and "1.5" gives 1.5.
+        /// SaveFromUI passes that on. For example, "" gives 0 and "1.5" gives 1.5.
         /// </summary>
         private double t(string sss)
         {

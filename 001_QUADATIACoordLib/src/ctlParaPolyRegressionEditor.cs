@@ -276,7 +276,7 @@ namespace QUADATIA.CoordLib
             {
                 // Boxes are read in N, E, U order. The first unparsable box stops the rest, so
                 // earlier coefficients update while later ones keep their previous values. The
-                // catch swallows the error silently.
+                // catch passes the error on, so the caller keeps its own coefficients.
                 this.PolyRegression.North.A00 = this.t(this.tbna00.Text);
                 this.PolyRegression.North.A01 = this.t(this.tbna01.Text);
                 this.PolyRegression.North.A10 = this.t(this.tbna10.Text);
@@ -294,6 +294,7 @@ namespace QUADATIA.CoordLib
             }
             catch
             {
+                throw;
             }            
         }
 
@@ -322,8 +323,8 @@ namespace QUADATIA.CoordLib
         }
 
         /// <summary>
-        /// An empty box gives 0. Any other text that double.Parse rejects throws into SaveFromUI's
-        /// catch.
+        /// An empty box gives 0. Any other text that double.Parse rejects throws through SaveFromUI
+        /// to its caller.
         /// </summary>
         private double t(string sss)
         {

@@ -178,7 +178,7 @@ namespace SevenParameterTransform
     /// <summary>
     /// Fits a parabola through the sum of squares at steps 0, 0.5 and 1 along the correction and
     /// returns the step at its vertex. For example, sums of 10, 4 and 2 give 0.5 + 0.25 × (8 / 4) =
-    /// 1.0.
+    /// 1.0. Sums with no upward curve (for example all equal near convergence) give the full step.
     /// </summary>
     private double ComputeStepLength()
     {
@@ -196,6 +196,8 @@ namespace SevenParameterTransform
       sumAtStart = SumOfSquares(start);
       sumAtHalf = SumOfSquares(half);
       sumAtFull = SumOfSquares(full);
+      if (sumAtStart - 2.0 * sumAtHalf + sumAtFull <= 0)
+        return 1.0;
       step = 0.5 + 0.25 * ((sumAtStart - sumAtFull) / (sumAtStart - 2.0 * sumAtHalf + sumAtFull));
       return step;
     }
