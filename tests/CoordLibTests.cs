@@ -238,11 +238,19 @@ public class CoordLibTests
     [InlineData(1, 2, 1, 1)]
     [InlineData(0, 0, 0, 1)] // four parameters from the source plane, h the input height
     [InlineData(0, 0, 0, 3)] // an expert user's h stays 0
-    public void ConvertBlhToXyhAgreesWithBlhToXyhAndGivesTheLocalLatitude(int hm, int hfix, int mode, int userType)
+    [InlineData(0, 0, 0, 1, true)] // the second XY grid moves x, y last
+    public void ConvertBlhToXyhAgreesWithBlhToXyhAndGivesTheLocalLatitude(int hm, int hfix, int mode, int userType, bool grid2 = false)
     {
         var t = Table();
         var p = Datum(1, 1, hm, hfix, mode, 0);
         p.UserType = userType;
+        if (grid2)
+        {
+            p.IsEnable2ndXYGrid = 1;
+            p.XYGridFile2 = "xy.zgf";
+            DatumReader.GetXYGrid2Head(Dir, ref p);
+            p.pXYGrid2.FilePath = Path.Combine(Dir, p.XYGridFile2);
+        }
         double x = 0, y = 0, h = 0, hEllip = 0, x2 = 0, y2 = 0, h2 = 0, x3 = 0, y3 = 0, h3 = 0, B54 = 0, L54 = 0, H54 = 0;
         Coord.BlhToXyh(p, t, B0, L0, H0, ref x, ref y, ref h, ref hEllip);
         Coord.ConvertBlhToXyh(p, t, B0, L0, H0, ref x2, ref y2, ref h2);
@@ -271,6 +279,31 @@ public class CoordLibTests
         Near(Bl, B, 1e-9);
         Near(Ll, L, 1e-9);
         Assert.Equal(Hl, H, 3);
+    }
+
+    [Fact]
+    public void E2Formula1TakesTheXian1980Eccentricity()
+    {
+        // e2formula 1 takes fixed e² values for the ellipsoids it knows; Xian 1980's is 2/f - 1/f².
+        double X = 0, Y = 0, Z = 0, X1 = 0, Y1 = 0, Z1 = 0, B = 0, L = 0, H = 0, x = 0, y = 0, h = 0;
+        Coord.BlhToXyz(6378140, 298.257, B0, L0, H0, ref X, ref Y, ref Z);
+        Coord.e2formula = 1;
+        try
+        {
+            Coord.BlhToXyz(6378140, 298.257, B0, L0, H0, ref X1, ref Y1, ref Z1);
+            Near(X, X1, 1e-6); Near(Y, Y1, 1e-6); Near(Z, Z1, 1e-6);
+            Coord.XyzToBlh(6378140, 298.257, X, Y, Z, ref B, ref L, ref H);
+            Near(B0, B, 1e-10);
+            Assert.Equal(H0, H, 4);
+            Coord.Gauss_Btox(6378140, 298.257, 0, 0, B0, L0, ref h, 117 * D, ref x, ref y);
+            Coord.Gauss_xtoB(6378140, 298.257, 0, 0, x, y, 0, 117 * D, ref B, ref L, ref H);
+            Near(B0, B, 1e-9);
+            Near(L0, L, 1e-9);
+        }
+        finally
+        {
+            Coord.e2formula = 0;
+        }
     }
 
     [Theory]
@@ -330,8 +363,18 @@ public class CoordLibTests
         Near(known.DX, f.DX, 1e-4); Near(known.DY, f.DY, 1e-4);
         Near(known.T, f.T, 1e-10); Near(known.K, f.K, 1e-10);
         Assert.False(Coord.GetFourPar(pts, 1, ref f)); // two points at least
+        Assert.False(Coord.GetFourPar(new QUADATIACalusFour[2], 2, ref f)); // coincident points
+        for (int i = 0; i < 3; i++) // a quarter turn: the cosine sum is exactly zero
+            pts[i] = new QUADATIACalusFour { SX = sx[i], SY = sy[i], DX = 30.5 - sy[i], DY = sx[i] - 12.25 };
+        Assert.True(Coord.GetFourPar(pts, 3, ref f));
+        Near(Math.PI / 2, f.T, 1e-12); Near(1, f.K, 1e-12);
+        Near(30.5, f.DX, 1e-6); Near(-12.25, f.DY, 1e-6);
         var s = new QUADATIASevenPar();
         Assert.False(Coord.GetSevenPar_Bursa(2, new SpatialPoint[2], new SpatialPoint[2], ref s)); // three at least
+        var same = new SpatialPoint[3];
+        for (int i = 0; i < 3; i++)
+            same[i] = new SpatialPoint { X = 100, Y = 200, Z = 300 };
+        Assert.False(Coord.GetSevenPar_Bursa(3, same, same, ref s)); // coincident points: the solver fails
     }
 
     [Theory]
@@ -361,7 +404,8 @@ public class CoordLibTests
         double rms = 0, sigma = 0;
         Assert.True(Coord.GetHFixPar(pts, 8, model, ref p));
         Array.Resize(ref pts, 8); // the overload below fits the whole array
-        Assert.True(Coord.GetHFixPar((QUADATIACalusH[])pts.Clone(), model, ref p2, ref matrix, ref rms, ref sigma));
+        Assert.True(Coord.GetHFixPar(pts, model, ref p2, ref matrix, ref rms, ref sigma));
+        Assert.Equal(xs[2], pts[2].X); // the caller's points stay as they were
         foreach (ZHDHFixPar r in new[] { p, p2 })
         {
             Near(known.Offset, r.Offset, 1e-6);
@@ -399,6 +443,8 @@ public class CoordLibTests
         Assert.Equal(-117.5 * D, Coord.DMSParser(3, "-117：30：00"), 12); // full-width colons
         Assert.Equal(0, Coord.DMSParser(3, "30:15"));
         Assert.Equal(0, Coord.DMSParser(9, "30"));
+        Assert.Equal(0, Coord.DMSParser(3, ""));
+        Assert.Equal(0, Coord.DMSParser(3, "N"));
         Assert.Equal(0, Coord.MyDoubleParser(""));
         Assert.Equal(0, Coord.MyDoubleParser("1.5e"));
         Assert.Equal(-1.5, Coord.MyDoubleParser("-1.5"));

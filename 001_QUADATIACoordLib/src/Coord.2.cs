@@ -711,6 +711,10 @@ namespace QUADATIA.CoordLib
                         {
                             x = x + dx;
                             y = y + dy;
+                            // B54 and L54 follow the shifted x, y as after the first plane correction.
+                            double H57 = 0;
+                            Coord.XyToBlh((Coord.ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.LocalEllips].A, tempPar.pEllipser[datumPar.LocalEllips].F, datumPar.ProjParams,
+                               x, y, h, ref B54, ref L54, ref H57, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
                         }
                     }
                 }

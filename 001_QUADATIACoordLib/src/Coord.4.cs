@@ -279,8 +279,8 @@ namespace QUADATIA.CoordLib
             int direction = 1;
             double d,m,s; 
             string[] strarry;
-            string lastChar = strDMS.Substring(strDMS.Length - 1);
-            if (strDMS.Substring(0, 1) == "-")
+            string lastChar = strDMS.Length > 0 ? strDMS.Substring(strDMS.Length - 1) : "";
+            if (strDMS.StartsWith("-", StringComparison.Ordinal))
             {
                 direction = -direction;
             }
@@ -295,7 +295,7 @@ namespace QUADATIA.CoordLib
                 // and separators.
                 strDMS=strDMS.Substring(0, strDMS.Length - 1);
             }
-            if (strDMS.Substring(0, 1) == "-" || strDMS.Substring(0, 1) == "+")
+            if (strDMS.StartsWith("-", StringComparison.Ordinal) || strDMS.StartsWith("+", StringComparison.Ordinal))
             {
                 strDMS = strDMS.Substring(1, strDMS.Length - 1);
             }
@@ -472,9 +472,7 @@ namespace QUADATIA.CoordLib
                     b = (int)((d - a) * 60);
                     c = (int)(((d - a) * 60 - b) * 60);
                     e = (int)((((d - a) * 60 - b) * 60 - c) * Math.Pow(10, 6) + 0.5);
-                    // This test uses >=, so a fraction of 999999 also rolls over into the next
-                    // second.
-                    if (e >= Math.Pow(10, 6) - 1)
+                    if (e > Math.Pow(10, 6) - 1)
                     {
                         e = 0;
                         c = c + 1;
@@ -504,7 +502,7 @@ namespace QUADATIA.CoordLib
                     b = (int)((d - a) * 60);
                     c = (int)(((d - a) * 60 - b) * 60);
                     e = (int)((((d - a) * 60 - b) * 60 - c) * Math.Pow(10, 6) + 0.5);
-                    if (e >= Math.Pow(10, 6) - 1)
+                    if (e > Math.Pow(10, 6) - 1)
                     {
                         e = 0;
                         c = c + 1;
@@ -762,6 +760,8 @@ namespace QUADATIA.CoordLib
             double[] para = new double[6];
 
             //采用中心化的坐标
+            // Centred on a copy, so the caller's points keep their coordinates.
+            _pXYZArray = (QUADATIACalusH[])_pXYZArray.Clone();
             double _xc = _pXYZArray[n - 1].X;
             double _yc = _pXYZArray[n - 1].Y;
 

@@ -190,9 +190,9 @@ namespace QUADATIA.CoordLib
                     par.Northing = num9;
                     par.Easting = num10;
                 }
-                // True is returned even when the solver reports failure, in which case par keeps
-                // its previous values.
-                flag3 = true;
+                // False when the solver reports failure, in which case par keeps its previous
+                // values.
+                flag3 = (num8 != 0);
             }
             return flag3;
         }
@@ -308,11 +308,11 @@ namespace QUADATIA.CoordLib
                 num8 = num16 - num15;
                 num9 = num14 + num13;
                 num10 = num12 + num11;
-                // If the points coincide or the cosine term is exactly zero, this returns true
-                // without touching fPar, so the caller still holds its prior values.
-                if ((num9 == 0.0) || (num10 == 0.0))
+                // If the source or the destination points coincide, this returns false without
+                // touching fPar. A quarter turn (cosine term exactly zero) is solved below.
+                if (((num8 == 0.0) && (num9 == 0.0)) || (num10 == 0.0))
                 {
-                    flag4 = true;
+                    flag4 = false;
                 }
                 else
                 {
@@ -421,9 +421,9 @@ namespace QUADATIA.CoordLib
                 num8 = num16 - num15;
                 num9 = num14 + num13;
                 num10 = num12 + num11;
-                if ((num9 == 0.0) || (num10 == 0.0))
+                if (((num8 == 0.0) && (num9 == 0.0)) || (num10 == 0.0))
                 {
-                    flag3 = true;
+                    flag3 = false;
                 }
                 else
                 {
@@ -521,7 +521,7 @@ namespace QUADATIA.CoordLib
             num8 = num16 - num15;
             num9 = num14 + num13;
             num10 = num12 + num11;
-            if ((num9 != 0.0) && (num10 != 0.0))
+            if (((num8 != 0.0) || (num9 != 0.0)) && (num10 != 0.0))
             {
                 double num17 = Math.Atan2(num8, num9);
                 double num18 = Math.Sqrt((num8 * num8) + (num9 * num9)) / num10;
@@ -759,8 +759,8 @@ namespace QUADATIA.CoordLib
                     // 3e-6 becomes 3.
                     fPar.Scale = angle[6] * 1000000.0;
                 }
-                // True is returned even when the solver reports failure.
-                flag3 = true;
+                // False when the solver reports failure.
+                flag3 = (num8 != 0);
             }
             return flag3;
         }

@@ -662,7 +662,7 @@ namespace QUADATIA.CoordLib
 				}
 				else if (a == 6378140.0 && f == 298.257)//80 standard ellipsoid
 				{
-					e2 = 0.006693421622965862;
+					e2 = 0.00669438499958795;
 				}
 				else
 				{

@@ -50,7 +50,7 @@ namespace QUADATIA.CoordLib
         {
             double N;
             // f is inverse flattening here (1/f is used), so e2 = 2/f - 1/f². For f = 298.257 this
-            // gives e2 ≈ 0.0066934. B and L must be in radians.
+            // gives e2 ≈ 0.0066944. B and L must be in radians.
             double e2 = 1 - System.Math.Pow((1 - 1 / f), 2);
             
             //矫正e2
@@ -69,7 +69,7 @@ namespace QUADATIA.CoordLib
                 }
                 else if (a == 6378140.0000 && f == 298.257)
                 {
-                    e2 = 0.006693421622965862;
+                    e2 = 0.00669438499958795;
                 }
                 else
                 {
@@ -122,7 +122,7 @@ namespace QUADATIA.CoordLib
                 }
                 else if (A == 6378140.0000 && f == 298.257)
                 {
-                    e2 = 0.006693421622965862;
+                    e2 = 0.00669438499958795;
                 }
                 else
                 {
