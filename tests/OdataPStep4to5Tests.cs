@@ -258,6 +258,17 @@ namespace Tests
             }
         }
 
+        // The solver kept beside the filters: column 1 is blank in rows 1 and 3, so row 1 needs row 2 as its pivot.
+        [Fact]
+        public void EquationsSolveWhenTheBottomRowIsBlankInThePivotColumnToo()
+        {
+            Type t = typeof(frmDataProc).Assembly.GetType("OdataP.CurveFit");
+            double[,] a = { { 0, 0, 0, 0 }, { 0, 0, 1, 1 }, { 0, 2, 1, 0 }, { 0, 0, 1, 2 } };
+            double[] b = { 0, 5, 4, 8 }, x = new double[4];
+            t.GetMethod("analyEquation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(t, true), new object[] { a, b, x });
+            Assert.Equal(new[] { 0.0, 1, 2, 3 }, x);
+        }
+
         [Fact]
         public void TideDayIsAddedEditedAndSavedAsDateTimeLevelLines()
         {
@@ -366,6 +377,37 @@ namespace Tests
                 Assert.Equal(new[] { 1, 3, 2, 3, 1 }, new[] { ab[1].a, ab[1].b, ab[2].a, ab[2].b, ab[2].c });
                 f.Get<RadioButton>("radTideCorr2stat").Checked = true;
                 Assert.Equal(new[] { 1, 2 }, new[] { ab[2].a, ab[2].b });
+            }
+        }
+
+        // One entity as ReadPointTextLineFromDxf hands it on (its name read) on a comma-decimal system, layer pier
+        // magenta and off (-6): its colour, then north,east of each point.
+        [Theory]
+        [InlineData("LWPOLYLINE", "8|pier|62|256|90|8|70|129|10|1.5|20|2.5|42|0|10|3|20|4|0|TEXT", "255,0,255|2.5,1.5|4,3|2.5,1.5")]   // closed, bit 128 too
+        [InlineData("TEXT", "8|pier|62|256|10|73|20|7.25|1|Pier", "255,0,255|7.25,73")]     // a value 73
+        public void DxfEntityReadsEachValueAfterItsCodeAndByLayerColour(string kind, string lines, string expected)
+        {
+            string dxf = Path.GetTempFileName();
+            File.WriteAllLines(dxf, new[] { "0", "LAYER", "100", "AcDbLayerTableRecord", "2", "pier", "70", "0", "62", "-6", "0", "EOF" });
+            var layers = new System.Collections.Generic.List<CReadDxfList.LayerAndColorDxfIndex>();
+            new CReadDxfList().ReadColorOfLayerFromDxf(dxf, layers);
+            File.Delete(dxf);
+            EvroriaShape.m_listColorLayer = layers;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var line = kind == "TEXT" ? null : new EvroriaGrapLine();
+                var text = kind == "TEXT" ? new EvroriaGrapText() : null;
+                ((EvroriaShape)line ?? text).ReadDxfFile(new StreamReader(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(lines.Replace('|', '\n')))));
+                Color c = line != null ? line.m_color : text.m_color;
+                var points = line != null ? line.m_line : new System.Collections.Generic.List<PointDbl> { text.m_posText };
+                Assert.Equal(expected, c.R + "," + c.G + "," + c.B + string.Concat(points.Select(p =>
+                    string.Format(System.Globalization.CultureInfo.InvariantCulture, "|{0},{1}", p.north, p.east))));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 

@@ -163,6 +163,19 @@ namespace Tests
             }
         }
 
+        // The angle text the conversion reads back, as DmsDataP writes it with the hemisphere letter; blank text is refused.
+        [Theory]
+        [InlineData(-0.62, OdataP.DmsDataP.StringType.DD_MM_SS)]   // -35:-31:-22.9...S
+        [InlineData(0.62, OdataP.DmsDataP.StringType.DDMM_MM)]   // 3531.38...N
+        public void AngleTextWithItsHemisphereReadsBack(double radian, OdataP.DmsDataP.StringType type)
+        {
+            OdataP.DmsDataP a = new OdataP.DmsDataP(), b = new OdataP.DmsDataP();
+            a.Radian = radian;
+            Assert.True(b.FromString(a.ToString(type, true, true), type, true));
+            Assert.Equal(radian, b.Radian, 7);
+            Assert.False(b.FromString(" ", type, true));
+        }
+
         [Theory]
         [InlineData(0, false, "a.ism", "1,4307573.673,552049.128,11.28,C7|2,4307724.174,552048.827,0.00,C7")]
         [InlineData(1, false, "a.svf", "121|1|1,552049.128,4307573.673,11.280|0|121|1|2,552048.827,4307724.174,0.000|0")]

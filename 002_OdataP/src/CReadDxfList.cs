@@ -113,7 +113,7 @@ namespace OdataP
                             // Trim lets padded group codes such as "  2" match. A null line at end
                             // of file throws and lands in the catch block.
                             sLine = s.ReadLine().Trim();
-                            lineCount+=2;
+                            lineCount++;
                         }
                         while (sLine != "2");
                         sLine = s.ReadLine().Trim();
@@ -127,9 +127,8 @@ namespace OdataP
                         while (sLine != "62");
                         sLine = s.ReadLine().Trim();
                         lineCount++;
-                        // Colour indexes can be negative in DXF (an off layer); int.Parse accepts
-                        // that sign.
-                        LayerIndex = int.Parse(sLine);
+                        // A negative colour index marks an off layer; its size is still the colour.
+                        LayerIndex = Math.Abs(int.Parse(sLine));
                         list.Add(new LayerAndColorDxfIndex(nameOfLayer, LayerIndex));
                     }
                     sLine = s.ReadLine();
@@ -137,9 +136,9 @@ namespace OdataP
                 }
                 while (sLine != null);
             }
-            catch
+            catch (Exception e)
             {
-                MessageBox.Show( lineCount.ToString());
+                MessageBox.Show(lineCount.ToString() + ": " + e.ToString());
             }
             finally
             {

@@ -186,6 +186,9 @@ namespace OdataP
                     if (A[i, j] == 0)
                     {
                         count = count + 1;
+                        // Rows at the bottom that are zero here already are passed over.
+                        while (A[n - count + 1, j] == 0)
+                            count = count + 1;
                         for (k = j; k <= n; k++)
                         {
                             change = A[i, k];

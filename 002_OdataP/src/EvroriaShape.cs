@@ -201,8 +201,8 @@ namespace OdataP
 			//１組の座標列を読む
 			string str = "";//読み込み文字列
 			PointDbl p = new PointDbl(0, 0);//仮置き座標
-			// Group code and value lines are read one at a time. The stream must reach a 0 line
-			// before it ends, since ReadLine returns null at end of stream and Trim then throws.
+			// Each case reads its value line and then the next group code. The stream must reach a 0
+			// line before it ends, since ReadLine returns null at end of stream and Trim then throws.
 			str = sr.ReadLine().Trim();
 			bool isColorSet = false;
 			// The sentinel never comes from the file. The 10 branch sets it to stop after the
@@ -215,24 +215,26 @@ namespace OdataP
 					case "8"://レイヤー名取得
 						str = sr.ReadLine().Trim();
 						m_nameOfLayer = str;
+						str = sr.ReadLine().Trim();
 						break;
 					case "62"://色取得 256色インデックス
-						isColorSet = true;//色をインデックスで持っているデータを変換したフラグが立つ
 						str = sr.ReadLine().Trim();
-						// The index is used directly as a row of Color255, so it must be 0 or more
-						// and inside the table; a negative or larger value throws.
+						// The index is used directly as a row of Color255; 256 (BYLAYER) leaves the
+						// colour to the layer.
 						int colorIndex = int.Parse(str);
-						m_color = Color.FromArgb(EvroriaShape.Color255[colorIndex, 0],
-							EvroriaShape.Color255[colorIndex, 1],
-							EvroriaShape.Color255[colorIndex, 2]);
+						isColorSet = colorIndex != 256;//色をインデックスで持っているデータを変換したフラグが立つ
+						if (isColorSet)
+							m_color = Color.FromArgb(EvroriaShape.Color255[colorIndex, 0],
+								EvroriaShape.Color255[colorIndex, 1],
+								EvroriaShape.Color255[colorIndex, 2]);
+						str = sr.ReadLine().Trim();
 						break;
 					case "70": //ポリラインならデータフラグを０か１かに直す
 						str = sr.ReadLine().Trim();
 						int m = 888;
 						m = int.Parse(str);
-						// Only the exact value 1 marks a closed polyline; any other flag value
-						// reads as open.
-						if (m == 1)
+						// Bit 1 marks a closed polyline, whatever other bits are set.
+						if ((m & 1) == 1)
 						{
 							IsFirst = true;
 							IsPolyLine = true;
@@ -241,13 +243,13 @@ namespace OdataP
 						{
 							IsFirst = false;
 							IsPolyLine = false;
-							str = "haha";//str は 70番が来ているので次のstr=sr.ReadLine().Trim();が要る
 						}
+						str = sr.ReadLine().Trim();
 						break;
 					case "10"://座標の行を見つけた
 						str = sr.ReadLine().Trim();
 						// Code 10 holds x, stored as east; code 20 holds y, stored as north.
-						p.east = double.Parse(str);
+						p.east = double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 						if (IsFirst)//一番最初はどこにあったか覚えておく
 						{
 							// firstY keeps the first east and firstX the first north, matching the
@@ -260,12 +262,12 @@ namespace OdataP
 							if (str == "10")//次が10だったらxに代入
 							{
 								str = sr.ReadLine().Trim();
-								p.east = double.Parse(str);
+								p.east = double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 							}
 							else if (str == "20")//次が20だったらyに代入
 							{
 								str = sr.ReadLine().Trim();
-								p.north = double.Parse(str);
+								p.north = double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 								// A point is added at each 20 with the latest 10, so a 20 without
 								// a new 10 repeats the previous east.
 								this.m_line.Add(p);
@@ -276,12 +278,12 @@ namespace OdataP
 									while (str != "11")
 										str = sr.ReadLine().Trim();//面cadから持ってきたものが化けている対策
 									str = sr.ReadLine().Trim();
-									p.east = double.Parse(str);
+									p.east = double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 									str = sr.ReadLine().Trim();
 									while (str != "21")
 										str = sr.ReadLine().Trim();//面cadから持ってきたものが化けている対策
 									str = sr.ReadLine().Trim();
-									p.north = double.Parse(str);
+									p.north = double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 									this.m_line.Add(p);
 									break;
 								}
@@ -293,6 +295,7 @@ namespace OdataP
 							}
 							else
 							{
+								sr.ReadLine();//値の行を読み飛ばし
 							}
 							str = sr.ReadLine().Trim();
 							// A 0 line starts the next entity and ends this one.
@@ -309,7 +312,8 @@ namespace OdataP
 						str = "TimeToEndLineCaseKiseigo";//強制的に読み込みを終了するための工夫
 						break;
 					default:
-						str = sr.ReadLine().Trim();//読み飛ばし
+						sr.ReadLine();//読み飛ばし
+						str = sr.ReadLine().Trim();
 						break;
 				}
 			}
@@ -438,12 +442,12 @@ namespace OdataP
 							// degrees 30 minutes 30 seconds, "13945.25" gives 139 degrees 45
 							// minutes 15 seconds.
 							d=double.Parse(src.Substring(0,2));
-							m=double.Parse(src.Substring(2));
+							m=double.Parse(src.Substring(2).TrimEnd('N','n','S','s','E','e','W','w'));
 						}
 						else
 						{
 							d=double.Parse(src.Substring(0,3));
-							m=double.Parse(src.Substring(3));
+							m=double.Parse(src.Substring(3).TrimEnd('N','n','S','s','E','e','W','w'));
 						}
 						s=(m-(int)m)*60;
 						m=(int)m;
@@ -470,9 +474,10 @@ namespace OdataP
 				if(strType!=StringType.Radian)
 					r=(d+(double)m/60+s/3600)*Math.PI/180;
 				//文字列の最後が西もしくは南のときマイナスを付属する
-				if(src[src.Length-1]=='s'||src[src.Length-1]=='S'
-					||src[src.Length-1]=='w'||src[src.Length-1]=='W')
-					r=-r;
+				// ToString writes the minus of a south or west value as well, so it stays negative.
+				if(src.Length>0&&(src[src.Length-1]=='s'||src[src.Length-1]=='S'
+					||src[src.Length-1]=='w'||src[src.Length-1]=='W'))
+					r=-Math.Abs(r);
 			}
 			return ret;
 		}
@@ -499,8 +504,8 @@ namespace OdataP
 					//度分小数点表記の場合
 					case StringType.DDMM_MM:
 						// Seconds are folded back into decimal minutes: d 35, m 30, s 30 gives
-						// 3530.50000. d02 is a minimum width, so 139 keeps three digits.
-						baseStr=string.Format("{0:d02}{1:00.00000}",(int)d,m+s/60);
+						// 3530.50000. A longitude takes three degree digits, as FromString reads it.
+						baseStr=string.Format(isLat?"{0:d02}{1:00.00000}":"{0:d03}{1:00.00000}",(int)d,m+s/60);
 						break;
 					//ラジアン表記の場合
 					case StringType.Radian:

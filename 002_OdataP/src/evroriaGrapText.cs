@@ -40,18 +40,18 @@ namespace OdataP
                         m_nameOfLayer = sr.ReadLine().Trim();
                         break;
                     case "62":
-                        isSetColorIndex = true;
-                        stb = sr.ReadLine().Trim();
-                        int indexColor = int.Parse(stb);
-                        m_color = System.Drawing.Color.FromArgb(Color255[indexColor, 0], Color255[indexColor, 1], Color255[indexColor, 2]);
+                        // Values are read past stb, so one that reads "73" does not end the loop.
+                        int indexColor = int.Parse(sr.ReadLine().Trim());
+                        // 256 (BYLAYER) leaves the colour to the layer.
+                        isSetColorIndex = indexColor != 256;
+                        if (isSetColorIndex)
+                            m_color = System.Drawing.Color.FromArgb(Color255[indexColor, 0], Color255[indexColor, 1], Color255[indexColor, 2]);
                         break;
                     case "10":
-                        stb = sr.ReadLine();
-                        m_posText.east = double.Parse(stb);
+                        m_posText.east = double.Parse(sr.ReadLine(), System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "20":
-                        stb = sr.ReadLine();
-                        m_posText.north = double.Parse(stb);
+                        m_posText.north = double.Parse(sr.ReadLine(), System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "1":
                         stb = sr.ReadLine();
