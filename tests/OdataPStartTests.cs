@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -29,6 +31,19 @@ namespace Tests
                 Assert.Equal(2, speed.Rows.Count - (speed.AllowUserToAddRows ? 1 : 0));
                 Assert.Equal(3, sound.Rows.Count - (sound.AllowUserToAddRows ? 1 : 0));
             }
+        }
+
+        [Fact]
+        public void OpenedWithoutTheEnglishFlagKeepsTheSystemLanguage()
+        {
+            CultureInfo ui = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
+            try
+            {
+                using (var f = new OdataPForm())
+                    Assert.Equal("Beijing54", f.Form.m_TempPar.pEllipser[0].Name);   // the Chinese name column
+            }
+            finally { Thread.CurrentThread.CurrentUICulture = ui; }
         }
     }
 }

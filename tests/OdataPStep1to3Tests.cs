@@ -2,6 +2,7 @@
 // coordinate system's .dam, .dat and .ss grid editing, system/speed/sound corrections (needs Xvfb).
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using OdataP;
@@ -346,6 +347,11 @@ namespace Tests
                 var grid = C<DataGridView>(f, "dgrdSSedit");
                 Assert.Equal("3380100.123", grid[3, 0].Value.ToString());
                 Assert.Equal("0.600", grid[grid.ColumnCount - 1, 0].Value.ToString());
+                // A plain file with B/L positions, tagged B and L.
+                File.WriteAllLines(f.PathOf("b.ss"), new[] { "N1D03-15-2020T10:00:01B109810123L422430567S8.12E0H0.60" });
+                Assert.Empty(ClickAnswering(f, "btnOpenSS_Click", f.PathOf("b.ss")));
+                Assert.Equal(new[] { "1", "109810123", "422430567" }, new[] { 0, 3, 4 }.Select(c => grid[c, 0].Value.ToString()));
+                Assert.Equal("Lat(secs*1000)", grid.Columns[3].HeaderCell.Value);
             }
         }
 

@@ -120,6 +120,7 @@ namespace Tests
         [InlineData("dual", 2, 2, 60)]
         [InlineData("multi", 3, 3, 20)]
         [InlineData("edited", 1, 1, 60)]
+        [InlineData("bl", 1, 1, 60)]
         public void EachSounderKindOpensWithItsChannels(string kind, int type, int channels, int rows)
         {
             using (var f = new OdataPForm())
@@ -128,6 +129,7 @@ namespace Tests
                     ? new[] { "V6.0 CH3POS1H1" }.Concat(Enumerable.Range(0, 60).Select(k => Ping(k / 3, k / 6 + 1, Depth(k / 3) + 0.5 * (k % 3), "ID" + (k % 3 + 1)))).ToArray()
                     : kind == "dual" ? Enumerable.Range(0, 60).Select(i => Ping(i, i / 3 + 1, Depth(i), "Z" + (Depth(i) + 0.4).ToString("F2"))).ToArray()
                     : kind == "edited" ? new[] { "VersionSsEdited:1.0" }.Concat(Enumerable.Range(0, 60).Select(i => Ping(i, i / 3 + 1, Depth(i), "M" + (Depth(i) - 0.25).ToString("F2")))).ToArray()
+                    : kind == "bl" ? Line60().Select(l => l.Replace('X', 'B').Replace('Y', 'L')).ToArray()   // B/L positions, tagged B and L
                     : Line60();
                 Open(f, kind == "edited" ? "line.ss1" : "line.ss", lines);
                 Assert.Equal(type, f.Get<int>("SounderType"));
@@ -145,6 +147,20 @@ namespace Tests
                 string[] steps = { "btnChnNext_Click", "btnChnNext_Click", "btnChnPrev_Click", "btnChnPrev_Click" };
                 for (int k = 0; k < 4; k++) { f.Click(steps[k]); seen[k] = f.Get<int>("cur_ch"); }
                 Assert.Equal(type == 1 ? new[] { 0, 0, 0, 0 } : new[] { 0, 1, 0, -1 }, seen);
+            }
+        }
+
+        [Fact]
+        public void ReadingIntoAListTakesAnIntegerOrEmptyTrackHeight()
+        {
+            using (var f = new OdataPForm())
+            {
+                File.WriteAllLines(f.PathOf("h.ss"), new[] { "N1D03-15-2020T10:00:01B109810123L422430567S8.12E0H",
+                    "N2D03-15-2020T10:00:02B109810125L422430569S8.15E0H1" });
+                object[] args = { f.Root + "h.ss", new System.Collections.ArrayList() };
+                f.Call("readSsFile", args);
+                var read = ((System.Collections.ArrayList)args[1]).Cast<SsFileFormat>().ToArray();
+                Assert.Equal(new[] { 0f, 1f }, read.Select(s => s.surfaceH));
             }
         }
 
@@ -431,6 +447,39 @@ namespace Tests
                 Assert.Equal(Color.FromArgb(255, 0, 255), ((EvroriaGrapText)f.Get<System.Collections.Generic.List<EvroriaShape>>("m_shapes")[2]).m_color);   // Pier B too
                 Assert.True(Pixels(f, "picTideCorr", "picTideCorr_Paint", Color.FromArgb(255, 0, 255)) > 100);   // the pier
                 Assert.True(Pixels(f, "picTideCorr", "picTideCorr_Paint", Color.FromArgb(0, 128, 0)) > 100);   // the map frame
+            }
+        }
+
+        [Fact]
+        public void AZoneOfTwelveVerticesHoldsItsPoints()
+        {
+            using (var f = new OdataPForm())
+            {
+                Stations(f, "st1");
+                File.WriteAllText(f.PathOf("TidePolyXY.txt"), "Region1: m,a,b,c,n\n1,1,0,0,11\n" + string.Concat(Enumerable.Range(0, 12).Select(k =>
+                    string.Format("{0:F3}, {1:F3}\n", 3000250 + 200 * Math.Cos(k * Math.PI / 6), 500250 + 200 * Math.Sin(k * Math.PI / 6)))));
+                f.Call("LoadTideIndex", true);
+                Assert.Equal(1, (int)f.Call("funAbc", 3000260.0, 500270.0));
+                Assert.Equal(0, (int)f.Call("funAbc", 3000500.0, 500500.0));
+            }
+        }
+
+        [Fact]
+        public void TidePointsAreSavedWithoutRowsLeftEmptyOrPartlyTyped()
+        {
+            using (var f = new OdataPForm())
+            {
+                string path = f.PathOf("CoordForTide.txt");
+                File.WriteAllLines(path, new[] { "1, 3000000, 500000", "2, 3000500, 500000" });
+                using (var c = new frmCoordForTide(f.Root))
+                {
+                    c.Show();
+                    var grid = (DataGridView)c.Controls["dgrdCoordTide"];
+                    grid.Rows.Insert(1, "", "", "", "");   // as Insert adds it
+                    grid.Rows.Add("", "3", "3000500", null);   // Y not typed
+                    typeof(frmCoordForTide).GetMethod("DgrdCoordTideToTxt", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { f.Root + "CoordForTide.txt" });
+                    Assert.Equal(new[] { "1, 3000000, 500000", "2, 3000500, 500000" }, File.ReadAllLines(path));
+                }
             }
         }
     }

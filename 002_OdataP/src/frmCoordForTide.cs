@@ -18,8 +18,8 @@ namespace OdataP
     public class frmCoordForTide : Form
     {
         /// <summary>
-        /// Starts at 29 entries, but ReadCoordTideToArr resizes it to the number of lines read when
-        /// the file parses completely.
+        /// Starts at 29 entries, but ReadCoordTideToArr resizes it to the number of lines read (none
+        /// when the file is missing).
         /// </summary>
         public nXY[] g_nXY = new nXY[29];
         string m_ProjRootCoord = "";
@@ -38,9 +38,8 @@ namespace OdataP
 
         /// <summary>
         /// Fills arrNXY from lines of the form "n,X,Y", growing the array one element at a time and
-        /// trimming it to the line count at the end. If the file is missing, the array is left
-        /// unchanged. If a line fails to parse, the trim is skipped, so the array keeps its earlier
-        /// length, with default entries after the rows already read.
+        /// trimming it to the line count at the end. If the file is missing, the array is emptied.
+        /// If a line fails to parse, the array is trimmed to the rows read before it.
         /// </summary>
         private void ReadCoordTideToArr(String PathCoord, ref nXY[] arrNXY)
         {
@@ -53,6 +52,7 @@ namespace OdataP
             if (!File.Exists(PathCoord))
             {
                 MessageBox.Show(PathCoord + DataProcessEnCHs.strCoordTideNotExist);
+                arrNXY = new nXY[0];
                 return;
             }
             StreamReader da = new StreamReader(PathCoord, System.Text.Encoding.Default);
@@ -86,6 +86,7 @@ namespace OdataP
             }
             catch (Exception ee1)
             {
+                Array.Resize(ref arrNXY, i);
                 MessageBox.Show(ee1.ToString());
             }
             finally
@@ -158,18 +159,21 @@ namespace OdataP
                 // An existing file goes to the recycle bin before being rewritten.
                 FileSystem.DeleteFile(strPathTo, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);//若已有檔案則丟入資源回收桶
             }
-            StreamWriter Writ = new StreamWriter(strPathTo);//檔案寫入對象
             string strCr = "";
-            // Stops at Rows.Count - 2 to skip the new-row placeholder. An empty cell has a null
-            // Value, and ToString then throws.
-            for (int i = 0; i <= dgrdCoordTide.Rows.Count - 2; i++)
+            // Stops at Rows.Count - 2 to skip the new-row placeholder. A row with an empty number,
+            // X or Y cell is left out, as the reader could not read it back.
+            using (StreamWriter Writ = new StreamWriter(strPathTo))//檔案寫入對象
             {
-                strCr = dgrdCoordTide[1, i].Value.ToString() + ", ";
-                strCr = strCr + dgrdCoordTide[2, i].Value.ToString() + ", ";
-                strCr = strCr + dgrdCoordTide[3, i].Value.ToString();
-                Writ.WriteLine(strCr);
+                for (int i = 0; i <= dgrdCoordTide.Rows.Count - 2; i++)
+                {
+                    if (Convert.ToString(dgrdCoordTide[1, i].Value) == "" || Convert.ToString(dgrdCoordTide[2, i].Value) == ""
+                        || Convert.ToString(dgrdCoordTide[3, i].Value) == "") { continue; }
+                    strCr = dgrdCoordTide[1, i].Value.ToString() + ", ";
+                    strCr = strCr + dgrdCoordTide[2, i].Value.ToString() + ", ";
+                    strCr = strCr + dgrdCoordTide[3, i].Value.ToString();
+                    Writ.WriteLine(strCr);
+                }
             }
-            Writ.Close();
         }
 
         private void btnCoordTideExit_Click(object sender, EventArgs e)

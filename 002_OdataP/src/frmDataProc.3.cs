@@ -112,9 +112,13 @@ namespace OdataP
 
         public frmDataProc(bool blnEnglishLang)
         {
-            // The UI culture is set before InitializeComponent so the localized resources are
-            // resolved for en-US when the controls are created.
-            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
+            // With the English flag the UI culture is set to en-US before InitializeComponent, so the
+            // localized resources are resolved for it when the controls are created; without it the
+            // system's UI culture stays.
+            if (blnEnglishLang)
+            {
+                Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
+            }
             InitializeComponent();
         }
 

@@ -53,12 +53,13 @@ namespace OdataP
                     while (LineSs != null) // 对读出的每行声纳数据进行操作
                     {
                         //读每个点的编号、时间、B（纬度）、L(经度）、深度S(改正前悬空高）,可能没有H(轨道高度),可能没有Err,可能没有Z
-                         String pattnSs = "N(?<Name1>\\d+)D(?<date>(?:0?[1-9]|1[012])\\-(?:[012]?\\d|3[01])\\-\\d{4})T(?<time>\\d{2}:\\d{2}:\\d{2})B(?<lat>\\d+)L(?<lot>\\d+)S(?<depth>\\d+(?:\\.\\d+)?)E(?<err>\\d+)H(?<surfaceH>\\s?((\\d+)?\\.\\d+)?)(Z(?<LowS>\\s?(\\d+)?\\.\\d+))?(ID(?<chvNum>\\d{1,2}))?";
+                         String pattnSs = "N(?<Name1>\\d+)D(?<date>(?:0?[1-9]|1[012])\\-(?:[012]?\\d|3[01])\\-\\d{4})T(?<time>\\d{2}:\\d{2}:\\d{2})B(?<lat>\\d+)L(?<lot>\\d+)S(?<depth>\\d+(?:\\.\\d+)?)E(?<err>\\d+)H(?<surfaceH>\\s?((\\d+)?\\.?\\d+)?)(Z(?<LowS>\\s?(\\d+)?\\.\\d+))?(ID(?<chvNum>\\d{1,2}))?";
                         
                         Match lineFlagSs = Regex.Match(LineSs, pattnSs);// 读声纳数据文件的每一行
 
                         if (lineFlagSs.Success)
                         {
+                            myFormat = new SsFileFormat();
                             myFormat.N = Convert.ToInt32(lineFlagSs.Groups["Name1"].ToString());
                             myFormat.date = lineFlagSs.Groups["date"].ToString();
                             myFormat.time = lineFlagSs.Groups["time"].ToString();
@@ -66,7 +67,10 @@ namespace OdataP
                             myFormat.east = Convert.ToDouble(lineFlagSs.Groups["lot"].ToString());
                             myFormat.S = Convert.ToSingle(lineFlagSs.Groups["depth"].ToString());
                             myFormat.Err = Convert.ToInt32(lineFlagSs.Groups["err"].ToString());
-                            myFormat.surfaceH = Convert.ToSingle(lineFlagSs.Groups["surfaceH"].ToString());
+                            if (lineFlagSs.Groups["surfaceH"].ToString() != "")
+                            {
+                                myFormat.surfaceH = Convert.ToSingle(lineFlagSs.Groups["surfaceH"].ToString());
+                            }
                             if (lineFlagSs.Groups["LowS"].ToString() != "")
                             {
                                 myFormat.LowFreqS = Convert.ToSingle(lineFlagSs.Groups["LowS"].ToString());
@@ -300,7 +304,7 @@ namespace OdataP
         private void ReadSsLine(string LineSs, ref SsFileFormat SsFormat)
         {
             // The fields are cut out by the position of each letter, in the fixed order N D T X Y
-            // S E H, then either Z or ID. Each search starts after the previous letter, so a
+            // (or B L) S E H, then either Z or ID. Each search starts after the previous letter, so a
             // letter that also appears inside the date or time text is not matched too early.
             int startIndex = 0;
             int NextstartIndex = 0;
@@ -319,12 +323,12 @@ namespace OdataP
             SsFormat.date = tempSsData;
 
             startIndex = NextstartIndex;
-            NextstartIndex = LineSs.IndexOf("X", startIndex + 1);
+            NextstartIndex = LineSs.IndexOfAny(new char[] { 'X', 'B' }, startIndex + 1);
             tempSsData = LineSs.Substring((startIndex + 1), NextstartIndex - startIndex - 1);
             SsFormat.time = tempSsData;
 
             startIndex = NextstartIndex;
-            NextstartIndex = LineSs.IndexOf("Y", startIndex + 1);
+            NextstartIndex = LineSs.IndexOfAny(new char[] { 'Y', 'L' }, startIndex + 1);
             tempSsData = LineSs.Substring((startIndex + 1), NextstartIndex - startIndex - 1);
             SsFormat.north = Convert.ToDouble(tempSsData);
 

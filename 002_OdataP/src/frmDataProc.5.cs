@@ -9,15 +9,15 @@ namespace OdataP {
         #region //Functions
         private void ReadSSLine(string strLine, ref SsFileFormat ssFt) {
             int posN = strLine.IndexOf("N"), posD = strLine.IndexOf("D");
-            int posT = strLine.IndexOf("T"), posX = strLine.IndexOf("X");
-            int posY = strLine.IndexOf("Y"), posS = strLine.IndexOf("S");
+            int posT = strLine.IndexOf("T"), posX = strLine.IndexOfAny(new char[] { 'X', 'B' });
+            int posY = strLine.IndexOfAny(new char[] { 'Y', 'L' }), posS = strLine.IndexOf("S");
             int posE = strLine.IndexOf("E"), posH = strLine.IndexOf("H");
             int posZ = strLine.IndexOf("Z"), posID = strLine.IndexOf("ID");
             int posM = strLine.IndexOf("M");
             if (posN >= 0) {
                 // Each field is cut from just after its own letter up to the next letter in the
-                // fixed order N D T X Y S E H. A missing later marker gives a negative length, and
-                // Substring then throws.
+                // fixed order N D T X Y (or B L) S E H. A missing later marker gives a negative
+                // length, and Substring then throws.
                 ssFt.N = int.Parse(strLine.Substring(posN + 1, posD - posN - 1));//这样的话后面的就可调序了;
             }
             if (posD >= 0) {
@@ -311,37 +311,40 @@ namespace OdataP {
                     dh = -9999; return;
                 }
                 sr = new StreamReader(fnam, Encoding.Default);
-                i = 0;
-                strLine = sr.ReadLine();
-                while (strLine != null) {
-                    strArr = strLine.Split(new char[] { ',' });
-                    sdate = strArr[0].Trim();
-                    stime = strArr[1].Trim();
-                    sWave = strArr[2].Trim();
-                    hcx[NumStation, i] = Convert.ToSingle(sWave);
-                    datearr = sdate.Split(new char[] { '-' });
-                    // Tide file dates are month-day-year and are rebuilt as year-month-day before
-                    // parsing.
-                    sdate = datearr[2] + "-" + datearr[0] + "-" + datearr[1];
-                    dtCur = Convert.ToDateTime(sdate + " " + stime);
-
-                    // Times are stored as days since 1899-12-30, so 1.5 means 1899-12-31 12:00.
-                    dt1899 = Convert.ToDateTime("1899-12-30 00:00:00");
-                    ts = dtCur.Subtract(dt1899);
-                    tcx[NumStation, i] = ts.TotalDays;
-                    i++;//i=1 指向第0行数据的下一行
-                    // Grows the shared per-station arrays in steps of 200 rows. Growing here
-                    // resizes them for every station, and icxMax is the row limit for all of them.
-                    if (icxMax <= i) {
-                        icxMax += 200;
-                        // Never fewer rows than now: ArrayResize copies nothing into a smaller array.
-                        m_UT.ArrayResize(hcx, Math.Max(cxxNoMax + 1, hcx.GetLength(0)), icxMax, ref hcx);
-                        m_UT.ArrayResize(tcx, Math.Max(cxxNoMax + 1, tcx.GetLength(0)), icxMax, ref tcx);
-                    }
-
+                try {
+                    i = 0;
                     strLine = sr.ReadLine();
+                    while (strLine != null) {
+                        strArr = strLine.Split(new char[] { ',' });
+                        sdate = strArr[0].Trim();
+                        stime = strArr[1].Trim();
+                        sWave = strArr[2].Trim();
+                        hcx[NumStation, i] = Convert.ToSingle(sWave);
+                        datearr = sdate.Split(new char[] { '-' });
+                        // Tide file dates are month-day-year and are rebuilt as year-month-day before
+                        // parsing.
+                        sdate = datearr[2] + "-" + datearr[0] + "-" + datearr[1];
+                        dtCur = Convert.ToDateTime(sdate + " " + stime);
+
+                        // Times are stored as days since 1899-12-30, so 1.5 means 1899-12-31 12:00.
+                        dt1899 = Convert.ToDateTime("1899-12-30 00:00:00");
+                        ts = dtCur.Subtract(dt1899);
+                        tcx[NumStation, i] = ts.TotalDays;
+                        i++;//i=1 指向第0行数据的下一行
+                        // Grows the shared per-station arrays in steps of 200 rows. Growing here
+                        // resizes them for every station, and icxMax is the row limit for all of them.
+                        if (icxMax <= i) {
+                            icxMax += 200;
+                            // Never fewer rows than now: ArrayResize copies nothing into a smaller array.
+                            m_UT.ArrayResize(hcx, Math.Max(cxxNoMax + 1, hcx.GetLength(0)), icxMax, ref hcx);
+                            m_UT.ArrayResize(tcx, Math.Max(cxxNoMax + 1, tcx.GetLength(0)), icxMax, ref tcx);
+                        }
+
+                        strLine = sr.ReadLine();
+                    }
+                } finally {
+                    sr.Close();
                 }
-                sr.Close();
                 cxRead[NumStation] = true;
             }
             sCurDate = date;
@@ -585,10 +588,10 @@ namespace OdataP {
         /// </summary>
         private int funAbc(double x, double y) {
             int iAb = 0;
-            // Room for at most 11 polygon vertices, because in_polygon also writes a closing copy
-            // at index n+1.
-            float[] xd = new float[12];
-            float[] yd = new float[12];
+            // Room for the 12 polygon vertices a region holds, because in_polygon also writes a
+            // closing copy at index n+1.
+            float[] xd = new float[13];
+            float[] yd = new float[13];
             x = xCM(x); y = yCM(y);
             int i = 0;
             int j, k;
@@ -731,18 +734,18 @@ namespace OdataP {
             MoveFilesToRecycleBin(PathCxx);
             // Opens in append mode, but the file was just moved away, so the result holds only
             // these rows.
-            StreamWriter sw = new StreamWriter(PathCxx, true);
-            string strLineW = "";
-            for (int i = 0; i <= arrCxx.Length - 1; i++) {
-                string s = arrCxx[i].WaveCM.ToString();
-                // Heights are written with two decimals and times as HH:mm.
-                s = Convert.ToSingle(s).ToString("F2");
-                DateTime t = Convert.ToDateTime(arrCxx[i].WaveTime);
-                string t1 = t.ToString("HH") + ":" + t.ToString("mm");
-                strLineW = arrCxx[i].WaveDate + ", " + t1 + ", " + s;
-                sw.WriteLine(strLineW);
+            using (StreamWriter sw = new StreamWriter(PathCxx, true)) {
+                string strLineW = "";
+                for (int i = 0; i <= arrCxx.Length - 1; i++) {
+                    string s = arrCxx[i].WaveCM.ToString();
+                    // Heights are written with two decimals and times as HH:mm.
+                    s = Convert.ToSingle(s).ToString("F2");
+                    DateTime t = Convert.ToDateTime(arrCxx[i].WaveTime);
+                    string t1 = t.ToString("HH") + ":" + t.ToString("mm");
+                    strLineW = arrCxx[i].WaveDate + ", " + t1 + ", " + s;
+                    sw.WriteLine(strLineW);
+                }
             }
-            sw.Close();
         }
         private void DrawMapFrame(Graphics g, double XS, double YW, float tw, float th) {
             float x11 = xSubtractWS(SPar.YW); float y11 = ySubtractWS(-SPar.XS);
