@@ -78,6 +78,18 @@ namespace Tests
             f.Call(box + "_" + evt, f.Get<PictureBox>(box), new MouseEventArgs(b, 1, (int)Math.Round(x), (int)Math.Round(y), 0));
         }
 
+        // Answers the prompt a handler opens while the timer lives: types text and presses OK, or cancels for null.
+        static Timer Answer(OdataPForm f, string text)
+        {
+            var t = new Timer { Interval = 200, Enabled = true };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form w in Application.OpenForms.Cast<Form>().Where(w => w != f.Form).ToArray())
+                    if (text == null) w.Close(); else { w.Controls.OfType<TextBox>().First().Text = text; w.AcceptButton.PerformClick(); }
+            };
+            return t;
+        }
+
         [Fact]
         public void ProfileIsDrawnScrolledZoomedAndReadUnderTheMouse()
         {
@@ -183,6 +195,9 @@ namespace Tests
                 Mouse(f, "picDataSelect", "MouseDown", MouseButtons.Left, 3 * sx, 5);
                 Mouse(f, "picDataSelect", "MouseUp", MouseButtons.Left, 4 * sx, 5);
                 Assert.Equal(new[] { 0, 4, 6 }, Kept(f).Take(3));
+                Mouse(f, "picDataSelect", "MouseDown", MouseButtons.Left, 6 * sx, 5);
+                Mouse(f, "picDataSelect", "MouseUp", MouseButtons.Left, -2 * sx, 5);   // left of the plot: the first sounding
+                Assert.Equal(new[] { 0, 4, 9 }, Kept(f).Take(3));
 
                 f.Get<TextBox>("txtDSelInterval").Text = "9";
                 f.Click("btnSsDistanSel_Click");
@@ -211,6 +226,14 @@ namespace Tests
             using (var f = new OdataPForm())
             {
                 Open(f, "line.ss", Line60());
+                // A median window that is not a number or is negative, or weights that are not numbers,
+                // cancel the run as an empty answer does.
+                f.Get<ComboBox>("cboDatProcWay").SelectedIndex = 0;
+                foreach (string size in new[] { "five", "-3" })
+                    using (Answer(f, size)) f.Click("btnAutoDataProc_Click");
+                f.Get<ComboBox>("cboDatProcWay").SelectedIndex = 1;
+                using (Answer(f, "1:x:1")) f.Click("btnAutoDataProc_Click");
+                Assert.Equal(1, f.Get<float[,]>("SsS_fit").Length);
                 f.Get<ComboBox>("cboDatProcWay").SelectedIndex = 2;   // the statistic method asks nothing
                 f.Click("btnAutoDataProc_Click");
                 float[,] fit = f.Get<float[,]>("SsS_fit");
@@ -263,6 +286,14 @@ namespace Tests
         {
             using (var f = new OdataPForm())
             {
+                var path = f.Get<Label>("lblWaveNowPath");
+                string before = path.Text;
+                using (Answer(f, null)) f.Click("btnNewWaveStat_Click");   // cancelled: no station
+                Assert.Equal(before, path.Text);
+                Assert.False(f.Get<Button>("btnWaveAddOneDay").Enabled);
+                using (Answer(f, "st4")) f.Click("btnNewWaveStat_Click");
+                Assert.EndsWith("st4.cxx", path.Text);
+
                 TextBox day = f.Get<TextBox>("txtWaveNewDay"), step = f.Get<TextBox>("txtWaveSplitTime");
                 day.Text = step.Text = "";
                 OnClick.Invoke(day, new object[] { EventArgs.Empty });

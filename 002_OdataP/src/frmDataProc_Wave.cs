@@ -152,8 +152,9 @@ namespace OdataP
             if (ml)
             {
                 // Re-marks the sounding at the release column, completing the move that MouseDown
-                // started.
+                // started. A release past either end of the soundings marks the sounding at that end.
                 int intSel1 = Convert.ToInt16(e.X / scaleX + HscrollValue);
+                intSel1 = Math.Max(0, Math.Min(intSel1, MaxSsRow - 1));
                 zb[cur_ch, intSel1] = true;
             }
             // Every drag ends on release, whatever was being dragged.
@@ -213,7 +214,7 @@ namespace OdataP
             if (mh)
             {
                 //寻找目标点的高度数据，从e.Y转换到屏幕坐标
-                if (rawIntDataAcotherSide >= hh.Length) return;
+                if (rawIntDataAcotherSide >= hh.Length) { g_1.Dispose(); return; }
                 // Converts the stored value to screen Y, so the old segments to both neighbours
                 // can be redrawn around the dragged point.
                 float target1H = (hh[rawIntDataAcotherSide] - VscrollValue - surfaceH_Up) / Vscale * scaleY;//目标点指(intSsNM，hh(intSsNM))
@@ -252,7 +253,7 @@ namespace OdataP
                 if (mh_fit)
                 {
                     //寻找目标点的高度数据，从e.Y转换到屏幕坐标
-                    if (rawIntDataAcotherSide >= hh.Length) return;
+                    if (rawIntDataAcotherSide >= hh.Length) { g_1.Dispose(); return; }
                     float target1H = (hh_fit[rawIntDataAcotherSide] - VscrollValue - surfaceH_Up) / Vscale * scaleY;//目标点指(intSsNM，hh(intSsNM))
                     float preNeighbor1H = (hh_fit[preIntDataAcotherSide] - VscrollValue - surfaceH_Up) / Vscale * scaleY;//左边点指(intSsNM - 1，hh(intSsNM - 1))
                     float sufNeighbor1H = (hh_fit[sufIntDataAcotherSide] - VscrollValue - surfaceH_Up) / Vscale * scaleY;//右边点指(intSsNM + 1，hh(intSsNM + 1))
@@ -353,20 +354,22 @@ namespace OdataP
             }
 
             // Index 0 asks for the median window size and index 1 for the weight string. Other
-            // methods use fixed parameters. An empty answer cancels the whole run.
+            // methods use fixed parameters. An empty answer, a window or weight that is not a whole
+            // number, or a negative window cancels the whole run.
             switch (cboDatProcWay.SelectedIndex)
             {
                 case 0:
                     {
                         string userInput = "";
+                        short winSize;
                         userInput = Interaction.InputBox(DataProcessEnCHs.strwTaxisNumber, DataProcessEnCHs.strwFilterWindowsMax, "5");
-                        if (userInput == "")
+                        if (userInput == "" || !short.TryParse(userInput, out winSize) || winSize < 0)
                         {
                             return;
                         }
                         else
                         {
-                            intMidfilterWinSize = System.Convert.ToInt16(userInput);
+                            intMidfilterWinSize = winSize;
                         }
                         break;
                     }
@@ -374,7 +377,8 @@ namespace OdataP
                     {
                         strWeightAvePar = "";
                         strWeightAvePar = Interaction.InputBox(DataProcessEnCHs.strwWeight, DataProcessEnCHs.strwWeightValue, "1:10:20:10:1");
-                        if (strWeightAvePar == "")
+                        int weight;
+                        if (strWeightAvePar == "" || !Array.TrueForAll(strWeightAvePar.Split(':'), w => int.TryParse(w, out weight)))
                         {
                             return;
                         }
@@ -515,6 +519,11 @@ namespace OdataP
         {
             string userSetFileName = "";
             userSetFileName = Interaction.InputBox(DataProcessEnCHs.strwNewStatNamePrompt, DataProcessEnCHs.strwNewStatNameTitle, "tideStations01", -1, -1);
+            // An empty answer (the prompt cancelled) leaves the page as it was.
+            if (userSetFileName == "")
+            {
+                return;
+            }
 
             // The last grid row is the new-row placeholder, hence Count - 2. Duplicate station
             // names are refused.
@@ -747,6 +756,8 @@ namespace OdataP
                 e.Graphics.DrawEllipse(System.Drawing.Pens.Black, myRec);
 
                 // 3. 图像上显示站位对应的字号
+                myFont.Dispose();
+                myBrush.Dispose();
                 myFont = new System.Drawing.Font("Arial", (float)(20.0 / TideScaleXY));
                 myBrush = new System.Drawing.SolidBrush(Color.Black);
                 e.Graphics.DrawString(intHereTidStationNM.ToString(), myFont, myBrush, textX, textY);
@@ -767,6 +778,7 @@ namespace OdataP
                 {
                     if (m_shapes[i] is EvroriaGrapText)
                     {
+                        myFont.Dispose();
                         myFont = new System.Drawing.Font("宋体", (float)(10.0 / TideScaleXY));
                         gTextX = xSubtractWS((m_shapes[i] as EvroriaGrapText).m_posText.east);//图框之外辅助点
                         gTextY = ySubtractWS(-(m_shapes[i] as EvroriaGrapText).m_posText.north);//图框之外辅助点
@@ -963,7 +975,7 @@ namespace OdataP
 			// At most 30 regions, matching the 31-entry ab array with index 0 unused. The new
 			// region becomes the current one and its vertices are cleared to zero.
 			abcImax++;
-            if (abcImax > 30) this.abcImax = 30;
+            if (abcImax > 30) { this.abcImax = 30; return; }
             HBarTideArea.Maximum = abcImax;
             HBarTideArea.Value = abcImax;
             ic = abcImax;
