@@ -169,6 +169,23 @@ namespace Tests
         }
 
         [Fact]
+        public void EditedDepthsOfAnUpperCaseSsFileGoToItsSs1AndLeaveItWhole()
+        {
+            using (var f = new OdataPForm())
+            {
+                Open(f, "up.SS", Line60());
+                f.Get<float[,]>("SsS")[0, 1] = 9;
+                using (var t = new Timer { Interval = 200, Enabled = true })
+                {
+                    t.Tick += (s, e) => { foreach (Form w in Application.OpenForms.Cast<Form>().Where(w => w != f.Form).ToArray()) w.Close(); };
+                    f.Click("btnSaveSsEdited_Click");
+                }
+                Assert.Equal(Line60(), File.ReadAllLines(f.PathOf("up.SS")));
+                Assert.Equal(Line60()[1] + "M9.00", File.ReadAllLines(f.PathOf("up.SS1"))[2]);
+            }
+        }
+
+        [Fact]
         public void SoundingsAreKeptByDistanceByGpsFixOrByDraggingAMark()
         {
             using (var f = new OdataPForm())
@@ -268,10 +285,20 @@ namespace Tests
                 OnClick.Invoke(day, new object[] { EventArgs.Empty });
                 OnClick.Invoke(step, new object[] { EventArgs.Empty });
                 Assert.Equal(new[] { "12-29-2007", "30" }, new[] { day.Text, step.Text });
+                var grid = f.Get<DataGridView>("dgrdWaveView");
+                string shown = null;
+                step.Text = "x";
+                using (var t = new Timer { Interval = 200, Enabled = true })
+                {
+                    t.Tick += (s, e) => { foreach (Form w in Application.OpenForms.Cast<Form>().Where(w => w != f.Form).ToArray())
+                        { shown = (string)w.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w); w.Close(); } };
+                    f.Click("btnWaveAddOneDay_Click");
+                }
+                Assert.Equal("Interval must be 1-720 minutes.", shown);
+                Assert.Equal(1, grid.Rows.Count);
 
                 day.Text = "04-28-2008";
                 step.Text = "60";
-                var grid = f.Get<DataGridView>("dgrdWaveView");
                 f.Click("btnWaveAddOneDay_Click");
                 Assert.Equal(25, grid.Rows.Count);
                 Assert.Equal("23:00", grid[1, 23].Value);

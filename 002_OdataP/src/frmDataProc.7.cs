@@ -278,11 +278,11 @@ namespace OdataP
 
         /// <summary>
         /// The paint handler writes into this box itself, so this handler also runs during a
-        /// repaint. With "" no value parses, and with cur_ch &lt; 0 nothing is stored. After a
-        /// repaint the stored value is the two-decimal text read back, so 0.127 becomes 0.13.
+        /// repaint. With "" no value parses, and with cur_ch &lt; 0 nothing is stored. A repaint
+        /// writes the value with all its decimals, so 0.127 reads back as 0.127.
         /// </summary>
         private void txtConstScorr_TextChanged(object sender, EventArgs e)
-        {  //电脑刷新会造成ssconst0[cur_ch] 的污染
+        {
             float constScorr;
             if (cur_ch >= 0 && float.TryParse(txtConstScorr.Text, out constScorr))
             {               
@@ -440,6 +440,7 @@ namespace OdataP
                                     float[] dashValues = { 5, 2, 15, 4 };
                                     blueDashedLine.DashPattern = dashValues;
                                     e.Graphics.DrawLine(blueDashedLine, PointStart, PointLast);
+                                    blueDashedLine.Dispose();
                                 }
 
                                 //标识左右边界每段条，包括起始点和最后边界点，与fm-*.txt中的点对应，但添加了起始和终止线。
@@ -536,6 +537,7 @@ namespace OdataP
                         float[] dashValues = { 5, 2, 15, 4 };
                         blueDashedLine.DashPattern = dashValues;
                         e.Graphics.DrawLine(blueDashedLine, PointStart, PointLast);
+                        blueDashedLine.Dispose();
                     }
                     if (zb[cur_ch, j])
                     {
@@ -546,9 +548,10 @@ namespace OdataP
                         e.Graphics.DrawLine(System.Drawing.Pens.Red, PointStart, PointLast);
                     }
 
-                    // Shows this channel's constant with two decimals. Setting the text fires
-                    // txtConstScorr_TextChanged, which stores the rounded value back.
-                    txtConstScorr.Text = ssconst0[cur_ch].ToString("F2");
+                    // Shows this channel's constant with at least two decimals and all of its own.
+                    // Setting the text fires txtConstScorr_TextChanged, which stores the same
+                    // value back.
+                    txtConstScorr.Text = ssconst0[cur_ch].ToString("0.00######");
 
                 }
             }
@@ -604,6 +607,7 @@ namespace OdataP
                                     drawPointStr.X = (j - HscrollValue) * scaleX - 8 * drawString.Length / 2;
                                     drawPointStr.Y = picHscroll.Height / 2;
                                     e.Graphics.DrawString(drawString, drawFont, drawBrush, drawPointStr);
+                                    drawFont.Dispose(); drawBrush.Dispose();
                                 }
                                 blnDrawLineCharater = false;
                             }
@@ -635,6 +639,7 @@ namespace OdataP
                         drawPointStr.X = (j - HscrollValue) * scaleX - 8 * drawString.Length / 2;
                         drawPointStr.Y = picHscroll.Height / 2;
                         e.Graphics.DrawString(drawString, drawFont, drawBrush, drawPointStr);
+                        drawFont.Dispose(); drawBrush.Dispose();
                     }
                 }
             }
@@ -922,41 +927,44 @@ namespace OdataP
                 MessageBox.Show(DataProcessEnCHs.strMsgNoDataToSave);
                 return;
             }
-            // A ".ss" file is never overwritten: the edit goes to the same name with "1" appended.
-            // Any other file is rewritten in place.
+            // A ".ss" file (in any case) is never overwritten: the edit goes to the same name with
+            // "1" appended. Any other file is rewritten in place.
             string path = m_pathSsNow + "1";
             bool blnisDot_ss = false;
-            if (m_pathSsNow.Substring(m_pathSsNow.Length-3,3).ToString()!=".ss" )
+            if (!m_pathSsNow.EndsWith(".ss", StringComparison.OrdinalIgnoreCase))
             {
                 path = m_pathSsNow;
                 blnisDot_ss = true;
             }
 
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(path, false, Encoding.Default);
-            string strW = "";
-            //向文件中写入要保存的数据
-            sw.WriteLine("VersionSsEdited:1.0");
+            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(path, false, Encoding.Default))
+            {
+                string strW = "";
+                //向文件中写入要保存的数据
+                sw.WriteLine("VersionSsEdited:1.0");
 
-            int Mindex = -1;
-            for (int i = 0; i < m_SsFileLineForSsEdited.Count; i++)
-            {                
-                if (blnisDot_ss)
-                {
-                    // For a file other than ".ss", each line is cut at its first 'M' and a new
-                    // depth is appended after it. For ".ss" files "M" and the depth are appended
-                    // to the whole line. Only channel 0 is written, with two decimals.
-                    Mindex = m_SsFileLineForSsEdited[i].IndexOf('M');
-                    strW = m_SsFileLineForSsEdited[i].Substring(0,Mindex);
-                    strW = strW + "M" + SsS[0, i].ToString("F2");
+                int Mindex = -1;
+                for (int i = 0; i < m_SsFileLineForSsEdited.Count; i++)
+                {                
+                    if (blnisDot_ss)
+                    {
+                        // For a file other than ".ss", each line is cut at its first 'M' (a line
+                        // without one is kept whole) and a new depth is appended after it. For
+                        // ".ss" files "M" and the depth are appended to the whole line. Only
+                        // channel 0 is written, with two decimals.
+                        Mindex = m_SsFileLineForSsEdited[i].IndexOf('M');
+                        strW = Mindex < 0 ? m_SsFileLineForSsEdited[i] : m_SsFileLineForSsEdited[i].Substring(0,Mindex);
+                        strW = strW + "M" + SsS[0, i].ToString("F2");
+                    }
+                    else
+                    {
+                        strW = m_SsFileLineForSsEdited[i] + "M" + SsS[0, i].ToString("F2");
+                    }
+                    sw.WriteLine(strW);                
                 }
-                else
-                {
-                    strW = m_SsFileLineForSsEdited[i] + "M" + SsS[0, i].ToString("F2");
-                }
-                sw.WriteLine(strW);                
+                //完成操作后，需要关闭已打开的文件
+                sw.Close();
             }
-            //完成操作后，需要关闭已打开的文件
-            sw.Close();
             MessageBox.Show(DataProcessEnCHs.strSuccessToSaveSS1 + path);
         }
 

@@ -189,11 +189,9 @@ namespace OdataP
                 MessageBox.Show(DataProcessEnCHs.strwMsgboxDateInput);
                 return;
             }
-            // Convert.ToInt16 throws on non-numeric text or on values outside the Int16 range
-            // before the range check runs.
-            intTimeSpanInput = Convert.ToInt16(txtWaveSplitTime.Text);
-            // 720 is twelve hours in minutes, so the day always gets at least two rows.
-            if (intTimeSpanInput <= 0 || intTimeSpanInput > 720)//12小时分钟数
+            // 720 is twelve hours in minutes, so the day always gets at least two rows. Text that
+            // is no whole number gets the same message.
+            if (!int.TryParse(txtWaveSplitTime.Text, out intTimeSpanInput) || intTimeSpanInput <= 0 || intTimeSpanInput > 720)//12小时分钟数
             {
                 MessageBox.Show(DataProcessEnCHs.strwMsgboxTimeIntervErr);
                 return;
@@ -562,7 +560,9 @@ namespace OdataP
                     // Moves any earlier output to the recycle bin first, because the writer opens
                     // in append mode and would otherwise add to the old file.
                     MoveFilesToRecycleBin(strOutPath);
-                    StreamWriter ism = new StreamWriter(strOutPath, true);
+                    StreamWriter ism;
+                    try { ism = new StreamWriter(strOutPath, true); }
+                    catch { usd.Close(); throw; }
                     DmsDataP DmsD = new DmsDataP();
 
                     try
