@@ -159,21 +159,20 @@ namespace OdataP
                 // An existing file goes to the recycle bin before being rewritten.
                 FileSystem.DeleteFile(strPathTo, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);//若已有檔案則丟入資源回收桶
             }
+            using StreamWriter Writ = new StreamWriter(strPathTo);//檔案寫入對象
             string strCr = "";
             // Stops at Rows.Count - 2 to skip the new-row placeholder. A row with an empty number,
             // X or Y cell is left out, as the reader could not read it back.
-            using (StreamWriter Writ = new StreamWriter(strPathTo))//檔案寫入對象
+            for (int i = 0; i <= dgrdCoordTide.Rows.Count - 2; i++)
             {
-                for (int i = 0; i <= dgrdCoordTide.Rows.Count - 2; i++)
-                {
-                    if (Convert.ToString(dgrdCoordTide[1, i].Value) == "" || Convert.ToString(dgrdCoordTide[2, i].Value) == ""
-                        || Convert.ToString(dgrdCoordTide[3, i].Value) == "") { continue; }
-                    strCr = dgrdCoordTide[1, i].Value.ToString() + ", ";
-                    strCr = strCr + dgrdCoordTide[2, i].Value.ToString() + ", ";
-                    strCr = strCr + dgrdCoordTide[3, i].Value.ToString();
-                    Writ.WriteLine(strCr);
-                }
+                if (Convert.ToString(dgrdCoordTide[1, i].Value) == "" || Convert.ToString(dgrdCoordTide[2, i].Value) == ""
+                    || Convert.ToString(dgrdCoordTide[3, i].Value) == "") { continue; }
+                strCr = dgrdCoordTide[1, i].Value.ToString() + ", ";
+                strCr = strCr + dgrdCoordTide[2, i].Value.ToString() + ", ";
+                strCr = strCr + dgrdCoordTide[3, i].Value.ToString();
+                Writ.WriteLine(strCr);
             }
+            Writ.Close();
         }
 
         private void btnCoordTideExit_Click(object sender, EventArgs e)

@@ -288,7 +288,6 @@ namespace OdataP {
             DateTime dt1899 = new DateTime();
             TimeSpan ts = new TimeSpan();
             string fnam;
-            StreamReader sr;
             int i;
             string strLine;
             string[] strArr;
@@ -310,41 +309,38 @@ namespace OdataP {
                     Application.Exit();
                     dh = -9999; return;
                 }
-                sr = new StreamReader(fnam, Encoding.Default);
-                try {
-                    i = 0;
-                    strLine = sr.ReadLine();
-                    while (strLine != null) {
-                        strArr = strLine.Split(new char[] { ',' });
-                        sdate = strArr[0].Trim();
-                        stime = strArr[1].Trim();
-                        sWave = strArr[2].Trim();
-                        hcx[NumStation, i] = Convert.ToSingle(sWave);
-                        datearr = sdate.Split(new char[] { '-' });
-                        // Tide file dates are month-day-year and are rebuilt as year-month-day before
-                        // parsing.
-                        sdate = datearr[2] + "-" + datearr[0] + "-" + datearr[1];
-                        dtCur = Convert.ToDateTime(sdate + " " + stime);
+                using StreamReader sr = new StreamReader(fnam, Encoding.Default);
+                i = 0;
+                strLine = sr.ReadLine();
+                while (strLine != null) {
+                    strArr = strLine.Split(new char[] { ',' });
+                    sdate = strArr[0].Trim();
+                    stime = strArr[1].Trim();
+                    sWave = strArr[2].Trim();
+                    hcx[NumStation, i] = Convert.ToSingle(sWave);
+                    datearr = sdate.Split(new char[] { '-' });
+                    // Tide file dates are month-day-year and are rebuilt as year-month-day before
+                    // parsing.
+                    sdate = datearr[2] + "-" + datearr[0] + "-" + datearr[1];
+                    dtCur = Convert.ToDateTime(sdate + " " + stime);
 
-                        // Times are stored as days since 1899-12-30, so 1.5 means 1899-12-31 12:00.
-                        dt1899 = Convert.ToDateTime("1899-12-30 00:00:00");
-                        ts = dtCur.Subtract(dt1899);
-                        tcx[NumStation, i] = ts.TotalDays;
-                        i++;//i=1 指向第0行数据的下一行
-                        // Grows the shared per-station arrays in steps of 200 rows. Growing here
-                        // resizes them for every station, and icxMax is the row limit for all of them.
-                        if (icxMax <= i) {
-                            icxMax += 200;
-                            // Never fewer rows than now: ArrayResize copies nothing into a smaller array.
-                            m_UT.ArrayResize(hcx, Math.Max(cxxNoMax + 1, hcx.GetLength(0)), icxMax, ref hcx);
-                            m_UT.ArrayResize(tcx, Math.Max(cxxNoMax + 1, tcx.GetLength(0)), icxMax, ref tcx);
-                        }
-
-                        strLine = sr.ReadLine();
+                    // Times are stored as days since 1899-12-30, so 1.5 means 1899-12-31 12:00.
+                    dt1899 = Convert.ToDateTime("1899-12-30 00:00:00");
+                    ts = dtCur.Subtract(dt1899);
+                    tcx[NumStation, i] = ts.TotalDays;
+                    i++;//i=1 指向第0行数据的下一行
+                    // Grows the shared per-station arrays in steps of 200 rows. Growing here
+                    // resizes them for every station, and icxMax is the row limit for all of them.
+                    if (icxMax <= i) {
+                        icxMax += 200;
+                        // Never fewer rows than now: ArrayResize copies nothing into a smaller array.
+                        m_UT.ArrayResize(hcx, Math.Max(cxxNoMax + 1, hcx.GetLength(0)), icxMax, ref hcx);
+                        m_UT.ArrayResize(tcx, Math.Max(cxxNoMax + 1, tcx.GetLength(0)), icxMax, ref tcx);
                     }
-                } finally {
-                    sr.Close();
+
+                    strLine = sr.ReadLine();
                 }
+                sr.Close();
                 cxRead[NumStation] = true;
             }
             sCurDate = date;
@@ -734,18 +730,18 @@ namespace OdataP {
             MoveFilesToRecycleBin(PathCxx);
             // Opens in append mode, but the file was just moved away, so the result holds only
             // these rows.
-            using (StreamWriter sw = new StreamWriter(PathCxx, true)) {
-                string strLineW = "";
-                for (int i = 0; i <= arrCxx.Length - 1; i++) {
-                    string s = arrCxx[i].WaveCM.ToString();
-                    // Heights are written with two decimals and times as HH:mm.
-                    s = Convert.ToSingle(s).ToString("F2");
-                    DateTime t = Convert.ToDateTime(arrCxx[i].WaveTime);
-                    string t1 = t.ToString("HH") + ":" + t.ToString("mm");
-                    strLineW = arrCxx[i].WaveDate + ", " + t1 + ", " + s;
-                    sw.WriteLine(strLineW);
-                }
+            using StreamWriter sw = new StreamWriter(PathCxx, true);
+            string strLineW = "";
+            for (int i = 0; i <= arrCxx.Length - 1; i++) {
+                string s = arrCxx[i].WaveCM.ToString();
+                // Heights are written with two decimals and times as HH:mm.
+                s = Convert.ToSingle(s).ToString("F2");
+                DateTime t = Convert.ToDateTime(arrCxx[i].WaveTime);
+                string t1 = t.ToString("HH") + ":" + t.ToString("mm");
+                strLineW = arrCxx[i].WaveDate + ", " + t1 + ", " + s;
+                sw.WriteLine(strLineW);
             }
+            sw.Close();
         }
         private void DrawMapFrame(Graphics g, double XS, double YW, float tw, float th) {
             float x11 = xSubtractWS(SPar.YW); float y11 = ySubtractWS(-SPar.XS);

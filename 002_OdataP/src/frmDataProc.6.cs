@@ -73,114 +73,113 @@ namespace OdataP
 			{
 				text2 = httPath;
 
-				using (StreamWriter streamWriter = new StreamWriter(text2))
+				using StreamWriter streamWriter = new StreamWriter(text2);
+
+				int i = 0;
+				while (i <= MaxSsRow - 1)
 				{
-					int i = 0;
-					while (i <= MaxSsRow - 1)
+					int j = 0;
+					while (j <= chvNum - 1)
 					{
-						int j = 0;
-						while (j <= chvNum - 1)
+						// A row is written for channel j only when both its row flag and its
+						// channel flag are set; other cells give no output line.
+						if (zb[j, i])
 						{
-							// A row is written for channel j only when both its row flag and its
-							// channel flag are set; other cells give no output line.
-							if (zb[j, i])
+							if (chon[j])
 							{
-								if (chon[j])
+								float num3 = 0.0f;
+								float num4 = 0.0f;
+								double num5 = 0.0;
+								float num6 = 0.0f;
+								float num7 = 0.0f;
+								SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
+								// Converts the raw position into plane x/y. When no ellipsoid is
+								// set, x and y are left as they were, which means values from the
+								// previous row are reused.
+								MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
+								string text3 = "";
+								string text4 = "";
+								string text5 = "";
+								MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
+								// Speed is called with (row, channel), while sound and the date
+								// helpers take (channel, row). Keep that order when editing the
+								// calls.
+								MultiCorrSpeed(i, j, ref num3);
+								MultiCorrSound(j, i, ref num4);
+								MultiCorrTide(text3, text4, x, y, ref num5);
+								// -9999 is the "no tide value" marker and must stay exact.
+								// Dividing it would turn it into a normal-looking depth, so only
+								// real values are scaled from centimetres to metres, e.g. 135
+								// becomes 1.35.
+								if (num5 != -9999.0)
 								{
-									float num3 = 0.0f;
-									float num4 = 0.0f;
-									double num5 = 0.0;
-									float num6 = 0.0f;
-									float num7 = 0.0f;
-									SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
-									// Converts the raw position into plane x/y. When no ellipsoid is
-									// set, x and y are left as they were, which means values from the
-									// previous row are reused.
-									MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
-									string text3 = "";
-									string text4 = "";
-									string text5 = "";
-									MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
-									// Speed is called with (row, channel), while sound and the date
-									// helpers take (channel, row). Keep that order when editing the
-									// calls.
-									MultiCorrSpeed(i, j, ref num3);
-									MultiCorrSound(j, i, ref num4);
-									MultiCorrTide(text3, text4, x, y, ref num5);
-									// -9999 is the "no tide value" marker and must stay exact.
-									// Dividing it would turn it into a normal-looking depth, so only
-									// real values are scaled from centimetres to metres, e.g. 135
-									// becomes 1.35.
-									if (num5 != -9999.0)
-									{
-										num5 /= 100.0;
-									}
-									if (!chkAutoMnlUsed.Checked)
-									{
-										num6 = SsS[j, i];
-									}
-									else
-									{
-										num6 = SsS_fit[j, i];
-									}
-									// The system offsets shift x/y before the position is converted
-									// back to B/L, so the written coordinates include them. The depth
-									// offset is added to the raw depth before the speed and sound
-									// terms.
-									if (chkMulSysCorr.Checked)
-									{
-										MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
-										x += sysCorrXYHS.X;
-										y += sysCorrXYHS.Y;
-										num6 += (float)sysCorrXYHS.S;
-									}
-									// Depth = raw + system + speed + sound. Example: 12.30 + 0.05 +
-									// 0.02 + (-0.03) = 12.34.
-									num6 = num6 + num3 + num4;
-									if (chkMulTideCorr.Checked)
-									{
-										if (num5 == -9999.0)
-										{
-											num7 = -9999.0f;
-										}
-										else
-										{
-											// Water depth is the corrected depth minus the tide
-											// height. Example: 12.34 - 1.35 = 10.99.
-											num7 = num6 - (float)num5;
-										}
-									}
-									else
-									{
-										// With tide correction off, the per-row hh value and the
-										// system H offset are subtracted instead. sysCorrXYHS.H stays
-										// 0 unless the system correction was applied.
-										num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
-									}
-									string text6 = "";
-									string text7 = "";
-									MultiCorrXYedToBL(x, y, ref text6, ref text7);
-									string text8 = "";
-									text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + "," + num6.ToString("F2");
-									// A missing tide gives "*" in the last field, so the line still
-									// has the same number of fields.
-									if (num7 != -9999.0f)
-									{
-										text8 = text8 + "," + num7.ToString("F2");
-									}
-									else
-									{
-										text8 += ",*";
-									}
-									streamWriter.WriteLine(text8);
+									num5 /= 100.0;
 								}
+								if (!chkAutoMnlUsed.Checked)
+								{
+									num6 = SsS[j, i];
+								}
+								else
+								{
+									num6 = SsS_fit[j, i];
+								}
+								// The system offsets shift x/y before the position is converted
+								// back to B/L, so the written coordinates include them. The depth
+								// offset is added to the raw depth before the speed and sound
+								// terms.
+								if (chkMulSysCorr.Checked)
+								{
+									MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
+									x += sysCorrXYHS.X;
+									y += sysCorrXYHS.Y;
+									num6 += (float)sysCorrXYHS.S;
+								}
+								// Depth = raw + system + speed + sound. Example: 12.30 + 0.05 +
+								// 0.02 + (-0.03) = 12.34.
+								num6 = num6 + num3 + num4;
+								if (chkMulTideCorr.Checked)
+								{
+									if (num5 == -9999.0)
+									{
+										num7 = -9999.0f;
+									}
+									else
+									{
+										// Water depth is the corrected depth minus the tide
+										// height. Example: 12.34 - 1.35 = 10.99.
+										num7 = num6 - (float)num5;
+									}
+								}
+								else
+								{
+									// With tide correction off, the per-row hh value and the
+									// system H offset are subtracted instead. sysCorrXYHS.H stays
+									// 0 unless the system correction was applied.
+									num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
+								}
+								string text6 = "";
+								string text7 = "";
+								MultiCorrXYedToBL(x, y, ref text6, ref text7);
+								string text8 = "";
+								text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + "," + num6.ToString("F2");
+								// A missing tide gives "*" in the last field, so the line still
+								// has the same number of fields.
+								if (num7 != -9999.0f)
+								{
+									text8 = text8 + "," + num7.ToString("F2");
+								}
+								else
+								{
+									text8 += ",*";
+								}
+								streamWriter.WriteLine(text8);
 							}
-							j++;
 						}
-						i++;
+						j++;
 					}
-					streamWriter.Close();
+					i++;
 				}
+				streamWriter.Close();
 			}
 			else if (SounderType == 2)
 			{
@@ -202,119 +201,117 @@ namespace OdataP
 				// Old copies are moved to the recycle bin first, so re-running replaces them
 				// without a plain overwrite.
 				MoveFilesToRecycleBin(vUrls);
-				using (StreamWriter streamWriter2 = new StreamWriter(text9))
-				using (StreamWriter streamWriter3 = new StreamWriter(text10))
-				using (StreamWriter streamWriter4 = new StreamWriter(text11))
+				using StreamWriter streamWriter2 = new StreamWriter(text9);
+				using StreamWriter streamWriter3 = new StreamWriter(text10);
+				using StreamWriter streamWriter4 = new StreamWriter(text11);
+				int i = 0;
+				while (i <= MaxSsRow - 1)
 				{
-					int i = 0;
-					while (i <= MaxSsRow - 1)
+					// Only channel 0 controls the row flag, position, time, speed and sound terms.
+					// Channel 1 depth is read by a fixed index, so these outputs assume exactly
+					// two channels.
+					int j = 0;
+					if (zb[j, i])
 					{
-						// Only channel 0 controls the row flag, position, time, speed and sound terms.
-						// Channel 1 depth is read by a fixed index, so these outputs assume exactly
-						// two channels.
-						int j = 0;
-						if (zb[j, i])
+						float num3 = 0.0f;
+						float num4 = 0.0f;
+						double num5 = 0.0;
+						float num6 = 0.0f;
+						float num10 = 0.0f;
+						float num7 = 0.0f;
+						float num11 = 0.0f;
+						float z = 0.0f;
+						SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
+						MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
+						string text3 = "";
+						string text4 = "";
+						string text5 = "";
+						MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
+						MultiCorrSpeed(i, j, ref num3);
+						MultiCorrSound(j, i, ref num4);
+						MultiCorrTide(text3, text4, x, y, ref num5);
+						if (num5 != -9999.0)
 						{
-							float num3 = 0.0f;
-							float num4 = 0.0f;
-							double num5 = 0.0;
-							float num6 = 0.0f;
-							float num10 = 0.0f;
-							float num7 = 0.0f;
-							float num11 = 0.0f;
-							float z = 0.0f;
-							SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
-							MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
-							string text3 = "";
-							string text4 = "";
-							string text5 = "";
-							MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
-							MultiCorrSpeed(i, j, ref num3);
-							MultiCorrSound(j, i, ref num4);
-							MultiCorrTide(text3, text4, x, y, ref num5);
-							if (num5 != -9999.0)
-							{
-								num5 /= 100.0;
-							}
-							if (!chkAutoMnlUsed.Checked)
-							{
-								num6 = SsS[j, i];
-								num10 = SsS[1, i];
-							}
-							else
-							{
-								num6 = SsS_fit[j, i];
-								num10 = SsS_fit[1, i];
-							}
-							// The channel difference is taken from the raw depths before any
-							// correction, so system, speed and sound terms do not change it. Example:
-							// 12.80 - 12.30 = 0.50.
-							num11 = num10 - num6;
-							if (chkMulSysCorr.Checked)
-							{
-								MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
-								x += sysCorrXYHS.X;
-								y += sysCorrXYHS.Y;
-								num6 += (float)sysCorrXYHS.S;
-								// The same depth offset and the same speed and sound terms, all from
-								// channel 0, are added to both channels.
-								num10 += (float)sysCorrXYHS.S;
-							}
-							num6 = num6 + num3 + num4;
-							num10 = num10 + num3 + num4;
-							if (chkMulTideCorr.Checked)
-							{
-								if (num5 == -9999.0)
-								{
-									num7 = -9999.0f;
-									z = -9999.0f;
-								}
-								else
-								{
-									num7 = num6 - (float)num5;
-									z = num10 - (float)num5;
-								}
-							}
-							else
-							{
-								num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
-								z = num10 - hh[i] - (float)sysCorrXYHS.H;
-							}
-							string text6 = "";
-							string text7 = "";
-							MultiCorrXYedToBL(x, y, ref text6, ref text7);
-							string text8 = "";
-							text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + ",";
-							string text12 = "";
-							string text13 = "";
-							string text14 = "";
-							string text15 = "";
-							string text16 = "";
-							if (num7 != -9999.0f)
-							{
-								text15 = num7.ToString("F2");
-								text16 = z.ToString("F2");
-							}
-							else
-							{
-								text15 = "*";
-								text16 = "*";
-							}
-							text12 = text8 + num6.ToString("F2") + "," + text15;
-							text13 = text8 + num10.ToString("F2") + "," + text16;
-							// The difference file repeats the difference in both depth fields, so its
-							// layout matches the other two files.
-							text14 = text8 + num11.ToString("F2") + "," + num11.ToString("F2");
-							streamWriter2.WriteLine(text12);
-							streamWriter3.WriteLine(text13);
-							streamWriter4.WriteLine(text14);
+							num5 /= 100.0;
 						}
-						i++;
+						if (!chkAutoMnlUsed.Checked)
+						{
+							num6 = SsS[j, i];
+							num10 = SsS[1, i];
+						}
+						else
+						{
+							num6 = SsS_fit[j, i];
+							num10 = SsS_fit[1, i];
+						}
+						// The channel difference is taken from the raw depths before any
+						// correction, so system, speed and sound terms do not change it. Example:
+						// 12.80 - 12.30 = 0.50.
+						num11 = num10 - num6;
+						if (chkMulSysCorr.Checked)
+						{
+							MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
+							x += sysCorrXYHS.X;
+							y += sysCorrXYHS.Y;
+							num6 += (float)sysCorrXYHS.S;
+							// The same depth offset and the same speed and sound terms, all from
+							// channel 0, are added to both channels.
+							num10 += (float)sysCorrXYHS.S;
+						}
+						num6 = num6 + num3 + num4;
+						num10 = num10 + num3 + num4;
+						if (chkMulTideCorr.Checked)
+						{
+							if (num5 == -9999.0)
+							{
+								num7 = -9999.0f;
+								z = -9999.0f;
+							}
+							else
+							{
+								num7 = num6 - (float)num5;
+								z = num10 - (float)num5;
+							}
+						}
+						else
+						{
+							num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
+							z = num10 - hh[i] - (float)sysCorrXYHS.H;
+						}
+						string text6 = "";
+						string text7 = "";
+						MultiCorrXYedToBL(x, y, ref text6, ref text7);
+						string text8 = "";
+						text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + ",";
+						string text12 = "";
+						string text13 = "";
+						string text14 = "";
+						string text15 = "";
+						string text16 = "";
+						if (num7 != -9999.0f)
+						{
+							text15 = num7.ToString("F2");
+							text16 = z.ToString("F2");
+						}
+						else
+						{
+							text15 = "*";
+							text16 = "*";
+						}
+						text12 = text8 + num6.ToString("F2") + "," + text15;
+						text13 = text8 + num10.ToString("F2") + "," + text16;
+						// The difference file repeats the difference in both depth fields, so its
+						// layout matches the other two files.
+						text14 = text8 + num11.ToString("F2") + "," + num11.ToString("F2");
+						streamWriter2.WriteLine(text12);
+						streamWriter3.WriteLine(text13);
+						streamWriter4.WriteLine(text14);
 					}
-					streamWriter2.Close();
-					streamWriter3.Close();
-					streamWriter4.Close();
+					i++;
 				}
+				streamWriter2.Close();
+				streamWriter3.Close();
+				streamWriter4.Close();
 			}
 			return true;
 		}

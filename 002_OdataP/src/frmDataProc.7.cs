@@ -937,34 +937,32 @@ namespace OdataP
                 blnisDot_ss = true;
             }
 
-            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(path, false, Encoding.Default))
-            {
-                string strW = "";
-                //向文件中写入要保存的数据
-                sw.WriteLine("VersionSsEdited:1.0");
+            using System.IO.StreamWriter sw = new System.IO.StreamWriter(path, false, Encoding.Default);
+            string strW = "";
+            //向文件中写入要保存的数据
+            sw.WriteLine("VersionSsEdited:1.0");
 
-                int Mindex = -1;
-                for (int i = 0; i < m_SsFileLineForSsEdited.Count; i++)
-                {                
-                    if (blnisDot_ss)
-                    {
-                        // For a file other than ".ss", each line is cut at its first 'M' (a line
-                        // without one is kept whole) and a new depth is appended after it. For
-                        // ".ss" files "M" and the depth are appended to the whole line. Only
-                        // channel 0 is written, with two decimals.
-                        Mindex = m_SsFileLineForSsEdited[i].IndexOf('M');
-                        strW = Mindex < 0 ? m_SsFileLineForSsEdited[i] : m_SsFileLineForSsEdited[i].Substring(0,Mindex);
-                        strW = strW + "M" + SsS[0, i].ToString("F2");
-                    }
-                    else
-                    {
-                        strW = m_SsFileLineForSsEdited[i] + "M" + SsS[0, i].ToString("F2");
-                    }
-                    sw.WriteLine(strW);                
+            int Mindex = -1;
+            for (int i = 0; i < m_SsFileLineForSsEdited.Count; i++)
+            {                
+                if (blnisDot_ss)
+                {
+                    // For a file other than ".ss", each line is cut at its first 'M' (a line
+                    // without one is kept whole) and a new depth is appended after it. For
+                    // ".ss" files "M" and the depth are appended to the whole line. Only
+                    // channel 0 is written, with two decimals.
+                    Mindex = m_SsFileLineForSsEdited[i].IndexOf('M');
+                    strW = Mindex < 0 ? m_SsFileLineForSsEdited[i] : m_SsFileLineForSsEdited[i].Substring(0,Mindex);
+                    strW = strW + "M" + SsS[0, i].ToString("F2");
                 }
-                //完成操作后，需要关闭已打开的文件
-                sw.Close();
+                else
+                {
+                    strW = m_SsFileLineForSsEdited[i] + "M" + SsS[0, i].ToString("F2");
+                }
+                sw.WriteLine(strW);                
             }
+            //完成操作后，需要关闭已打开的文件
+            sw.Close();
             MessageBox.Show(DataProcessEnCHs.strSuccessToSaveSS1 + path);
         }
 
