@@ -168,11 +168,12 @@ namespace Tests
             using (var f = new OdataPForm())
             {
                 File.WriteAllLines(f.PathOf("h.ss"), new[] { "N1D03-15-2020T10:00:01B109810123L422430567S8.12E0H",
-                    "N2D03-15-2020T10:00:02B109810125L422430569S8.15E0H1" });
+                    "N2D03-15-2020T10:00:02B109810125L422430569S8.15E0H1Z7" });
                 object[] args = { f.Root + "h.ss", new System.Collections.ArrayList() };
                 f.Call("readSsFile", args);
                 var read = ((System.Collections.ArrayList)args[1]).Cast<SsFileFormat>().ToArray();
                 Assert.Equal(new[] { 0f, 1f }, read.Select(s => s.surfaceH));
+                Assert.Equal(new[] { 0f, 7f }, read.Select(s => s.LowFreqS));
             }
         }
 

@@ -53,7 +53,7 @@ namespace OdataP
                     while (LineSs != null) // 对读出的每行声纳数据进行操作
                     {
                         //读每个点的编号、时间、B（纬度）、L(经度）、深度S(改正前悬空高）,可能没有H(轨道高度),可能没有Err,可能没有Z
-                         String pattnSs = "N(?<Name1>\\d+)D(?<date>(?:0?[1-9]|1[012])\\-(?:[012]?\\d|3[01])\\-\\d{4})T(?<time>\\d{2}:\\d{2}:\\d{2})B(?<lat>\\d+)L(?<lot>\\d+)S(?<depth>\\d+(?:\\.\\d+)?)E(?<err>\\d+)H(?<surfaceH>\\s?((\\d+)?\\.?\\d+)?)(Z(?<LowS>\\s?(\\d+)?\\.\\d+))?(ID(?<chvNum>\\d{1,2}))?";
+                         String pattnSs = "N(?<Name1>\\d+)D(?<date>(?:0?[1-9]|1[012])\\-(?:[012]?\\d|3[01])\\-\\d{4})T(?<time>\\d{2}:\\d{2}:\\d{2})B(?<lat>\\d+)L(?<lot>\\d+)S(?<depth>\\d+(?:\\.\\d+)?)E(?<err>\\d+)H(?<surfaceH>\\s?((\\d+)?\\.?\\d+)?)(Z(?<LowS>\\s?(\\d+)?\\.?\\d+))?(ID(?<chvNum>\\d{1,2}))?";
                         
                         Match lineFlagSs = Regex.Match(LineSs, pattnSs);// 读声纳数据文件的每一行
 
