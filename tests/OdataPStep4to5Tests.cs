@@ -186,9 +186,8 @@ namespace Tests
                     "N{0}D03-15-2020T10:00:{0:00}X140400000.000Y{1}.000S{2}.00E0H1.20", i + 1, 421200000 + 5000 * i, 6 + i))).ToArray());
                 f.Get<float[,]>("SsS")[0, 1] = 9;
                 // btnSaveSsEdited_Click ends in a message box (as does a read that throws), which a timer closes.
-                using (var t = new Timer { Interval = 200, Enabled = true })
+                using (Answer(f, null))
                 {
-                    t.Tick += (s, e) => { foreach (Form w in Application.OpenForms.Cast<Form>().Where(w => w != f.Form).ToArray()) w.Close(); };
                     f.Click("btnSaveSsEdited_Click");
                     Open(f, "bl.ss1", File.ReadAllLines(f.PathOf("bl.ss1")));
                 }
@@ -204,11 +203,7 @@ namespace Tests
             {
                 Open(f, "up.SS", Line60());
                 f.Get<float[,]>("SsS")[0, 1] = 9;
-                using (var t = new Timer { Interval = 200, Enabled = true })
-                {
-                    t.Tick += (s, e) => { foreach (Form w in Application.OpenForms.Cast<Form>().Where(w => w != f.Form).ToArray()) w.Close(); };
-                    f.Click("btnSaveSsEdited_Click");
-                }
+                using (Answer(f, null)) f.Click("btnSaveSsEdited_Click");   // closes the message box
                 Assert.Equal(Line60(), File.ReadAllLines(f.PathOf("up.SS")));
                 Assert.Equal(Line60()[1] + "M9.00", File.ReadAllLines(f.PathOf("up.SS1"))[2]);
             }
