@@ -30,7 +30,7 @@ namespace QUADATIA.Data
                 // The 3E-09 degree bias and the 1E-07 minute bias, away from zero, stop values like
                 // 29.9999999 degrees from splitting into 29° 59′ 60″. Worked example: 0.5 rad gives
                 // 28.6478897°, so d = 28, m = 38 and s ≈ 52.40.
-                double num = ((this.radianValue * 180.0) / 3.1415926535897931) + ((this.radianValue < 0.0) ? -3E-09 : 3E-09);
+                double num = ((this.radianValue * 180.0) / Math.PI) + ((this.radianValue < 0.0) ? -3E-09 : 3E-09);
                 // The casts truncate toward zero, so for a negative radian d, m and s are all
                 // negative. Callers that format the angle take the absolute values and add the
                 // sign separately.
@@ -120,7 +120,7 @@ namespace QUADATIA.Data
                         {
                             this.radianValue = double.Parse(src);
                         }
-                        double num2 = (this.radianValue * 180.0) / 3.1415926535897931;
+                        double num2 = (this.radianValue * 180.0) / Math.PI;
                         this.d = (int) num2;
                         this.m = (int) ((num2 - this.d) * 60.0);
                         this.s = ((num2 - this.d) - (this.m * 60.0)) * 3600.0;
@@ -135,7 +135,7 @@ namespace QUADATIA.Data
             {
                 if (strType != StringType.Radian)
                 {
-                    this.radianValue = (((this.d + (this.m / 60.0)) + (this.s / 3600.0)) * 3.1415926535897931) / 180.0;
+                    this.radianValue = (((this.d + (this.m / 60.0)) + (this.s / 3600.0)) * Math.PI) / 180.0;
                 }
                 if (flag2)
                 {
@@ -223,7 +223,7 @@ namespace QUADATIA.Data
                         {
                             tempDms.radianValue = double.Parse(src);
                         }
-                        double num2 = (tempDms.radianValue * 180.0) / 3.1415926535897931;
+                        double num2 = (tempDms.radianValue * 180.0) / Math.PI;
                         tempDms.d = (int) num2;
                         tempDms.m = (int) ((num2 - tempDms.d) * 60.0);
                         tempDms.s = ((num2 - tempDms.d) - (tempDms.m * 60.0)) * 3600.0;
@@ -238,7 +238,7 @@ namespace QUADATIA.Data
             {
                 if (strType != StringType.Radian)
                 {
-                    tempDms.radianValue = (((tempDms.d + (tempDms.m / 60.0)) + (tempDms.s / 3600.0)) * 3.1415926535897931) / 180.0;
+                    tempDms.radianValue = (((tempDms.d + (tempDms.m / 60.0)) + (tempDms.s / 3600.0)) * Math.PI) / 180.0;
                 }
                 if (flag2)
                 {
@@ -369,7 +369,7 @@ namespace QUADATIA.Data
 
                     case AngleType.Degree:
                         {
-                            string text1 = ((tempDms.radianValue * 180.0) / 3.1415926535897931).ToString("F10");
+                            string text1 = ((tempDms.radianValue * 180.0) / Math.PI).ToString("F10");
                             string[] strArray = text1.Split(new char[] { '.' });
                             // Keeps 9 of the 10 decimal places by cutting the text.
                             strArray[1] = strArray[1].Substring(0, 9);
@@ -417,7 +417,7 @@ namespace QUADATIA.Data
                     break;
 
                 case AngleType.Degree:
-                    radian = (double.Parse(src) * 3.1415926535897931) / 180.0;
+                    radian = (double.Parse(src) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DDMMSS:
@@ -425,14 +425,14 @@ namespace QUADATIA.Data
                     num = double.Parse(strArray[0]);
                     num2 = double.Parse(strArray[1]);
                     num3 = double.Parse(strArray[2]);
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DDMM:
                     strArray = src.Split(new char[] { ':' });
                     num = double.Parse(strArray[0]);
                     num2 = double.Parse(strArray[1]) + ((strArray.Length > 2) ? (double.Parse(strArray[2]) / 1e+7) : 0.0);
-                    radian = ((num + (num2 / 60.0)) * 3.1415926535897931) / 180.0;
+                    radian = ((num + (num2 / 60.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DMS:
@@ -441,7 +441,7 @@ namespace QUADATIA.Data
                     strArray = strArray[1].Split(new char[] { '′' });
                     num2 = double.Parse(strArray[0]);
                     num3 = double.Parse(strArray[1].Substring(0, strArray[1].Length - 1));
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DpMS:
@@ -451,7 +451,7 @@ namespace QUADATIA.Data
                     // The digits after the first two following the point are seconds with an
                     // implied point. For example, "39.3015123" gives 39°, 30′ and 15.123″.
                     num3 = double.Parse("0." + strArray[1].Substring(2)) * 100.0;
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DpM:
@@ -461,7 +461,7 @@ namespace QUADATIA.Data
                     // The digits after the point are minutes with an implied point after the first
                     // two, read as minutes ×100 and divided by 6000 to give degrees. For example,
                     // "39.3050" and "39.305" give 39 + 3050/6000 = 39.5083°.
-                    radian = ((num + (num2 / 6000.0)) * 3.1415926535897931) / 180.0;
+                    radian = ((num + (num2 / 6000.0)) * Math.PI) / 180.0;
                     break;
             }
             // W or S negates the angle unless a '-' was also given, in which case the two cancel
