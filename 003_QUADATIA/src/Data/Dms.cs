@@ -12,7 +12,7 @@ namespace QUADATIA.Data
         /// Small nudge so that values just under a whole degree or minute are not truncated one
         /// unit low.
         /// </summary>
-        private const double q = 3E-09;
+        private const double DegreeBias = 3E-09;
         public double d;
         public double m;
         public double s;
@@ -30,13 +30,13 @@ namespace QUADATIA.Data
                 // The 3E-09 degree bias and the 1E-07 minute bias, away from zero, stop values like
                 // 29.9999999 degrees from splitting into 29° 59′ 60″. Worked example: 0.5 rad gives
                 // 28.6478897°, so d = 28, m = 38 and s ≈ 52.40.
-                double num = ((this.radianValue * 180.0) / Math.PI) + ((this.radianValue < 0.0) ? -3E-09 : 3E-09);
+                double degrees = ((this.radianValue * 180.0) / Math.PI) + ((this.radianValue < 0.0) ? -DegreeBias : DegreeBias);
                 // The casts truncate toward zero, so for a negative radian d, m and s are all
                 // negative. Callers that format the angle take the absolute values and add the
                 // sign separately.
-                this.d = (int) num;
-                this.m = (int) ((((num - this.d) * 60.0) + ((num < 0.0) ? -1E-07 : 1E-07)));
-                this.s = (num - this.d) - (this.m / 60.0);
+                this.d = (int) degrees;
+                this.m = (int) ((((degrees - this.d) * 60.0) + ((degrees < 0.0) ? -1E-07 : 1E-07)));
+                this.s = (degrees - this.d) - (this.m / 60.0);
                 this.s *= 3600.0;
             }
         }
