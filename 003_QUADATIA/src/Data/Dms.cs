@@ -46,18 +46,17 @@ namespace QUADATIA.Data
         /// </summary>
         public bool FromString(string src, StringType strType, bool isLat)
         {
-            int num = -1;
-            bool flag = true;
+            int maskIndex = -1;
+            bool succeeded = true;
             src = src.Trim();
-            bool flag2 = false;
             // An empty or all-blank src throws here, outside the try block, so it reaches the
             // caller as an exception.
-            flag2 = src.Substring(0, 1) == "-";
+            bool isNegative = src.Substring(0, 1) == "-";
             src = src.Trim(new char[] { '-' });
-            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            char[] maskChars = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
             // Index into "NEWSnews". Values 2, 3, 6 and 7 are W and S (either case), which make
             // the angle negative. -1 means there is no hemisphere letter.
-            num = new string(chArray).IndexOf(src[src.Length - 1]);
+            maskIndex = new string(maskChars).IndexOf(src[src.Length - 1]);
             try
             {
                 switch (strType)
@@ -67,9 +66,9 @@ namespace QUADATIA.Data
                         string[] strArray = src.Split(new char[] { ':' });
                         this.d = double.Parse(strArray[0]);
                         this.m = double.Parse(strArray[1]);
-                        if (num != -1)
+                        if (maskIndex != -1)
                         {
-                            this.s = double.Parse(strArray[2].TrimEnd(chArray));
+                            this.s = double.Parse(strArray[2].TrimEnd(maskChars));
                         }
                         else
                         {
@@ -84,25 +83,25 @@ namespace QUADATIA.Data
                         if (!isLat)
                         {
                             this.d = double.Parse(src.Substring(0, 3));
-                            if (num == -1)
+                            if (maskIndex == -1)
                             {
                                 this.m = double.Parse(src.Substring(3));
                             }
                             else
                             {
-                                this.m = double.Parse(src.Substring(3).TrimEnd(chArray));
+                                this.m = double.Parse(src.Substring(3).TrimEnd(maskChars));
                             }
                         }
                         else
                         {
                             this.d = double.Parse(src.Substring(0, 2));
-                            if (num == -1)
+                            if (maskIndex == -1)
                             {
                                 this.m = double.Parse(src.Substring(2));
                             }
                             else
                             {
-                                this.m = double.Parse(src.Substring(2).TrimEnd(chArray));
+                                this.m = double.Parse(src.Substring(2).TrimEnd(maskChars));
                             }
                         }
                         // Moves the fractional minutes into seconds so that d, m and s stay in the
@@ -112,24 +111,24 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.Radian:
-                        if (num != -1)
+                        if (maskIndex != -1)
                         {
-                            this.radianValue = double.Parse(src.TrimEnd(chArray));
+                            this.radianValue = double.Parse(src.TrimEnd(maskChars));
                         }
                         else
                         {
                             this.radianValue = double.Parse(src);
                         }
-                        double num2 = (this.radianValue * 180.0) / Math.PI;
-                        this.d = (int) num2;
-                        this.m = (int) ((num2 - this.d) * 60.0);
-                        this.s = ((num2 - this.d) - (this.m * 60.0)) * 3600.0;
+                        double degrees = (this.radianValue * 180.0) / Math.PI;
+                        this.d = (int) degrees;
+                        this.m = (int) ((degrees - this.d) * 60.0);
+                        this.s = ((degrees - this.d) - (this.m * 60.0)) * 3600.0;
                         break;
                 }
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
             finally
             {
@@ -137,11 +136,11 @@ namespace QUADATIA.Data
                 {
                     this.radianValue = (((this.d + (this.m / 60.0)) + (this.s / 3600.0)) * Math.PI) / 180.0;
                 }
-                if (flag2)
+                if (isNegative)
                 {
                     this.radianValue = -this.radianValue;
                 }
-                if ((((num == 2) || (num == 3)) || (num == 6)) || (num == 7))
+                if ((((maskIndex == 2) || (maskIndex == 3)) || (maskIndex == 6)) || (maskIndex == 7))
                 {
                     this.radianValue = -this.radianValue;
                 }
@@ -149,7 +148,7 @@ namespace QUADATIA.Data
                 // rounding bias.
                 this.Radian = this.radianValue;
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
