@@ -157,14 +157,13 @@ namespace QUADATIA.Data
         /// </summary>
         public static bool FromString(string src, StringType strType, bool isLat, out double radian)
         {
-            int num = -1;
-            bool flag = true;
+            int maskIndex = -1;
+            bool succeeded = true;
             src = src.Trim();
-            bool flag2 = false;
-            flag2 = src.Substring(0, 1) == "-";
+            bool isNegative = src.Substring(0, 1) == "-";
             src = src.Trim(new char[] { '-' });
-            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
-            num = new string(chArray).IndexOf(src[src.Length - 1]);
+            char[] maskChars = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            maskIndex = new string(maskChars).IndexOf(src[src.Length - 1]);
             try
             {
                 switch (strType)
@@ -174,9 +173,9 @@ namespace QUADATIA.Data
                         string[] strArray = src.Split(new char[] { ':' });
                         tempDms.d = double.Parse(strArray[0]);
                         tempDms.m = double.Parse(strArray[1]);
-                        if (num != -1)
+                        if (maskIndex != -1)
                         {
-                            tempDms.s = double.Parse(strArray[2].TrimEnd(chArray));
+                            tempDms.s = double.Parse(strArray[2].TrimEnd(maskChars));
                         }
                         else
                         {
@@ -188,25 +187,25 @@ namespace QUADATIA.Data
                         if (!isLat)
                         {
                             tempDms.d = double.Parse(src.Substring(0, 3));
-                            if (num == -1)
+                            if (maskIndex == -1)
                             {
                                 tempDms.m = double.Parse(src.Substring(3));
                             }
                             else
                             {
-                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(chArray));
+                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(maskChars));
                             }
                         }
                         else
                         {
                             tempDms.d = double.Parse(src.Substring(0, 2));
-                            if (num == -1)
+                            if (maskIndex == -1)
                             {
                                 tempDms.m = double.Parse(src.Substring(2));
                             }
                             else
                             {
-                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(chArray));
+                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(maskChars));
                             }
                         }
                         tempDms.s = (tempDms.m - ((int) tempDms.m)) * 60.0;
@@ -214,24 +213,24 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.Radian:
-                        if (num != -1)
+                        if (maskIndex != -1)
                         {
-                            tempDms.radianValue = double.Parse(src.TrimEnd(chArray));
+                            tempDms.radianValue = double.Parse(src.TrimEnd(maskChars));
                         }
                         else
                         {
                             tempDms.radianValue = double.Parse(src);
                         }
-                        double num2 = (tempDms.radianValue * 180.0) / Math.PI;
-                        tempDms.d = (int) num2;
-                        tempDms.m = (int) ((num2 - tempDms.d) * 60.0);
-                        tempDms.s = ((num2 - tempDms.d) - (tempDms.m * 60.0)) * 3600.0;
+                        double degrees = (tempDms.radianValue * 180.0) / Math.PI;
+                        tempDms.d = (int) degrees;
+                        tempDms.m = (int) ((degrees - tempDms.d) * 60.0);
+                        tempDms.s = ((degrees - tempDms.d) - (tempDms.m * 60.0)) * 3600.0;
                         break;
                 }
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
             finally
             {
@@ -239,18 +238,18 @@ namespace QUADATIA.Data
                 {
                     tempDms.radianValue = (((tempDms.d + (tempDms.m / 60.0)) + (tempDms.s / 3600.0)) * Math.PI) / 180.0;
                 }
-                if (flag2)
+                if (isNegative)
                 {
                     tempDms.radianValue = -tempDms.radianValue;
                 }
-                if ((((num == 2) || (num == 3)) || (num == 6)) || (num == 7))
+                if ((((maskIndex == 2) || (maskIndex == 3)) || (maskIndex == 6)) || (maskIndex == 7))
                 {
                     tempDms.radianValue = -tempDms.radianValue;
                 }
                 tempDms.Radian = tempDms.radianValue;
             }
             radian = tempDms.radianValue;
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
