@@ -390,23 +390,23 @@ namespace QUADATIA.Data
         /// </summary>
         public static bool TryParse(string src, AngleType agType, ref double radian)
         {
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            int num4 = -1;
+            double degrees = 0.0;
+            double minutes = 0.0;
+            double seconds = 0.0;
+            int maskIndex = -1;
             src = src.Trim();
-            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            char[] maskChars = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
             string[] strArray;
-            num4 = new string(chArray).IndexOf(src[src.Length - 1]);
-            if (num4 > -1)
+            maskIndex = new string(maskChars).IndexOf(src[src.Length - 1]);
+            if (maskIndex > -1)
             {
                 src = src.Substring(0, src.Length - 1);
             }
-            bool flag = false;
+            bool isNegative = false;
             if (src.Substring(0, 1) == "-")
             {
                 src = src.Substring(1);
-                flag = true;
+                isNegative = true;
             }
             switch (agType)
             {
@@ -420,58 +420,58 @@ namespace QUADATIA.Data
 
                 case AngleType.DDMMSS:
                     strArray = src.Split(new char[] { ':' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]);
-                    num3 = double.Parse(strArray[2]);
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * Math.PI) / 180.0;
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse(strArray[1]);
+                    seconds = double.Parse(strArray[2]);
+                    radian = (((degrees + (minutes / 60.0)) + (seconds / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DDMM:
                     strArray = src.Split(new char[] { ':' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]) + ((strArray.Length > 2) ? (double.Parse(strArray[2]) / 1e+7) : 0.0);
-                    radian = ((num + (num2 / 60.0)) * Math.PI) / 180.0;
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse(strArray[1]) + ((strArray.Length > 2) ? (double.Parse(strArray[2]) / 1e+7) : 0.0);
+                    radian = ((degrees + (minutes / 60.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DMS:
                     strArray = src.Split(new char[] { '°' });
-                    num = double.Parse(strArray[0]);
+                    degrees = double.Parse(strArray[0]);
                     strArray = strArray[1].Split(new char[] { '′' });
-                    num2 = double.Parse(strArray[0]);
-                    num3 = double.Parse(strArray[1].Substring(0, strArray[1].Length - 1));
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * Math.PI) / 180.0;
+                    minutes = double.Parse(strArray[0]);
+                    seconds = double.Parse(strArray[1].Substring(0, strArray[1].Length - 1));
+                    radian = (((degrees + (minutes / 60.0)) + (seconds / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DpMS:
                     strArray = src.Split(new char[] { '.' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1].Substring(0, 2));
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse(strArray[1].Substring(0, 2));
                     // The digits after the first two following the point are seconds with an
                     // implied point. For example, "39.3015123" gives 39°, 30′ and 15.123″.
-                    num3 = double.Parse("0." + strArray[1].Substring(2)) * 100.0;
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * Math.PI) / 180.0;
+                    seconds = double.Parse("0." + strArray[1].Substring(2)) * 100.0;
+                    radian = (((degrees + (minutes / 60.0)) + (seconds / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DpM:
                     strArray = src.Split(new char[] { '.' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse("0." + strArray[1]) * 10000.0;
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse("0." + strArray[1]) * 10000.0;
                     // The digits after the point are minutes with an implied point after the first
                     // two, read as minutes ×100 and divided by 6000 to give degrees. For example,
                     // "39.3050" and "39.305" give 39 + 3050/6000 = 39.5083°.
-                    radian = ((num + (num2 / 6000.0)) * Math.PI) / 180.0;
+                    radian = ((degrees + (minutes / 6000.0)) * Math.PI) / 180.0;
                     break;
             }
             // W or S negates the angle unless a '-' was also given, in which case the two cancel
             // out.
-            if ((((num4 == 2) || (num4 == 3)) || (num4 == 6)) || (num4 == 7))
+            if ((((maskIndex == 2) || (maskIndex == 3)) || (maskIndex == 6)) || (maskIndex == 7))
             {
-                if (flag == false)
+                if (!isNegative)
                 {
                     radian *= -1.0;
                 }
             }
-            else if (flag)
+            else if (isNegative)
             {
                 radian *= -1.0;
             }
