@@ -353,11 +353,11 @@ namespace QUADATIA.Data
                         // Builds two-digit seconds followed by their decimals, then keeps 7
                         // characters. For example, 15.123″ gives "15123…", so 39° 30′ 15.123″
                         // prints as "39.3015123…".
-                        string source = Math.Abs(tempDms.s).ToString("F5");
-                        string[] strArray1 = source.Split(new char[] { '.' });
-                        strArray1[0] = strArray1[0].PadLeft(2, '0');
-                        string str2 = $"{strArray1[0]}{strArray1[1]}";
-                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}" + $"{str2.Substring(0, 7)}";
+                        string secText = Math.Abs(tempDms.s).ToString("F5");
+                        string[] secParts = secText.Split(new char[] { '.' });
+                        secParts[0] = secParts[0].PadLeft(2, '0');
+                        string secDigits = $"{secParts[0]}{secParts[1]}";
+                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}" + $"{secDigits.Substring(0, 7)}";
                         break;
 
                     case AngleType.Radian:
@@ -367,8 +367,8 @@ namespace QUADATIA.Data
 
                     case AngleType.Degree:
                         {
-                            string text1 = ((tempDms.radianValue * 180.0) / Math.PI).ToString("F10");
-                            string[] strArray = text1.Split(new char[] { '.' });
+                            string degreeText = ((tempDms.radianValue * 180.0) / Math.PI).ToString("F10");
+                            string[] strArray = degreeText.Split(new char[] { '.' });
                             // Keeps 9 of the 10 decimal places by cutting the text.
                             strArray[1] = strArray[1].Substring(0, 9);
                             str = strArray[0] + ("." + strArray[1]);
