@@ -46,17 +46,17 @@ namespace QUADATIA.Data
         /// </summary>
         public bool FromString(string src, StringType strType, bool isLat)
         {
-            int maskIndex = -1;
+            int hemisphereIndex = -1;
             bool succeeded = true;
             src = src.Trim();
             // An empty or all-blank src throws here, outside the try block, so it reaches the
             // caller as an exception.
             bool isNegative = src.Substring(0, 1) == "-";
             src = src.Trim(new char[] { '-' });
-            char[] maskChars = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            char[] hemisphereLetters = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
             // Index into "NEWSnews". Values 2, 3, 6 and 7 are W and S (either case), which make
             // the angle negative. -1 means there is no hemisphere letter.
-            maskIndex = new string(maskChars).IndexOf(src[src.Length - 1]);
+            hemisphereIndex = new string(hemisphereLetters).IndexOf(src[src.Length - 1]);
             try
             {
                 switch (strType)
@@ -66,9 +66,9 @@ namespace QUADATIA.Data
                         string[] strArray = src.Split(new char[] { ':' });
                         this.d = double.Parse(strArray[0]);
                         this.m = double.Parse(strArray[1]);
-                        if (maskIndex != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            this.s = double.Parse(strArray[2].TrimEnd(maskChars));
+                            this.s = double.Parse(strArray[2].TrimEnd(hemisphereLetters));
                         }
                         else
                         {
@@ -83,25 +83,25 @@ namespace QUADATIA.Data
                         if (!isLat)
                         {
                             this.d = double.Parse(src.Substring(0, 3));
-                            if (maskIndex == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 this.m = double.Parse(src.Substring(3));
                             }
                             else
                             {
-                                this.m = double.Parse(src.Substring(3).TrimEnd(maskChars));
+                                this.m = double.Parse(src.Substring(3).TrimEnd(hemisphereLetters));
                             }
                         }
                         else
                         {
                             this.d = double.Parse(src.Substring(0, 2));
-                            if (maskIndex == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 this.m = double.Parse(src.Substring(2));
                             }
                             else
                             {
-                                this.m = double.Parse(src.Substring(2).TrimEnd(maskChars));
+                                this.m = double.Parse(src.Substring(2).TrimEnd(hemisphereLetters));
                             }
                         }
                         // Moves the fractional minutes into seconds so that d, m and s stay in the
@@ -111,9 +111,9 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.Radian:
-                        if (maskIndex != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            this.radianValue = double.Parse(src.TrimEnd(maskChars));
+                            this.radianValue = double.Parse(src.TrimEnd(hemisphereLetters));
                         }
                         else
                         {
@@ -140,7 +140,7 @@ namespace QUADATIA.Data
                 {
                     this.radianValue = -this.radianValue;
                 }
-                if ((((maskIndex == 2) || (maskIndex == 3)) || (maskIndex == 6)) || (maskIndex == 7))
+                if ((((hemisphereIndex == 2) || (hemisphereIndex == 3)) || (hemisphereIndex == 6)) || (hemisphereIndex == 7))
                 {
                     this.radianValue = -this.radianValue;
                 }
@@ -157,13 +157,13 @@ namespace QUADATIA.Data
         /// </summary>
         public static bool FromString(string src, StringType strType, bool isLat, out double radian)
         {
-            int maskIndex = -1;
+            int hemisphereIndex = -1;
             bool succeeded = true;
             src = src.Trim();
             bool isNegative = src.Substring(0, 1) == "-";
             src = src.Trim(new char[] { '-' });
-            char[] maskChars = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
-            maskIndex = new string(maskChars).IndexOf(src[src.Length - 1]);
+            char[] hemisphereLetters = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            hemisphereIndex = new string(hemisphereLetters).IndexOf(src[src.Length - 1]);
             try
             {
                 switch (strType)
@@ -173,9 +173,9 @@ namespace QUADATIA.Data
                         string[] strArray = src.Split(new char[] { ':' });
                         tempDms.d = double.Parse(strArray[0]);
                         tempDms.m = double.Parse(strArray[1]);
-                        if (maskIndex != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            tempDms.s = double.Parse(strArray[2].TrimEnd(maskChars));
+                            tempDms.s = double.Parse(strArray[2].TrimEnd(hemisphereLetters));
                         }
                         else
                         {
@@ -187,25 +187,25 @@ namespace QUADATIA.Data
                         if (!isLat)
                         {
                             tempDms.d = double.Parse(src.Substring(0, 3));
-                            if (maskIndex == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 tempDms.m = double.Parse(src.Substring(3));
                             }
                             else
                             {
-                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(maskChars));
+                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(hemisphereLetters));
                             }
                         }
                         else
                         {
                             tempDms.d = double.Parse(src.Substring(0, 2));
-                            if (maskIndex == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 tempDms.m = double.Parse(src.Substring(2));
                             }
                             else
                             {
-                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(maskChars));
+                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(hemisphereLetters));
                             }
                         }
                         tempDms.s = (tempDms.m - ((int) tempDms.m)) * 60.0;
@@ -213,9 +213,9 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.Radian:
-                        if (maskIndex != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            tempDms.radianValue = double.Parse(src.TrimEnd(maskChars));
+                            tempDms.radianValue = double.Parse(src.TrimEnd(hemisphereLetters));
                         }
                         else
                         {
@@ -242,7 +242,7 @@ namespace QUADATIA.Data
                 {
                     tempDms.radianValue = -tempDms.radianValue;
                 }
-                if ((((maskIndex == 2) || (maskIndex == 3)) || (maskIndex == 6)) || (maskIndex == 7))
+                if ((((hemisphereIndex == 2) || (hemisphereIndex == 3)) || (hemisphereIndex == 6)) || (hemisphereIndex == 7))
                 {
                     tempDms.radianValue = -tempDms.radianValue;
                 }
@@ -393,12 +393,12 @@ namespace QUADATIA.Data
             double degrees = 0.0;
             double minutes = 0.0;
             double seconds = 0.0;
-            int maskIndex = -1;
+            int hemisphereIndex = -1;
             src = src.Trim();
-            char[] maskChars = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            char[] hemisphereLetters = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
             string[] strArray;
-            maskIndex = new string(maskChars).IndexOf(src[src.Length - 1]);
-            if (maskIndex > -1)
+            hemisphereIndex = new string(hemisphereLetters).IndexOf(src[src.Length - 1]);
+            if (hemisphereIndex > -1)
             {
                 src = src.Substring(0, src.Length - 1);
             }
@@ -464,7 +464,7 @@ namespace QUADATIA.Data
             }
             // W or S negates the angle unless a '-' was also given, in which case the two cancel
             // out.
-            if ((((maskIndex == 2) || (maskIndex == 3)) || (maskIndex == 6)) || (maskIndex == 7))
+            if ((((hemisphereIndex == 2) || (hemisphereIndex == 3)) || (hemisphereIndex == 6)) || (hemisphereIndex == 7))
             {
                 if (!isNegative)
                 {
