@@ -12,7 +12,7 @@ namespace QUADATIA.Data
         /// Small nudge so that values just under a whole degree or minute are not truncated one
         /// unit low.
         /// </summary>
-        private const double q = 3E-09;
+        private const double DegreeBias = 3E-09;
         public double d;
         public double m;
         public double s;
@@ -30,13 +30,13 @@ namespace QUADATIA.Data
                 // The 3E-09 degree bias and the 1E-07 minute bias, away from zero, stop values like
                 // 29.9999999 degrees from splitting into 29° 59′ 60″. Worked example: 0.5 rad gives
                 // 28.6478897°, so d = 28, m = 38 and s ≈ 52.40.
-                double num = ((this.radianValue * 180.0) / 3.1415926535897931) + ((this.radianValue < 0.0) ? -3E-09 : 3E-09);
+                double degrees = ((this.radianValue * 180.0) / Math.PI) + ((this.radianValue < 0.0) ? -DegreeBias : DegreeBias);
                 // The casts truncate toward zero, so for a negative radian d, m and s are all
                 // negative. Callers that format the angle take the absolute values and add the
                 // sign separately.
-                this.d = (int) num;
-                this.m = (int) ((((num - this.d) * 60.0) + ((num < 0.0) ? -1E-07 : 1E-07)));
-                this.s = (num - this.d) - (this.m / 60.0);
+                this.d = (int) degrees;
+                this.m = (int) ((((degrees - this.d) * 60.0) + ((degrees < 0.0) ? -1E-07 : 1E-07)));
+                this.s = (degrees - this.d) - (this.m / 60.0);
                 this.s *= 3600.0;
             }
         }
@@ -46,18 +46,17 @@ namespace QUADATIA.Data
         /// </summary>
         public bool FromString(string src, StringType strType, bool isLat)
         {
-            int num = -1;
-            bool flag = true;
+            int hemisphereIndex = -1;
+            bool succeeded = true;
             src = src.Trim();
-            bool flag2 = false;
             // An empty or all-blank src throws here, outside the try block, so it reaches the
             // caller as an exception.
-            flag2 = src.Substring(0, 1) == "-";
+            bool isNegative = src.Substring(0, 1) == "-";
             src = src.Trim(new char[] { '-' });
-            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            char[] hemisphereLetters = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
             // Index into "NEWSnews". Values 2, 3, 6 and 7 are W and S (either case), which make
             // the angle negative. -1 means there is no hemisphere letter.
-            num = new string(chArray).IndexOf(src[src.Length - 1]);
+            hemisphereIndex = new string(hemisphereLetters).IndexOf(src[src.Length - 1]);
             try
             {
                 switch (strType)
@@ -67,9 +66,9 @@ namespace QUADATIA.Data
                         string[] strArray = src.Split(new char[] { ':' });
                         this.d = double.Parse(strArray[0]);
                         this.m = double.Parse(strArray[1]);
-                        if (num != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            this.s = double.Parse(strArray[2].TrimEnd(chArray));
+                            this.s = double.Parse(strArray[2].TrimEnd(hemisphereLetters));
                         }
                         else
                         {
@@ -84,25 +83,25 @@ namespace QUADATIA.Data
                         if (!isLat)
                         {
                             this.d = double.Parse(src.Substring(0, 3));
-                            if (num == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 this.m = double.Parse(src.Substring(3));
                             }
                             else
                             {
-                                this.m = double.Parse(src.Substring(3).TrimEnd(chArray));
+                                this.m = double.Parse(src.Substring(3).TrimEnd(hemisphereLetters));
                             }
                         }
                         else
                         {
                             this.d = double.Parse(src.Substring(0, 2));
-                            if (num == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 this.m = double.Parse(src.Substring(2));
                             }
                             else
                             {
-                                this.m = double.Parse(src.Substring(2).TrimEnd(chArray));
+                                this.m = double.Parse(src.Substring(2).TrimEnd(hemisphereLetters));
                             }
                         }
                         // Moves the fractional minutes into seconds so that d, m and s stay in the
@@ -112,36 +111,36 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.Radian:
-                        if (num != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            this.radianValue = double.Parse(src.TrimEnd(chArray));
+                            this.radianValue = double.Parse(src.TrimEnd(hemisphereLetters));
                         }
                         else
                         {
                             this.radianValue = double.Parse(src);
                         }
-                        double num2 = (this.radianValue * 180.0) / 3.1415926535897931;
-                        this.d = (int) num2;
-                        this.m = (int) ((num2 - this.d) * 60.0);
-                        this.s = ((num2 - this.d) - (this.m * 60.0)) * 3600.0;
+                        double degrees = (this.radianValue * 180.0) / Math.PI;
+                        this.d = (int) degrees;
+                        this.m = (int) ((degrees - this.d) * 60.0);
+                        this.s = ((degrees - this.d) - (this.m * 60.0)) * 3600.0;
                         break;
                 }
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
             finally
             {
                 if (strType != StringType.Radian)
                 {
-                    this.radianValue = (((this.d + (this.m / 60.0)) + (this.s / 3600.0)) * 3.1415926535897931) / 180.0;
+                    this.radianValue = (((this.d + (this.m / 60.0)) + (this.s / 3600.0)) * Math.PI) / 180.0;
                 }
-                if (flag2)
+                if (isNegative)
                 {
                     this.radianValue = -this.radianValue;
                 }
-                if ((((num == 2) || (num == 3)) || (num == 6)) || (num == 7))
+                if ((((hemisphereIndex == 2) || (hemisphereIndex == 3)) || (hemisphereIndex == 6)) || (hemisphereIndex == 7))
                 {
                     this.radianValue = -this.radianValue;
                 }
@@ -149,7 +148,7 @@ namespace QUADATIA.Data
                 // rounding bias.
                 this.Radian = this.radianValue;
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -158,14 +157,13 @@ namespace QUADATIA.Data
         /// </summary>
         public static bool FromString(string src, StringType strType, bool isLat, out double radian)
         {
-            int num = -1;
-            bool flag = true;
+            int hemisphereIndex = -1;
+            bool succeeded = true;
             src = src.Trim();
-            bool flag2 = false;
-            flag2 = src.Substring(0, 1) == "-";
+            bool isNegative = src.Substring(0, 1) == "-";
             src = src.Trim(new char[] { '-' });
-            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
-            num = new string(chArray).IndexOf(src[src.Length - 1]);
+            char[] hemisphereLetters = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            hemisphereIndex = new string(hemisphereLetters).IndexOf(src[src.Length - 1]);
             try
             {
                 switch (strType)
@@ -175,9 +173,9 @@ namespace QUADATIA.Data
                         string[] strArray = src.Split(new char[] { ':' });
                         tempDms.d = double.Parse(strArray[0]);
                         tempDms.m = double.Parse(strArray[1]);
-                        if (num != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            tempDms.s = double.Parse(strArray[2].TrimEnd(chArray));
+                            tempDms.s = double.Parse(strArray[2].TrimEnd(hemisphereLetters));
                         }
                         else
                         {
@@ -189,25 +187,25 @@ namespace QUADATIA.Data
                         if (!isLat)
                         {
                             tempDms.d = double.Parse(src.Substring(0, 3));
-                            if (num == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 tempDms.m = double.Parse(src.Substring(3));
                             }
                             else
                             {
-                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(chArray));
+                                tempDms.m = double.Parse(src.Substring(3).TrimEnd(hemisphereLetters));
                             }
                         }
                         else
                         {
                             tempDms.d = double.Parse(src.Substring(0, 2));
-                            if (num == -1)
+                            if (hemisphereIndex == -1)
                             {
                                 tempDms.m = double.Parse(src.Substring(2));
                             }
                             else
                             {
-                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(chArray));
+                                tempDms.m = double.Parse(src.Substring(2).TrimEnd(hemisphereLetters));
                             }
                         }
                         tempDms.s = (tempDms.m - ((int) tempDms.m)) * 60.0;
@@ -215,43 +213,43 @@ namespace QUADATIA.Data
                         break;
 
                     case StringType.Radian:
-                        if (num != -1)
+                        if (hemisphereIndex != -1)
                         {
-                            tempDms.radianValue = double.Parse(src.TrimEnd(chArray));
+                            tempDms.radianValue = double.Parse(src.TrimEnd(hemisphereLetters));
                         }
                         else
                         {
                             tempDms.radianValue = double.Parse(src);
                         }
-                        double num2 = (tempDms.radianValue * 180.0) / 3.1415926535897931;
-                        tempDms.d = (int) num2;
-                        tempDms.m = (int) ((num2 - tempDms.d) * 60.0);
-                        tempDms.s = ((num2 - tempDms.d) - (tempDms.m * 60.0)) * 3600.0;
+                        double degrees = (tempDms.radianValue * 180.0) / Math.PI;
+                        tempDms.d = (int) degrees;
+                        tempDms.m = (int) ((degrees - tempDms.d) * 60.0);
+                        tempDms.s = ((degrees - tempDms.d) - (tempDms.m * 60.0)) * 3600.0;
                         break;
                 }
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
             finally
             {
                 if (strType != StringType.Radian)
                 {
-                    tempDms.radianValue = (((tempDms.d + (tempDms.m / 60.0)) + (tempDms.s / 3600.0)) * 3.1415926535897931) / 180.0;
+                    tempDms.radianValue = (((tempDms.d + (tempDms.m / 60.0)) + (tempDms.s / 3600.0)) * Math.PI) / 180.0;
                 }
-                if (flag2)
+                if (isNegative)
                 {
                     tempDms.radianValue = -tempDms.radianValue;
                 }
-                if ((((num == 2) || (num == 3)) || (num == 6)) || (num == 7))
+                if ((((hemisphereIndex == 2) || (hemisphereIndex == 3)) || (hemisphereIndex == 6)) || (hemisphereIndex == 7))
                 {
                     tempDms.radianValue = -tempDms.radianValue;
                 }
                 tempDms.Radian = tempDms.radianValue;
             }
             radian = tempDms.radianValue;
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -355,11 +353,11 @@ namespace QUADATIA.Data
                         // Builds two-digit seconds followed by their decimals, then keeps 7
                         // characters. For example, 15.123″ gives "15123…", so 39° 30′ 15.123″
                         // prints as "39.3015123…".
-                        string source = Math.Abs(tempDms.s).ToString("F5");
-                        string[] strArray1 = source.Split(new char[] { '.' });
-                        strArray1[0] = strArray1[0].PadLeft(2, '0');
-                        string str2 = $"{strArray1[0]}{strArray1[1]}";
-                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}" + $"{str2.Substring(0, 7)}";
+                        string secText = Math.Abs(tempDms.s).ToString("F5");
+                        string[] secParts = secText.Split(new char[] { '.' });
+                        secParts[0] = secParts[0].PadLeft(2, '0');
+                        string secDigits = $"{secParts[0]}{secParts[1]}";
+                        str = $"{(int)Math.Abs(tempDms.d):d2}.{(int)Math.Abs(tempDms.m):d2}" + $"{secDigits.Substring(0, 7)}";
                         break;
 
                     case AngleType.Radian:
@@ -369,8 +367,8 @@ namespace QUADATIA.Data
 
                     case AngleType.Degree:
                         {
-                            string text1 = ((tempDms.radianValue * 180.0) / 3.1415926535897931).ToString("F10");
-                            string[] strArray = text1.Split(new char[] { '.' });
+                            string degreeText = ((tempDms.radianValue * 180.0) / Math.PI).ToString("F10");
+                            string[] strArray = degreeText.Split(new char[] { '.' });
                             // Keeps 9 of the 10 decimal places by cutting the text.
                             strArray[1] = strArray[1].Substring(0, 9);
                             str = strArray[0] + ("." + strArray[1]);
@@ -392,23 +390,23 @@ namespace QUADATIA.Data
         /// </summary>
         public static bool TryParse(string src, AngleType agType, ref double radian)
         {
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            int num4 = -1;
+            double degrees = 0.0;
+            double minutes = 0.0;
+            double seconds = 0.0;
+            int hemisphereIndex = -1;
             src = src.Trim();
-            char[] chArray = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
+            char[] hemisphereLetters = new char[] { 'N', 'E', 'W', 'S', 'n', 'e', 'w', 's' };
             string[] strArray;
-            num4 = new string(chArray).IndexOf(src[src.Length - 1]);
-            if (num4 > -1)
+            hemisphereIndex = new string(hemisphereLetters).IndexOf(src[src.Length - 1]);
+            if (hemisphereIndex > -1)
             {
                 src = src.Substring(0, src.Length - 1);
             }
-            bool flag = false;
+            bool isNegative = false;
             if (src.Substring(0, 1) == "-")
             {
                 src = src.Substring(1);
-                flag = true;
+                isNegative = true;
             }
             switch (agType)
             {
@@ -417,63 +415,63 @@ namespace QUADATIA.Data
                     break;
 
                 case AngleType.Degree:
-                    radian = (double.Parse(src) * 3.1415926535897931) / 180.0;
+                    radian = (double.Parse(src) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DDMMSS:
                     strArray = src.Split(new char[] { ':' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]);
-                    num3 = double.Parse(strArray[2]);
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse(strArray[1]);
+                    seconds = double.Parse(strArray[2]);
+                    radian = (((degrees + (minutes / 60.0)) + (seconds / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DDMM:
                     strArray = src.Split(new char[] { ':' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1]) + ((strArray.Length > 2) ? (double.Parse(strArray[2]) / 1e+7) : 0.0);
-                    radian = ((num + (num2 / 60.0)) * 3.1415926535897931) / 180.0;
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse(strArray[1]) + ((strArray.Length > 2) ? (double.Parse(strArray[2]) / 1e+7) : 0.0);
+                    radian = ((degrees + (minutes / 60.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DMS:
                     strArray = src.Split(new char[] { '°' });
-                    num = double.Parse(strArray[0]);
+                    degrees = double.Parse(strArray[0]);
                     strArray = strArray[1].Split(new char[] { '′' });
-                    num2 = double.Parse(strArray[0]);
-                    num3 = double.Parse(strArray[1].Substring(0, strArray[1].Length - 1));
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    minutes = double.Parse(strArray[0]);
+                    seconds = double.Parse(strArray[1].Substring(0, strArray[1].Length - 1));
+                    radian = (((degrees + (minutes / 60.0)) + (seconds / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DpMS:
                     strArray = src.Split(new char[] { '.' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse(strArray[1].Substring(0, 2));
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse(strArray[1].Substring(0, 2));
                     // The digits after the first two following the point are seconds with an
                     // implied point. For example, "39.3015123" gives 39°, 30′ and 15.123″.
-                    num3 = double.Parse("0." + strArray[1].Substring(2)) * 100.0;
-                    radian = (((num + (num2 / 60.0)) + (num3 / 3600.0)) * 3.1415926535897931) / 180.0;
+                    seconds = double.Parse("0." + strArray[1].Substring(2)) * 100.0;
+                    radian = (((degrees + (minutes / 60.0)) + (seconds / 3600.0)) * Math.PI) / 180.0;
                     break;
 
                 case AngleType.DpM:
                     strArray = src.Split(new char[] { '.' });
-                    num = double.Parse(strArray[0]);
-                    num2 = double.Parse("0." + strArray[1]) * 10000.0;
+                    degrees = double.Parse(strArray[0]);
+                    minutes = double.Parse("0." + strArray[1]) * 10000.0;
                     // The digits after the point are minutes with an implied point after the first
                     // two, read as minutes ×100 and divided by 6000 to give degrees. For example,
                     // "39.3050" and "39.305" give 39 + 3050/6000 = 39.5083°.
-                    radian = ((num + (num2 / 6000.0)) * 3.1415926535897931) / 180.0;
+                    radian = ((degrees + (minutes / 6000.0)) * Math.PI) / 180.0;
                     break;
             }
             // W or S negates the angle unless a '-' was also given, in which case the two cancel
             // out.
-            if ((((num4 == 2) || (num4 == 3)) || (num4 == 6)) || (num4 == 7))
+            if ((((hemisphereIndex == 2) || (hemisphereIndex == 3)) || (hemisphereIndex == 6)) || (hemisphereIndex == 7))
             {
-                if (flag == false)
+                if (!isNegative)
                 {
                     radian *= -1.0;
                 }
             }
-            else if (flag)
+            else if (isNegative)
             {
                 radian *= -1.0;
             }
