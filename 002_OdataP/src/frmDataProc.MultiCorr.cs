@@ -17,12 +17,11 @@ namespace OdataP
 		/// </summary>
 		private bool SStoHtt(string ssPath, string httPath)
 		{
-			string text = Path.GetDirectoryName(ssPath) + "\\";
+			string strSsDir = Path.GetDirectoryName(ssPath) + "\\";
 			string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(ssPath);
 			
-            string text2 = "";
-			double num = 0.0;
-			double num2 = 0.0;
+			double dB = 0.0;
+			double dL = 0.0;
 			double x = 0.0;
 			double y = 0.0;
 			// Station files are read afresh on each run, so a station file picked or edited since the
@@ -71,9 +70,7 @@ namespace OdataP
 			// existing file is overwritten.
 			if (SounderType == 1 || SounderType == 3)
 			{
-				text2 = httPath;
-
-				using StreamWriter streamWriter = new StreamWriter(text2);
+				using StreamWriter streamWriter = new StreamWriter(httPath);
 
 				int i = 0;
 				while (i <= MaxSsRow - 1)
@@ -87,41 +84,41 @@ namespace OdataP
 						{
 							if (chon[j])
 							{
-								float num3 = 0.0f;
-								float num4 = 0.0f;
-								double num5 = 0.0;
-								float num6 = 0.0f;
-								float num7 = 0.0f;
+								float fltSpeedCorr = 0.0f;
+								float fltSoundCorr = 0.0f;
+								double dTide = 0.0;
+								float fltDepth = 0.0f;
+								float fltWaterDepth = 0.0f;
 								SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
 								// Converts the raw position into plane x/y. When no ellipsoid is
 								// set, x and y are left as they were, which means values from the
 								// previous row are reused.
-								MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
-								string text3 = "";
-								string text4 = "";
-								string text5 = "";
-								MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
+								MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref dB, ref dL, ref x, ref y);
+								string strDate = "";
+								string strTime = "";
+								string strDateTime = "";
+								MultiCorrCalStrDateTime(j, i, ref strDate, ref strTime, ref strDateTime);
 								// Speed is called with (row, channel), while sound and the date
 								// helpers take (channel, row). Keep that order when editing the
 								// calls.
-								MultiCorrSpeed(i, j, ref num3);
-								MultiCorrSound(j, i, ref num4);
-								MultiCorrTide(text3, text4, x, y, ref num5);
+								MultiCorrSpeed(i, j, ref fltSpeedCorr);
+								MultiCorrSound(j, i, ref fltSoundCorr);
+								MultiCorrTide(strDate, strTime, x, y, ref dTide);
 								// -9999 is the "no tide value" marker and must stay exact.
 								// Dividing it would turn it into a normal-looking depth, so only
 								// real values are scaled from centimetres to metres, e.g. 135
 								// becomes 1.35.
-								if (num5 != -9999.0)
+								if (dTide != -9999.0)
 								{
-									num5 /= 100.0;
+									dTide /= 100.0;
 								}
 								if (!chkAutoMnlUsed.Checked)
 								{
-									num6 = SsS[j, i];
+									fltDepth = SsS[j, i];
 								}
 								else
 								{
-									num6 = SsS_fit[j, i];
+									fltDepth = SsS_fit[j, i];
 								}
 								// The system offsets shift x/y before the position is converted
 								// back to B/L, so the written coordinates include them. The depth
@@ -132,22 +129,22 @@ namespace OdataP
 									MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
 									x += sysCorrXYHS.X;
 									y += sysCorrXYHS.Y;
-									num6 += (float)sysCorrXYHS.S;
+									fltDepth += (float)sysCorrXYHS.S;
 								}
 								// Depth = raw + system + speed + sound. Example: 12.30 + 0.05 +
 								// 0.02 + (-0.03) = 12.34.
-								num6 = num6 + num3 + num4;
+								fltDepth = fltDepth + fltSpeedCorr + fltSoundCorr;
 								if (chkMulTideCorr.Checked)
 								{
-									if (num5 == -9999.0)
+									if (dTide == -9999.0)
 									{
-										num7 = -9999.0f;
+										fltWaterDepth = -9999.0f;
 									}
 									else
 									{
 										// Water depth is the corrected depth minus the tide
 										// height. Example: 12.34 - 1.35 = 10.99.
-										num7 = num6 - (float)num5;
+										fltWaterDepth = fltDepth - (float)dTide;
 									}
 								}
 								else
@@ -155,24 +152,24 @@ namespace OdataP
 									// With tide correction off, the per-row hh value and the
 									// system H offset are subtracted instead. sysCorrXYHS.H stays
 									// 0 unless the system correction was applied.
-									num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
+									fltWaterDepth = fltDepth - hh[i] - (float)sysCorrXYHS.H;
 								}
-								string text6 = "";
-								string text7 = "";
-								MultiCorrXYedToBL(x, y, ref text6, ref text7);
-								string text8 = "";
-								text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + "," + num6.ToString("F2");
+								string strB = "";
+								string strL = "";
+								MultiCorrXYedToBL(x, y, ref strB, ref strL);
+								string strLine = "";
+								strLine = SsName[j, i] + "," + strDateTime + "," + strB + "," + strL + "," + fltDepth.ToString("F2");
 								// A missing tide gives "*" in the last field, so the line still
 								// has the same number of fields.
-								if (num7 != -9999.0f)
+								if (fltWaterDepth != -9999.0f)
 								{
-									text8 = text8 + "," + num7.ToString("F2");
+									strLine = strLine + "," + fltWaterDepth.ToString("F2");
 								}
 								else
 								{
-									text8 += ",*";
+									strLine += ",*";
 								}
-								streamWriter.WriteLine(text8);
+								streamWriter.WriteLine(strLine);
 							}
 						}
 						j++;
@@ -183,27 +180,27 @@ namespace OdataP
 			}
 			else if (SounderType == 2)
 			{
-				string text9 = "";
-				string text10 = "";
-				string text11 = "";
+				string strHttPath1 = "";
+				string strHttPath2 = "";
+				string strHttPath12 = "";
 				// The three outputs are "-1" (channel 0), "-2" (channel 1) and "-12" (the
 				// difference between channels), built from the sounding file's own directory and
 				// base name.
-				text9 = text + fileNameWithoutExtension + "-1.htt";
-				text10 = text + fileNameWithoutExtension + "-2.htt";
-				text11 = text + fileNameWithoutExtension + "-12.htt";
+				strHttPath1 = strSsDir + fileNameWithoutExtension + "-1.htt";
+				strHttPath2 = strSsDir + fileNameWithoutExtension + "-2.htt";
+				strHttPath12 = strSsDir + fileNameWithoutExtension + "-12.htt";
 				string[] vUrls = new string[]
 				{
-					text9,
-					text10,
-					text11
+					strHttPath1,
+					strHttPath2,
+					strHttPath12
 				};
 				// Old copies are moved to the recycle bin first, so re-running replaces them
 				// without a plain overwrite.
 				MoveFilesToRecycleBin(vUrls);
-				using StreamWriter streamWriter2 = new StreamWriter(text9);
-				using StreamWriter streamWriter3 = new StreamWriter(text10);
-				using StreamWriter streamWriter4 = new StreamWriter(text11);
+				using StreamWriter streamWriter2 = new StreamWriter(strHttPath1);
+				using StreamWriter streamWriter3 = new StreamWriter(strHttPath2);
+				using StreamWriter streamWriter4 = new StreamWriter(strHttPath12);
 				int i = 0;
 				while (i <= MaxSsRow - 1)
 				{
@@ -213,99 +210,99 @@ namespace OdataP
 					int j = 0;
 					if (zb[j, i])
 					{
-						float num3 = 0.0f;
-						float num4 = 0.0f;
-						double num5 = 0.0;
-						float num6 = 0.0f;
-						float num10 = 0.0f;
-						float num7 = 0.0f;
-						float num11 = 0.0f;
-						float z = 0.0f;
+						float fltSpeedCorr = 0.0f;
+						float fltSoundCorr = 0.0f;
+						double dTide = 0.0;
+						float fltDepth = 0.0f;
+						float fltDepth2 = 0.0f;
+						float fltWaterDepth = 0.0f;
+						float fltDepthDiff = 0.0f;
+						float fltWaterDepth2 = 0.0f;
 						SysCorrXYHS sysCorrXYHS = default(SysCorrXYHS);
-						MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref num, ref num2, ref x, ref y);
-						string text3 = "";
-						string text4 = "";
-						string text5 = "";
-						MultiCorrCalStrDateTime(j, i, ref text3, ref text4, ref text5);
-						MultiCorrSpeed(i, j, ref num3);
-						MultiCorrSound(j, i, ref num4);
-						MultiCorrTide(text3, text4, x, y, ref num5);
-						if (num5 != -9999.0)
+						MultiCorrBltoXy(BLorXY, SsB[j, i], SsL[j, i], ref dB, ref dL, ref x, ref y);
+						string strDate = "";
+						string strTime = "";
+						string strDateTime = "";
+						MultiCorrCalStrDateTime(j, i, ref strDate, ref strTime, ref strDateTime);
+						MultiCorrSpeed(i, j, ref fltSpeedCorr);
+						MultiCorrSound(j, i, ref fltSoundCorr);
+						MultiCorrTide(strDate, strTime, x, y, ref dTide);
+						if (dTide != -9999.0)
 						{
-							num5 /= 100.0;
+							dTide /= 100.0;
 						}
 						if (!chkAutoMnlUsed.Checked)
 						{
-							num6 = SsS[j, i];
-							num10 = SsS[1, i];
+							fltDepth = SsS[j, i];
+							fltDepth2 = SsS[1, i];
 						}
 						else
 						{
-							num6 = SsS_fit[j, i];
-							num10 = SsS_fit[1, i];
+							fltDepth = SsS_fit[j, i];
+							fltDepth2 = SsS_fit[1, i];
 						}
 						// The channel difference is taken from the raw depths before any
 						// correction, so system, speed and sound terms do not change it. Example:
 						// 12.80 - 12.30 = 0.50.
-						num11 = num10 - num6;
+						fltDepthDiff = fltDepth2 - fltDepth;
 						if (chkMulSysCorr.Checked)
 						{
 							MultiCorrSys(j, ref sysCorrXYHS.X, ref sysCorrXYHS.Y, ref sysCorrXYHS.S, ref sysCorrXYHS.H);
 							x += sysCorrXYHS.X;
 							y += sysCorrXYHS.Y;
-							num6 += (float)sysCorrXYHS.S;
+							fltDepth += (float)sysCorrXYHS.S;
 							// The same depth offset and the same speed and sound terms, all from
 							// channel 0, are added to both channels.
-							num10 += (float)sysCorrXYHS.S;
+							fltDepth2 += (float)sysCorrXYHS.S;
 						}
-						num6 = num6 + num3 + num4;
-						num10 = num10 + num3 + num4;
+						fltDepth = fltDepth + fltSpeedCorr + fltSoundCorr;
+						fltDepth2 = fltDepth2 + fltSpeedCorr + fltSoundCorr;
 						if (chkMulTideCorr.Checked)
 						{
-							if (num5 == -9999.0)
+							if (dTide == -9999.0)
 							{
-								num7 = -9999.0f;
-								z = -9999.0f;
+								fltWaterDepth = -9999.0f;
+								fltWaterDepth2 = -9999.0f;
 							}
 							else
 							{
-								num7 = num6 - (float)num5;
-								z = num10 - (float)num5;
+								fltWaterDepth = fltDepth - (float)dTide;
+								fltWaterDepth2 = fltDepth2 - (float)dTide;
 							}
 						}
 						else
 						{
-							num7 = num6 - hh[i] - (float)sysCorrXYHS.H;
-							z = num10 - hh[i] - (float)sysCorrXYHS.H;
+							fltWaterDepth = fltDepth - hh[i] - (float)sysCorrXYHS.H;
+							fltWaterDepth2 = fltDepth2 - hh[i] - (float)sysCorrXYHS.H;
 						}
-						string text6 = "";
-						string text7 = "";
-						MultiCorrXYedToBL(x, y, ref text6, ref text7);
-						string text8 = "";
-						text8 = SsName[j, i] + "," + text5 + "," + text6 + "," + text7 + ",";
-						string text12 = "";
-						string text13 = "";
-						string text14 = "";
-						string text15 = "";
-						string text16 = "";
-						if (num7 != -9999.0f)
+						string strB = "";
+						string strL = "";
+						MultiCorrXYedToBL(x, y, ref strB, ref strL);
+						string strLine = "";
+						strLine = SsName[j, i] + "," + strDateTime + "," + strB + "," + strL + ",";
+						string strLine1 = "";
+						string strLine2 = "";
+						string strLine12 = "";
+						string strWaterDepth1 = "";
+						string strWaterDepth2 = "";
+						if (fltWaterDepth != -9999.0f)
 						{
-							text15 = num7.ToString("F2");
-							text16 = z.ToString("F2");
+							strWaterDepth1 = fltWaterDepth.ToString("F2");
+							strWaterDepth2 = fltWaterDepth2.ToString("F2");
 						}
 						else
 						{
-							text15 = "*";
-							text16 = "*";
+							strWaterDepth1 = "*";
+							strWaterDepth2 = "*";
 						}
-						text12 = text8 + num6.ToString("F2") + "," + text15;
-						text13 = text8 + num10.ToString("F2") + "," + text16;
+						strLine1 = strLine + fltDepth.ToString("F2") + "," + strWaterDepth1;
+						strLine2 = strLine + fltDepth2.ToString("F2") + "," + strWaterDepth2;
 						// The difference file repeats the difference in both depth fields, so its
 						// layout matches the other two files.
-						text14 = text8 + num11.ToString("F2") + "," + num11.ToString("F2");
-						streamWriter2.WriteLine(text12);
-						streamWriter3.WriteLine(text13);
-						streamWriter4.WriteLine(text14);
+						strLine12 = strLine + fltDepthDiff.ToString("F2") + "," + fltDepthDiff.ToString("F2");
+						streamWriter2.WriteLine(strLine1);
+						streamWriter3.WriteLine(strLine2);
+						streamWriter4.WriteLine(strLine12);
 					}
 					i++;
 				}
@@ -374,33 +371,33 @@ namespace OdataP
 		/// </summary>
 		private float CalSpeed(int i, int j)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
-			double num4 = 0.0;
+			double dB1 = 0.0;
+			double dL1 = 0.0;
+			double dB2 = 0.0;
+			double dL2 = 0.0;
 			double x = 0.0;
 			double y = 0.0;
 			double x2 = 0.0;
 			double y2 = 0.0;
-			double num5 = 0.0;
+			double dist = 0.0;
 			double azi = 0.0;
-			int num6 = 0;
+			int iPrev = 0;
 			if (BLorXY == 2)
 			{
 				// Stored angles are in thousandths of an arc second; dividing by 3600000 gives
 				// degrees, then multiplying by π/180 gives radians.
-				num = (double)SsB[j, i] * 3.1415926535897931 / 3600000.0 / 180.0;
-				num2 = (double)SsL[j, i] * 3.1415926535897931 / 3600000.0 / 180.0;
+				dB1 = SsB[j, i] * Math.PI / 3600000.0 / 180.0;
+				dL1 = SsL[j, i] * Math.PI / 3600000.0 / 180.0;
 				if (i == 0)
 				{
-					num6 = 1;
+					iPrev = 1;
 				}
 				else
 				{
-					num6 = i - 1;
+					iPrev = i - 1;
 				}
-				num3 = (double)SsB[j, num6] * 3.1415926535897931 / 3600000.0 / 180.0;
-				num4 = (double)SsL[j, num6] * 3.1415926535897931 / 3600000.0 / 180.0;
+				dB2 = SsB[j, iPrev] * Math.PI / 3600000.0 / 180.0;
+				dL2 = SsL[j, iPrev] * Math.PI / 3600000.0 / 180.0;
 				// Without an ellipsoid, x/y stay at 0 and the distance works out as 0, so the
 				// speed is 0.
 				if (m_TempPar.pEllipser != null)
@@ -408,30 +405,30 @@ namespace OdataP
 					double h = 0.0;
 					double h2 = 0.0;
 					double hEllip = 0.0;
-					Coord.BlhToXyh(m_DatumPar, m_TempPar, num, num2, h, ref x, ref y, ref h2, ref hEllip);
-					Coord.BlhToXyh(m_DatumPar, m_TempPar, num3, num4, h, ref x2, ref y2, ref h2, ref hEllip);
+					Coord.BlhToXyh(m_DatumPar, m_TempPar, dB1, dL1, h, ref x, ref y, ref h2, ref hEllip);
+					Coord.BlhToXyh(m_DatumPar, m_TempPar, dB2, dL2, h, ref x2, ref y2, ref h2, ref hEllip);
 				}
-				p1p2ToTD(x, y, x2, y2, ref azi, ref num5);
+				p1p2ToTD(x, y, x2, y2, ref azi, ref dist);
 			}
 			else
 			{
-				num = (double)SsB[j, i];
-				num2 = (double)SsL[j, i];
+				dB1 = SsB[j, i];
+				dL1 = SsL[j, i];
 				if (i == 0)
 				{
-					num6 = 1;
+					iPrev = 1;
 				}
 				else
 				{
-					num6 = i - 1;
+					iPrev = i - 1;
 				}
-				num3 = (double)SsB[j, num6];
-				num4 = (double)SsL[j, num6];
-				p1p2ToTD(num, num2, num3, num4, ref azi, ref num5);
+				dB2 = SsB[j, iPrev];
+				dL2 = SsL[j, iPrev];
+				p1p2ToTD(dB1, dL1, dB2, dL2, ref azi, ref dist);
 			}
 			// Metres per second × 3.6 = km/h, ÷ 1.852 = knots. Example: 10 m over 2 s → 18 km/h →
 			// about 9.72 kn.
-			return Convert.ToSingle(num5 * 3.6 / Math.Abs((double)(SsTt[j, num6] - SsTt[j, i])) / 1.852);
+			return Convert.ToSingle(dist * 3.6 / Math.Abs((double)(SsTt[j, iPrev] - SsTt[j, i])) / 1.852);
 		}
 		/// <summary>
 		/// Finds the bearing in radians, folded into [0, 2π), and the straight-line distance from
@@ -439,33 +436,33 @@ namespace OdataP
 		/// </summary>
 		private void p1p2ToTD(double x1, double y1, double x2, double y2, ref double azi, ref double dist)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
-			num = x2 - x1;
-			num2 = y2 - y1;
+			double dx = 0.0;
+			double dy = 0.0;
+			dx = x2 - x1;
+			dy = y2 - y1;
 			// A vertical step, where atan would divide by zero, is handled directly: 90°, or 270°
 			// when moving negative in y.
-			if (num == 0.0)
+			if (dx == 0.0)
 			{
 				azi = 1.5707963267948966;
-				if (num2 < 0.0)
+				if (dy < 0.0)
 				{
-					azi += 3.1415926535897931;
+					azi += Math.PI;
 				}
 			}
 			else
 			{
-				azi = Math.Atan(num2 / num);
-				if (num < 0.0)
+				azi = Math.Atan(dy / dx);
+				if (dx < 0.0)
 				{
-					azi += 3.1415926535897931;
+					azi += Math.PI;
 				}
 				if (azi < 0.0)
 				{
 					azi += 6.2831853071795862;
 				}
 			}
-			dist = Math.Sqrt(num * num + num2 * num2);
+			dist = Math.Sqrt(dx * dx + dy * dy);
 		}
 		/// <summary>
 		/// Gives both geodetic B/L in radians and plane x/y for one position. Nothing is written
@@ -479,24 +476,24 @@ namespace OdataP
 			}
 			if (BLorXY == 1)
 			{
-				double x2 = 0.0;
-				double num = 0.0;
-				x2 = Bsecs;
-				num = Lsecs;
+				double dX = 0.0;
+				double dY = 0.0;
+				dX = Bsecs;
+				dY = Lsecs;
 				// Eastings of 1e7 or more carry a zone prefix; the prefix stored in
 				// SPar.YzoneBefore is removed before the inverse projection.
-				if (num >= 1.0E+07)
+				if (dY >= 1.0E+07)
 				{
-					num -= (double)SPar.YzoneBefore;
+					dY -= SPar.YzoneBefore;
 				}
 				double h = 0.0;
 				double h2 = 0.0;
-				Coord.XyhToBlh(m_DatumPar, m_TempPar, x2, num, h, ref B, ref L, ref h2);
+				Coord.XyhToBlh(m_DatumPar, m_TempPar, dX, dY, h, ref B, ref L, ref h2);
 			}
 			else
 			{
-				B = Bsecs * 3.1415926535897931 / 3600000.0 / 180.0;
-				L = Lsecs * 3.1415926535897931 / 3600000.0 / 180.0;
+				B = Bsecs * Math.PI / 3600000.0 / 180.0;
+				L = Lsecs * Math.PI / 3600000.0 / 180.0;
 			}
 			if (m_TempPar.pEllipser != null)
 			{
@@ -530,11 +527,11 @@ namespace OdataP
 		{
 			// Sounding time is counted in seconds from 1990-01-01, and channel 0 is always the
 			// time source. Example: 86400 gives 01-02-1990 00:00.
-			DateTime dateTime = Convert.ToDateTime("1990-01-01");
-			DateTime dateTime2 = dateTime.AddSeconds((double)SsTt[0, i]);
-			strDate = dateTime2.ToString("MM-dd-yyyy");
-			strTime = dateTime2.ToString("HH:mm");
-			strDateTime = dateTime2.ToString("MM-dd-yyyy,HH:mm");
+			DateTime dtBase = Convert.ToDateTime("1990-01-01");
+			DateTime dtSounding = dtBase.AddSeconds(SsTt[0, i]);
+			strDate = dtSounding.ToString("MM-dd-yyyy");
+			strTime = dtSounding.ToString("HH:mm");
+			strDateTime = dtSounding.ToString("MM-dd-yyyy,HH:mm");
 		}
 		private void MultiCorrTide(string strDate, string strTime, double x, double y, ref double z33)
 		{
@@ -604,18 +601,18 @@ namespace OdataP
 		/// </summary>
 		private void MultiCorrXYedToBL(double x, double y, ref string strB, ref string strL)
 		{
-			double rad = 0.0;
-			double rad2 = 0.0;
+			double radB = 0.0;
+			double radL = 0.0;
 			if (m_TempPar.pEllipser != null)
 			{
 				double h = 0.0;
 				double h2 = 0.0;
-				Coord.XyhToBlh(m_DatumPar, m_TempPar, x, y, h, ref rad, ref rad2, ref h2);
+				Coord.XyhToBlh(m_DatumPar, m_TempPar, x, y, h, ref radB, ref radL, ref h2);
 			}
 			DmsDataP dmsDataP = default(DmsDataP);
-			dmsDataP.Radian = rad;
+			dmsDataP.Radian = radB;
 			strB = dmsDataP.ToString(DmsDataP.StringType.DD_MM_SS, false, false);
-			dmsDataP.Radian = rad2;
+			dmsDataP.Radian = radL;
 			strL = dmsDataP.ToString(DmsDataP.StringType.DD_MM_SS, false, false);
 		}
 		/// <summary>
