@@ -648,9 +648,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 0)
 			{
-				int num = 0;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[0] = true;
+				checkBoxUp(0);
 				tabProcMain.SelectedIndex = 0;
 				changePicOfChkbox();
 			}
@@ -659,9 +658,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 1)
 			{
-				int num = 1;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[1] = true;
+				checkBoxUp(1);
 				tabProcMain.SelectedIndex = 1;
 				changePicOfChkbox();
 			}
@@ -670,9 +668,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 2)
 			{
-				int num = 2;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[2] = true;
+				checkBoxUp(2);
 				tabProcMain.SelectedIndex = 2;
 				changePicOfChkbox();
 			}
@@ -681,9 +678,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 3)
 			{
-				int num = 3;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[3] = true;
+				checkBoxUp(3);
 				tabProcMain.SelectedIndex = 3;
 				changePicOfChkbox();
 			}
@@ -692,9 +688,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 4)
 			{
-				int num = 4;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[4] = true;
+				checkBoxUp(4);
 				tabProcMain.SelectedIndex = 4;
 				changePicOfChkbox();
 			}
@@ -703,9 +698,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 5)
 			{
-				int num = 5;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[5] = true;
+				checkBoxUp(5);
 				tabProcMain.SelectedIndex = 5;
 				changePicOfChkbox();
 			}
@@ -714,9 +708,8 @@ namespace OdataP
 		{
 			if (tabProcMain.SelectedIndex != 6)
 			{
-				int num = 6;
-				arrIsChkChecked[num] = true;
-				checkBoxUp(num);
+				arrIsChkChecked[6] = true;
+				checkBoxUp(6);
 				tabProcMain.SelectedIndex = 6;
 				changePicOfChkbox();
 			}
@@ -742,15 +735,15 @@ namespace OdataP
 		}
 		private void btnReadNavProj_Click(object sender, EventArgs e)
 		{
-			string text = "";
+			string strNavPath = "";
 			string title = DataProcessEnCHs.strwOpDialogNav_Title01;
 			string filter = DataProcessEnCHs.strwOpDialogNav_filter01;
-			if (!m_UT.openDialog(title, filter, ref text))
+			if (!m_UT.openDialog(title, filter, ref strNavPath))
 			{
 				return;
 			}
 			
-			if (!readNavPrj(text))
+			if (!readNavPrj(strNavPath))
 			{
 				return;
 			}
@@ -759,48 +752,48 @@ namespace OdataP
 			// digits wrongly.
 			if (SPar.YW >= 999999.0 && SPar.YW <= 9.9999999E+07)
 			{
-				string text2 = SPar.YW.ToString();
-				text2 = text2.Substring(0, 2);
-				SPar.YzoneBefore = Convert.ToInt32(text2 + "000000");
+				string strYW = SPar.YW.ToString();
+				strYW = strYW.Substring(0, 2);
+				SPar.YzoneBefore = Convert.ToInt32(strYW + "000000");
 			}
 			else
 			{
 				SPar.YzoneBefore = 0;
 			}
-			string text3 = "";
-			string text4 = "";
+			string strProjShow = "";
+			string strCurProjName = "";
 			txtProjParaShow.Clear();
-			double num = 0.0;
+			double localCent = 0.0;
 			switch (SPar.ty)
 			{
 			case 1:
-				text4 = DataProcessEnCHs.strwGaussProjection3;
+				strCurProjName = DataProcessEnCHs.strwGaussProjection3;
 				break;
 			case 2:
-				text4 = DataProcessEnCHs.strwGaussProjection6;
+				strCurProjName = DataProcessEnCHs.strwGaussProjection6;
 				break;
 			case 3:
-				text4 = DataProcessEnCHs.strwManualProjection;
+				strCurProjName = DataProcessEnCHs.strwManualProjection;
 				break;
 			case 4:
-				text4 = DataProcessEnCHs.strwMercatorProjection;
+				strCurProjName = DataProcessEnCHs.strwMercatorProjection;
 				break;
 			case 5:
-				text4 = DataProcessEnCHs.strwUTMProjection;
+				strCurProjName = DataProcessEnCHs.strwUTMProjection;
 				break;
 			}
 			// The central meridian is stored in radians and shown in degrees to one decimal place.
-			num = SPar.L0 * 180.0 / 3.1415926535897931;
-			text3 = text3 + DataProcessEnCHs.strwProjectName + SPar.gno + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_CoordSys + SPar.idute + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_CentMerd + num.ToString("F1") + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_Projection + text4 + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_semimajor + SPar.a.ToString() + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_flattening + SPar.e.ToString() + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_SouthWestX + SPar.XS.ToString() + "\r\n";
-			text3 = text3 + DataProcessEnCHs.strwProjPara_SouthWestY + SPar.YW.ToString() + "\r\n";
-			txtProjParaShow.Text = text3;
-			m_ProjPathRoot = Path.GetDirectoryName(text) + "\\";
+			localCent = SPar.L0 * 180.0 / Math.PI;
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjectName + SPar.gno + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_CoordSys + SPar.idute + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_CentMerd + localCent.ToString("F1") + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_Projection + strCurProjName + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_semimajor + SPar.a.ToString() + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_flattening + SPar.e.ToString() + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_SouthWestX + SPar.XS.ToString() + "\r\n";
+			strProjShow = strProjShow + DataProcessEnCHs.strwProjPara_SouthWestY + SPar.YW.ToString() + "\r\n";
+			txtProjParaShow.Text = strProjShow;
+			m_ProjPathRoot = Path.GetDirectoryName(strNavPath) + "\\";
 			lblProjRoot.Text = DataProcessEnCHs.strwProjRootPath04 + m_ProjPathRoot;
 			// The correction tables are loaded by fixed file names from the folder of the
 			// navigation project.
@@ -821,14 +814,14 @@ namespace OdataP
                 frmCoordSysSet.datumSet1.SysPath = Application.StartupPath + "\\CoordSet";
                 frmCoordSysSet.datumSet1.ProjPath = m_ProjPathRoot;
                 frmCoordSysSet.datumSet1.DatumName = SPar.coordsys;
-				bool flag = false;
+				bool blnDatumRead = false;
 				// If the datum file is missing or cannot be read, defaults are used so the dialog
 				// still opens.
 				if (File.Exists(frmCoordSysSet.datumSet1.ProjPath + "\\" + SPar.coordsys + ".dam"))
 				{
-                    m_DatumPar = DatumReader.ReadProjectDatumPar(frmCoordSysSet.datumSet1.GeoPath, frmCoordSysSet.datumSet1.ProjPath, SPar.coordsys, ref flag);
+                    m_DatumPar = DatumReader.ReadProjectDatumPar(frmCoordSysSet.datumSet1.GeoPath, frmCoordSysSet.datumSet1.ProjPath, SPar.coordsys, ref blnDatumRead);
 				}
-				if (!flag)
+				if (!blnDatumRead)
 				{
 					m_DatumPar = new QUADATIADatumPar();
 				}
@@ -845,9 +838,7 @@ namespace OdataP
                     m_DatumPar = (QUADATIADatumPar)frmCoordSysSet.datumSet1.datumPar.Clone();
                     m_TempPar = frmCoordSysSet.datumSet1.tempPar;
                     SPar.coordsys = frmCoordSysSet.datumSet1.DatumName;
-					string text = "";
-                    text = ReturnStrProjShow(SPar.gno, frmCoordSysSet.datumSet1.DatumName, m_DatumPar.ProjParams.Lo, m_DatumPar.ProjModel, SPar.XS, SPar.YW);
-					txtProjParaShow.Text = text;
+					txtProjParaShow.Text = ReturnStrProjShow(SPar.gno, frmCoordSysSet.datumSet1.DatumName, m_DatumPar.ProjParams.Lo, m_DatumPar.ProjModel, SPar.XS, SPar.YW);
 				}
 			}
 			catch (Exception ex)
@@ -857,24 +848,24 @@ namespace OdataP
 		}
 		private void btnOpenSS_Click(object sender, EventArgs e)
 		{
-			string text = "";
+			string strSsPath = "";
 			string title = DataProcessEnCHs.strwOpDialogSS_Title01;
 			string filter = DataProcessEnCHs.strwOpDialogSS_Filter01;
-			if (!m_UT.openDialog(title, filter, ref text))
+			if (!m_UT.openDialog(title, filter, ref strSsPath))
 			{
 				return;
 			}
 			// Data files must sit under the project root so they match its correction and tide
 			// files.
-			if (!IsPathRootEqualToProjRoot(m_ProjPathRoot, text))
+			if (!IsPathRootEqualToProjRoot(m_ProjPathRoot, strSsPath))
 			{
 				MessageBox.Show(DataProcessEnCHs.strwMsgDirectoryDif);
-				text = "";
+				strSsPath = "";
 				return;
 			}
 			dgrdSSedit.Rows.Clear();
 			bool isPlane = false;
-			ReadSs(text, ref g_arrSsEditNow, ref isPlane);
+			ReadSs(strSsPath, ref g_arrSsEditNow, ref isPlane);
 			if (isPlane)
 			{
 				dgrdSSedit.Columns[3].HeaderCell.Value = "North(m)";
@@ -886,7 +877,7 @@ namespace OdataP
 				dgrdSSedit.Columns[4].HeaderCell.Value = "Lon(secs*1000)";
 			}
 			ViewSsEditInDgrd(dgrdSSedit, g_arrSsEditNow);
-			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + text;
+			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + strSsPath;
 			dgrdSSedit.Visible = true;
 			dgrdShowNull.Visible = false;
 			dgrdDatEdit.Visible = false;
@@ -898,31 +889,31 @@ namespace OdataP
 		}
 		private void btnOpenDat_Click(object sender, EventArgs e)
 		{
-			string text = "";
+			string strDatPath = "";
 			string title = DataProcessEnCHs.strwOpDialogDat_Title01;
 			string filter = DataProcessEnCHs.strwOpDialogDat_Filter01;
-			if (!m_UT.openDialog(title, filter, ref text))
+			if (!m_UT.openDialog(title, filter, ref strDatPath))
 			{
 				return;
 			}
-			if (!IsPathRootEqualToProjRoot(m_ProjPathRoot, text))
+			if (!IsPathRootEqualToProjRoot(m_ProjPathRoot, strDatPath))
 			{
 				MessageBox.Show(DataProcessEnCHs.strwMsgDirectoryDif);
-				text = "";
+				strDatPath = "";
 				return;
 			}
 			dgrdDatEdit.Rows.Clear();
-			ReadTxtDatToArr(text, ref m_DatHeader, ref g_arrDatEditNow);
+			ReadTxtDatToArr(strDatPath, ref m_DatHeader, ref g_arrDatEditNow);
 			lblDatSsPath.Visible = true;
 			lblDatDate.Visible = true;
 			lblDatLineName.Visible = true;
 			txtDatDate.Visible = true;
 			txtDatLineName.Visible = true;
-			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + text;
+			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + strDatPath;
 			txtDatDate.Text = m_DatHeader.DatDate.ToString();
 			txtDatLineName.Text = m_DatHeader.DatLineName;
 			ViewDatEditInDgrd(dgrdDatEdit, g_arrDatEditNow);
-			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + text;
+			lblDatSsPath.Text = DataProcessEnCHs.strwPath01 + strDatPath;
 			dgrdSSedit.Visible = false;
 			dgrdShowNull.Visible = false;
 			dgrdDatEdit.Visible = true;
@@ -941,10 +932,9 @@ namespace OdataP
 			{
 				foreach (Control control in pnlDatSingleView.Controls)
 				{
-					Control control2 = control;
-					if (control2 is TextBox)
+					if (control is TextBox)
 					{
-						control2.Text = "";
+						control.Text = "";
 					}
 				}
 				return;
@@ -953,10 +943,10 @@ namespace OdataP
 			{
 				return;
 			}
-			double radian = 0.0;
-			double radian2 = 0.0;
-			double rad = 0.0;
-			double rad2 = 0.0;
+			double radB = 0.0;
+			double radL = 0.0;
+			double dX = 0.0;
+			double dY = 0.0;
 			string templatedLat = dgrdDatEdit[2, index].Value.ToString();
 			string templatedLong = dgrdDatEdit[3, index].Value.ToString();
 			for (int i = 0; i <= dgrdDatEdit.ColumnCount - 1; i++)
@@ -966,10 +956,9 @@ namespace OdataP
 				{
 					foreach (Control control in pnlDatSingleView.Controls)
 					{
-						Control control2 = control;
-						if (control2 is TextBox)
+						if (control is TextBox)
 						{
-							control2.Text = "";
+							control.Text = "";
 						}
 					}
 					return;
@@ -977,11 +966,11 @@ namespace OdataP
 			}
 			DmsDataP dmsDataP = default(DmsDataP);
 			dmsDataP.FromString(templatedLat, DmsDataP.StringType.DD_MM_SS, false);
-			radian = dmsDataP.Radian;
+			radB = dmsDataP.Radian;
 			dmsDataP.FromString(templatedLong, DmsDataP.StringType.DD_MM_SS, false);
-			radian2 = dmsDataP.Radian;
-			double num = 0.0;
-			double num2 = 0.0;
+			radL = dmsDataP.Radian;
+			double h = 0.0;
+			double h2 = 0.0;
 			if (m_TempPar.pEllipser != null)
 			{
 				QUADATIADatumPar quadaTiaDatumPar = new QUADATIADatumPar();
@@ -994,18 +983,18 @@ namespace OdataP
 				    quadaTiaDatumPar.ConvertModel = 0;
 				}
 				double hEllip = 0.0;
-				Coord.BlhToXyh(quadaTiaDatumPar, m_TempPar, radian, radian2, num, ref rad, ref rad2, ref num2, ref hEllip);
+				Coord.BlhToXyh(quadaTiaDatumPar, m_TempPar, radB, radL, h, ref dX, ref dY, ref h2, ref hEllip);
 			}
 			else
 			{
 				return;
 			}
-			double num3 = double.Parse(dgrdDatEdit[4, index].Value.ToString());
+			double dPdop = double.Parse(dgrdDatEdit[4, index].Value.ToString());
 			txtDatPName.Text = dgrdDatEdit[0, index].Value.ToString();
 			txtDatTime.Text = dgrdDatEdit[1, index].Value.ToString();
-			txtDatB.Text = rad.ToString("F3");
-			txtDatL.Text = rad2.ToString("F3");
-			txtDatPDOP.Text = num3.ToString("F1");
+			txtDatB.Text = dX.ToString("F3");
+			txtDatL.Text = dY.ToString("F3");
+			txtDatPDOP.Text = dPdop.ToString("F1");
 			txtDatSatUse.Text = dgrdDatEdit[5, index].Value.ToString();
 			txtDatHeight.Text = dgrdDatEdit[6, index].Value.ToString();
 			txtDatHandS.Text = dgrdDatEdit[7, index].Value.ToString();
@@ -1018,16 +1007,16 @@ namespace OdataP
 				btnDatDel.Enabled = false;
 				return;
 			}
-			bool flag = false;
+			bool blnNewRowSel = false;
 			foreach (DataGridViewRow dataGridViewRow in dgrdDatEdit.SelectedRows)
 			{
 				// The delete button stays off if the placeholder row is among the selected rows.
 				if (dataGridViewRow.Index == dgrdDatEdit.Rows.Count - 1)
 				{
-					flag = true;
+					blnNewRowSel = true;
 				}
 			}
-			if (!flag)
+			if (!blnNewRowSel)
 			{
 				btnDatDel.Enabled = true;
 				return;
@@ -1041,15 +1030,15 @@ namespace OdataP
 				btnDatDel.Enabled = false;
 				return;
 			}
-			bool flag = false;
+			bool blnNewRowSel = false;
 			foreach (DataGridViewRow dataGridViewRow in dgrdSSedit.SelectedRows)
 			{
 				if (dataGridViewRow.Index == dgrdSSedit.Rows.Count - 1)
 				{
-					flag = true;
+					blnNewRowSel = true;
 				}
 			}
-			if (!flag)
+			if (!blnNewRowSel)
 			{
 				btnDatDel.Enabled = true;
 				return;
