@@ -153,8 +153,8 @@ namespace OdataP
 			double ix=ix0;
 			double iy=iy0;
 			// Scale must be non-zero here, otherwise the grid values become infinite or NaN.
-			double p=(_MapHeight/2.0-(double)iy)/_scale;
-			double q=((double)ix-_MapWidth/2.0)/_scale;
+			double p=(_MapHeight/2.0-iy)/_scale;
+			double q=(ix-_MapWidth/2.0)/_scale;
 			if(_rotate==0)
 			{
 				X=p+ _centerX;
@@ -183,8 +183,8 @@ namespace OdataP
 			// comes before width in the parameter list.
 			double ix = ix0;
 			double iy = iy0;
-			double p = (_MapHeight / 2.0 - (double)iy) / k;
-			double q = ((double)ix - _MapWidth / 2.0) / k;
+			double p = (_MapHeight / 2.0 - iy) / k;
+			double q = (ix - _MapWidth / 2.0) / k;
 			if (r == 0)
 			{
 				X = p + centerX;

@@ -13,17 +13,17 @@ namespace OdataP
             // The window size becomes half-width plus one, so 5 gives 3 and an even size shrinks
             // to the next odd one below it: 4 gives 2, which is a window of 3.
             windowsStep = (windowsStep - 1) / 2 + 1;
-            int num;
+            int intLen;
             int i;
             int j;
-            num = arrDataInput.Length;
+            intLen = arrDataInput.Length;
             // arrDataOutput must already hold at least arrDataInput.Length items, because it is
             // filled by index and never resized.
-            for (i = 0; i <= num - 1; i++)
+            for (i = 0; i <= intLen - 1; i++)
             {
                 // Points too close to either end for a full window are copied through. With
                 // half-width 3 on 10 points, indexes 0, 1, 8 and 9 are copied.
-                if (i <= windowsStep - 2 || i >= num - windowsStep + 1)
+                if (i <= windowsStep - 2 || i >= intLen - windowsStep + 1)
                 {
                     arrDataOutput[i] = arrDataInput[i];
                 }

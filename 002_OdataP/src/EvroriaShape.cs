@@ -472,7 +472,7 @@ namespace OdataP
 			{
 				//ラジアン表示ではないとき　ラジアンの値に変換
 				if(strType!=StringType.Radian)
-					r=(d+(double)m/60+s/3600)*Math.PI/180;
+					r=(d+m/60+s/3600)*Math.PI/180;
 				//文字列の最後が西もしくは南のときマイナスを付属する
 				// ToString writes the minus of a south or west value as well, so it stays negative.
 				if(src.Length>0&&(src[src.Length-1]=='s'||src[src.Length-1]=='S'
