@@ -198,9 +198,9 @@ namespace OdataP
 				// Old copies are moved to the recycle bin first, so re-running replaces them
 				// without a plain overwrite.
 				MoveFilesToRecycleBin(vUrls);
-				using StreamWriter streamWriter2 = new StreamWriter(strHttPath1);
-				using StreamWriter streamWriter3 = new StreamWriter(strHttPath2);
-				using StreamWriter streamWriter4 = new StreamWriter(strHttPath12);
+				using StreamWriter swHtt1 = new StreamWriter(strHttPath1);
+				using StreamWriter swHtt2 = new StreamWriter(strHttPath2);
+				using StreamWriter swHtt12 = new StreamWriter(strHttPath12);
 				int i = 0;
 				while (i <= MaxSsRow - 1)
 				{
@@ -300,15 +300,15 @@ namespace OdataP
 						// The difference file repeats the difference in both depth fields, so its
 						// layout matches the other two files.
 						strLine12 = strLine + fltDepthDiff.ToString("F2") + "," + fltDepthDiff.ToString("F2");
-						streamWriter2.WriteLine(strLine1);
-						streamWriter3.WriteLine(strLine2);
-						streamWriter4.WriteLine(strLine12);
+						swHtt1.WriteLine(strLine1);
+						swHtt2.WriteLine(strLine2);
+						swHtt12.WriteLine(strLine12);
 					}
 					i++;
 				}
-				streamWriter2.Close();
-				streamWriter3.Close();
-				streamWriter4.Close();
+				swHtt1.Close();
+				swHtt2.Close();
+				swHtt12.Close();
 			}
 			return true;
 		}
@@ -1067,12 +1067,12 @@ namespace OdataP
 			if (dgrdSSedit.Visible)
 			{
 				ReadDgrdSs2Arr(dgrdSSedit, ref g_arrSsEditNow);
-				string path2 = "";
-				string title2 = DataProcessEnCHs.strwSaveDialogSs1_Title01;
-				string filter2 = DataProcessEnCHs.strwSaveDialogSs1_Filter01;
-				if (m_UT.saveDialog(title2, filter2, ref path2))
+				string path = "";
+				string title = DataProcessEnCHs.strwSaveDialogSs1_Title01;
+				string filter = DataProcessEnCHs.strwSaveDialogSs1_Filter01;
+				if (m_UT.saveDialog(title, filter, ref path))
 				{
-					SaveSsEdited(path2, g_arrSsEditNow);
+					SaveSsEdited(path, g_arrSsEditNow);
 				}
 			}
 		}
