@@ -482,7 +482,7 @@ namespace OdataP
 				dY = Lsecs;
 				// Eastings of 1e7 or more carry a zone prefix; the prefix stored in
 				// SPar.YzoneBefore is removed before the inverse projection.
-				if (dY >= 1.0E+07)
+				if (dY >= 10000000.0)
 				{
 					dY -= SPar.YzoneBefore;
 				}
@@ -750,7 +750,7 @@ namespace OdataP
 			// An 8-digit false easing (from 999999 up to 99999999) is taken to hold a zone number
 			// in its first two digits. Example: 38500000 → 38000000. A 7-digit value would use two
 			// digits wrongly.
-			if (SPar.YW >= 999999.0 && SPar.YW <= 9.9999999E+07)
+			if (SPar.YW >= 999999.0 && SPar.YW <= 99999999.0)
 			{
 				string strYW = SPar.YW.ToString();
 				strYW = strYW.Substring(0, 2);
