@@ -328,11 +328,11 @@ namespace OdataP
 				int speedShip2 = g_SpdF[i + 1].SpeedShip;
 				float spdCorr = g_SpdF[i].SpdCorr;
 				float spdCorr2 = g_SpdF[i + 1].SpdCorr;
-				if (speedNow >= (float)speedShip && speedNow < (float)speedShip2)
+				if (speedNow >= speedShip && speedNow < speedShip2)
 				{
 					// Two neighbouring rows with the same speed can never match, because the
 					// interval is empty, so the division by zero is not reached.
-					speedCorrValue = spdCorr + (spdCorr2 - spdCorr) * (speedNow - (float)speedShip) / (float)(speedShip2 - speedShip);
+					speedCorrValue = spdCorr + (spdCorr2 - spdCorr) * (speedNow - speedShip) / (speedShip2 - speedShip);
 					break;
 				}
 				i++;
@@ -356,9 +356,9 @@ namespace OdataP
 				depth2 = g_SoundF[i + 1].Depth;
 				depthCorr = g_SoundF[i].DepthCorr;
 				depthCorr2 = g_SoundF[i + 1].DepthCorr;
-				if (SsDepth >= (float)depth && SsDepth < (float)depth2)
+				if (SsDepth >= depth && SsDepth < depth2)
 				{
-					soundCorrOutput = depthCorr + (depthCorr2 - depthCorr) * (SsDepth - (float)depth) / (float)(depth2 - depth);
+					soundCorrOutput = depthCorr + (depthCorr2 - depthCorr) * (SsDepth - depth) / (depth2 - depth);
 					break;
 				}
 				i++;
