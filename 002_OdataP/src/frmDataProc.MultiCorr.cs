@@ -70,7 +70,7 @@ namespace OdataP
 			// existing file is overwritten.
 			if (SounderType == 1 || SounderType == 3)
 			{
-				using StreamWriter streamWriter = new StreamWriter(httPath);
+				using StreamWriter swHtt = new StreamWriter(httPath);
 
 				int i = 0;
 				while (i <= MaxSsRow - 1)
@@ -169,14 +169,14 @@ namespace OdataP
 								{
 									strLine += ",*";
 								}
-								streamWriter.WriteLine(strLine);
+								swHtt.WriteLine(strLine);
 							}
 						}
 						j++;
 					}
 					i++;
 				}
-				streamWriter.Close();
+				swHtt.Close();
 			}
 			else if (SounderType == 2)
 			{
@@ -1008,10 +1008,10 @@ namespace OdataP
 				return;
 			}
 			bool blnNewRowSel = false;
-			foreach (DataGridViewRow dataGridViewRow in dgrdDatEdit.SelectedRows)
+			foreach (DataGridViewRow drItem in dgrdDatEdit.SelectedRows)
 			{
 				// The delete button stays off if the placeholder row is among the selected rows.
-				if (dataGridViewRow.Index == dgrdDatEdit.Rows.Count - 1)
+				if (drItem.Index == dgrdDatEdit.Rows.Count - 1)
 				{
 					blnNewRowSel = true;
 				}
@@ -1031,9 +1031,9 @@ namespace OdataP
 				return;
 			}
 			bool blnNewRowSel = false;
-			foreach (DataGridViewRow dataGridViewRow in dgrdSSedit.SelectedRows)
+			foreach (DataGridViewRow drItem in dgrdSSedit.SelectedRows)
 			{
-				if (dataGridViewRow.Index == dgrdSSedit.Rows.Count - 1)
+				if (drItem.Index == dgrdSSedit.Rows.Count - 1)
 				{
 					blnNewRowSel = true;
 				}
