@@ -42,7 +42,7 @@ namespace QUADATIA.CoordLib
             Bf = Math.Log10(Bf) / Math.Log10(EulerNumber);
             // The offset Bf1 applies only when B0 is within 1e-12 of zero. Otherwise x is used
             // unshifted.
-            if (Math.Abs(B0) < 1E-12)
+            if (Math.Abs(B0) < Tolerance)
             {
                 Bf1 = -1 * As * Bf;
             }
@@ -55,7 +55,7 @@ namespace QUADATIA.CoordLib
             A = Math.Pow(10, A * Math.Log10(EulerNumber));
 
             // Only BL[0] is read back.
-            FindRoots(r, A, -Math.PI / 2, Math.PI / 2, 0.2, 1E-12, BL, 1);
+            FindRoots(r, A, -Math.PI / 2, Math.PI / 2, 0.2, Tolerance, BL, 1);
             m_B = BL[0];
         }
 
@@ -169,7 +169,7 @@ namespace QUADATIA.CoordLib
             double O = 0;
             // Radius to the origin. It stays 0 when B0 is within 1e-12 of π/2, putting the origin
             // at the cone apex.
-            if ((Math.Abs(B0 - Math.PI / 2) > 1e-12))
+            if ((Math.Abs(B0 - Math.PI / 2) > Tolerance))
             {
                 O = a * Bf * Math.Pow(r, ii) * k0;
             }
@@ -216,7 +216,7 @@ namespace QUADATIA.CoordLib
             double k = d / (n * Math.Pow(As, n));
             double O = 0;
             // B0 is the latitude of origin and only sets ρ0. This variant has no scale factor.
-            if ((Math.Abs(B0 - Math.PI / 2) > 1e-12))
+            if ((Math.Abs(B0 - Math.PI / 2) > Tolerance))
             {
                 O = a * k * Math.Pow(Bf, n);
             }
@@ -304,7 +304,6 @@ namespace QUADATIA.CoordLib
         {
             // NaN is neither > 0 nor < 0, so it returns 0, as for zero.
             int f =0;
-            int f1;
             if (a > 0)
             {
                 f = 1;
@@ -316,8 +315,7 @@ namespace QUADATIA.CoordLib
                     f = -1;
                 }
             }
-            f1 = f;
-            return f1;
+            return f;
         }
 
         #endregion
@@ -326,8 +324,7 @@ namespace QUADATIA.CoordLib
 
         private static double Sqrt(double a)
         {
-            double O = Math.Sqrt(a);
-            return O;
+            return Math.Sqrt(a);
         }
         #endregion
 
@@ -335,8 +332,7 @@ namespace QUADATIA.CoordLib
 
         private static double Pow(double a, double b)
         {
-            double O = Math.Pow(a, b);
-            return O;
+            return Math.Pow(a, b);
         }
         #endregion
 
@@ -344,8 +340,7 @@ namespace QUADATIA.CoordLib
 
         private static double Sin(double n)
         {
-            double O = Math.Sin(n);
-            return O;
+            return Math.Sin(n);
         }
         #endregion
 
@@ -353,8 +348,7 @@ namespace QUADATIA.CoordLib
 
         private static double Cos(double n)
         {
-            double O = Math.Cos(n);
-            return O;
+            return Math.Cos(n);
         }
         #endregion
 
@@ -362,8 +356,7 @@ namespace QUADATIA.CoordLib
 
         private static double Tan(double n)
         {
-            double O = Math.Tan(n);
-            return O;
+            return Math.Tan(n);
         }
         #endregion
 
@@ -371,8 +364,7 @@ namespace QUADATIA.CoordLib
 
         private static double Asin(double n)
         {
-            double O = Math.Asin(n);
-            return O;
+            return Math.Asin(n);
         }
         #endregion
 
@@ -380,8 +372,7 @@ namespace QUADATIA.CoordLib
 
         private static double Atan(double n)
         {
-            double O = Math.Atan(n);
-            return O;
+            return Math.Atan(n);
         }
         #endregion
 
@@ -389,8 +380,7 @@ namespace QUADATIA.CoordLib
 
         private static double Abs(double n)
         {
-            double O = Math.Abs(n);
-            return O;
+            return Math.Abs(n);
         }
         #endregion
 
@@ -398,8 +388,7 @@ namespace QUADATIA.CoordLib
 
         private static double Log10(double n)
         {
-            double O = Math.Log10(n);
-            return O;
+            return Math.Log10(n);
         }
         #endregion
 
@@ -407,8 +396,7 @@ namespace QUADATIA.CoordLib
 
         private static double ArcSin(double n)
         {
-            double O = Math.Asin(n);
-            return O;
+            return Math.Asin(n);
         }
         #endregion
 
@@ -416,8 +404,7 @@ namespace QUADATIA.CoordLib
 
         private static double Ln(double n)
         {
-            double O = Math.Log(n);
-            return O;
+            return Math.Log(n);
         }
         #endregion
 
@@ -425,8 +412,7 @@ namespace QUADATIA.CoordLib
 
         private static double ArcTan(double n)
         {
-            double O = Math.Atan(n);
-            return O;
+            return Math.Atan(n);
         }
         #endregion
 

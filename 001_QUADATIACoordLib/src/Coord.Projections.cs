@@ -481,7 +481,7 @@ namespace QUADATIA.CoordLib
 			dy = Math.Tan(Math.PI / 4 + B / 2) * Math.Pow((1 - dr * Math.Sin(B)) / (1 + dr * Math.Sin(B)), dr / 2);
 			dy = Math.Log10(dy) / Math.Log10(EulerNumber);
 
-			if (Math.Abs(B0) < 0.000000000001)
+			if (Math.Abs(B0) < Tolerance)
 			{
 				m_x = dx * dy + df;
 			}
@@ -558,7 +558,7 @@ namespace QUADATIA.CoordLib
 			//Calculates the X value of the initial coordinates
 			double dx = a * dh * Math.Pow(dy, dl) * k0;
 			double dx1 = 0;
-			if (Math.Abs(B0 - Math.PI / 2) > 0.000000000001)
+			if (Math.Abs(B0 - Math.PI / 2) > Tolerance)
 			{
 				dx1 = a * dh * Math.Pow(dt, dl) * k0;
 			}
@@ -593,7 +593,7 @@ namespace QUADATIA.CoordLib
 			
 			//Calculate the initial coordinates of the coordinate value x2 the formula of the special
 			double dj1 = 0;
-			if (Math.Abs(B0-Math.PI/2) >0.000000000001)
+			if (Math.Abs(B0-Math.PI/2) >Tolerance)
 			{
 				dj1 = a * di * Math.Pow(df, dh);
 			}
