@@ -6,8 +6,8 @@ namespace QUADATIA.CoordLib
     {        
         /// <summary>
         /// 在区间内逐步搜索并二分求根
-        /// semiMajorAxis:椭球体长半径；
-        /// flattening:扁率；
+        /// eccentricity:椭球第一偏心率；
+        /// target:目标值；
         /// start:搜索起点；
         /// end:搜索终点；
         /// step:搜索步长；
@@ -15,11 +15,11 @@ namespace QUADATIA.CoordLib
         /// roots:根;
         /// maxCount:根的最大个数
         /// </summary>
-        private static int FindRoots(double semiMajorAxis, double flattening, double start, double end, double step, double tolerance, double[] roots, int maxCount)
+        private static int FindRoots(double eccentricity, double target, double start, double end, double step, double tolerance, double[] roots, int maxCount)
         {
             int count = 0;
             double lower = start;
-            double lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+            double lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
             // end + step/2 lets a grid point that lands on end through floating drift still be
             // tested.
             while (lower <= (end + step / 2) && count != maxCount)
@@ -32,18 +32,18 @@ namespace QUADATIA.CoordLib
                     // Restarting half a step past a root keeps the same root from being counted
                     // again on the next step.
                     lower = lower + step / 2.0; //进入下一次迭代
-                    lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                    lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                     continue;
                 }
                 double upper, upperValue;
                 upper = lower + step;
-                upperValue = IsometricLatitudeResidual(semiMajorAxis, flattening, upper);
+                upperValue = IsometricLatitudeResidual(eccentricity, target, upper);
                 if (Math.Abs(upperValue) < tolerance) //如果下一步满足精度直接为解
                 {
                     count = count + 1;
                     roots[count - 1] = upper;
                     lower = upper + step / 2.0; //进入下一次迭代
-                    lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                    lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                     continue;
                 }
                 // Same sign at both ends means no bracketed root in this step, so the scan slides
@@ -64,13 +64,13 @@ namespace QUADATIA.CoordLib
                         count = count + 1;
                         roots[count - 1] = (upper + lower) / 2.0;
                         lower = upper + step / 2.0;
-                        lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                        lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                         found = 1;
                         break;
                     }
                     double middle, middleValue;
                     middle = (upper + lower) / 2.0;
-                    middleValue = IsometricLatitudeResidual(semiMajorAxis, flattening, middle);
+                    middleValue = IsometricLatitudeResidual(eccentricity, target, middle);
                     if (Math.Abs(middleValue) < tolerance)
                     {
                         // Unlike the other branches the root is stored before count is
@@ -78,7 +78,7 @@ namespace QUADATIA.CoordLib
                         roots[count] = middle;
                         count = count + 1;
                         lower = middle + step / 2.0;
-                        lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                        lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                         found = 1;
                     }
                     else

@@ -39,9 +39,6 @@ namespace QUADATIA.CoordLib
             double saveY = y;
             H = h;
 
-            double saveHellip = x;
-            double saveHellip2 = y;
-
             //第二区域格网XY改正
             if (datumPar.IsEnable2ndXYGrid != 0)
             {
@@ -186,7 +183,7 @@ namespace QUADATIA.CoordLib
                             // Evaluated at the input x, y before any plane correction. h is
                             // updated as well, so the projection below uses the corrected height,
                             // unlike mode 0 where only H changes.
-                            H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, saveHellip, saveHellip2);
+                            H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, saveX, saveY);
                             h = H;
                         }
 
@@ -999,19 +996,16 @@ namespace QUADATIA.CoordLib
         /// <returns>纬度。</returns>
         private static double LatitudeFromIsometric(double a, double b, double c)
         {
-            double result = 0.0;
             // One step of B = π/2 − 2·atan(t·((1 − e·sinB)/(1 + e·sinB))^(e/2)), where a is t, b
             // is e and c is the current latitude.
-            result = 1.5707963267948966 - 2.0 * Math.Atan(a * Math.Pow((1.0 - b * Math.Sin(c)) / (1.0 + b * Math.Sin(c)), b / 2.0));
-            return result;
+            return 1.5707963267948966 - 2.0 * Math.Atan(a * Math.Pow((1.0 - b * Math.Sin(c)) / (1.0 + b * Math.Sin(c)), b / 2.0));
         }
 
-        private static double IsometricLatitudeResidual(double a, double c, double c2)
+        private static double IsometricLatitudeResidual(double dE, double dTarget, double dLat)
         {
-            // Here a is the eccentricity, not t. The result is tan(π/4 + φ/2)·((1 − e·sinφ)/(1 +
-            // e·sinφ))^(e/2) minus c, with φ = c2, and it is zero when c matches φ.
-            double result = Math.Tan(0.7853981633974483 + (c2 / 2.0)) * Math.Pow((1.0 - a * Math.Sin(c2)) / (1.0 + a * Math.Sin(c2)), a / 2.0) - c;
-            return result;
+            // Here dE is the eccentricity, not t. The result is tan(π/4 + φ/2)·((1 − e·sinφ)/(1 +
+            // e·sinφ))^(e/2) minus dTarget, with φ = dLat, and it is zero when dTarget matches φ.
+            return Math.Tan(0.7853981633974483 + (dLat / 2.0)) * Math.Pow((1.0 - dE * Math.Sin(dLat)) / (1.0 + dE * Math.Sin(dLat)), dE / 2.0) - dTarget;
         }
         #endregion
         #endregion
