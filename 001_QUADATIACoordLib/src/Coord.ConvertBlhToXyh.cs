@@ -85,9 +85,9 @@ namespace QUADATIA.CoordLib
             // Copies of the input latitude and longitude taken before any shift. The height grid
             // at the end is sampled at these, because B and L are overwritten by XyzToBlh or
             // CalPolyRegForward.
-            double B54 = B;
-            double L54 = L;
-            double H54 = H;
+            double BSource = B;
+            double LSource = L;
+            double HSource = H;
 
             double qB = 0;
             double qL = 0;
@@ -149,15 +149,15 @@ namespace QUADATIA.CoordLib
             // projected x, y, h and not to geocentric XYZ.
             if (datumPar.ConvertModel != 3)//不做修订，则由原坐标直接到目标坐标
             {
-                // LNorth and HNorth receive the source-ellipsoid plane coordinates. Four-parameter
+                // xPlane and yPlane receive the source-ellipsoid plane coordinates. Four-parameter
                 // mode in processing mode 0 and free mode (PaneModel 4) start from these instead
                 // of from the x, y computed by the datum branch, so in those modes the
                 // seven-parameter result is replaced; the four-parameter step also gives back the
                 // input height h_utilize that goes with them (an expert user keeps 0).
-                double BNorth = H54;
-                double LNorth = 0;
-                double HNorth = 0;
-                Coord.Btox((Coord.ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, datumPar.ProjParams, B, L, ref BNorth, ref LNorth, ref HNorth, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
+                double hPlane = HSource;
+                double xPlane = 0;
+                double yPlane = 0;
+                Coord.Btox((Coord.ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, datumPar.ProjParams, B, L, ref hPlane, ref xPlane, ref yPlane, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
                 if (datumPar.ConvertModel == 1 || datumPar.ConvertModel == 2)//七参数/高斯7参数变换模型
                 {
                     // Geodetic coordinates go to XYZ on the source ellipsoid, the seven parameters
@@ -252,9 +252,9 @@ namespace QUADATIA.CoordLib
                         }
                         else
                         {
-                            Coord.FourParamXYTransform(datumPar.FourParams, ref LNorth, ref HNorth);
-                            x = LNorth;
-                            y = HNorth;
+                            Coord.FourParamXYTransform(datumPar.FourParams, ref xPlane, ref yPlane);
+                            x = xPlane;
+                            y = yPlane;
                             if (datumPar.UserType < 3) h = h_utilize;
                         }
                     }
@@ -268,9 +268,9 @@ namespace QUADATIA.CoordLib
                     }
                     else if (datumPar.PaneModel == 4)
                     {
-                        Coord.Free_xtox(datumPar.FreeFourParams, ref LNorth, ref HNorth);
-                        x = LNorth;
-                        y = HNorth;
+                        Coord.Free_xtox(datumPar.FreeFourParams, ref xPlane, ref yPlane);
+                        x = xPlane;
+                        y = yPlane;
                     }
                     else if (datumPar.PaneModel == 3)
                     {
@@ -388,8 +388,7 @@ namespace QUADATIA.CoordLib
                             if (File.Exists(applicationPath + "\\data\\" + datumPar.HGridFile))
                                 datumPar.pHFixGrid.FilePath = applicationPath + "\\data\\" + datumPar.HGridFile;
                         }
-                        double sfsf = Grid.GridFixHeight(datumPar.pHFixGrid, B54, L54);
-                        h_north = sfsf;
+                        h_north = Grid.GridFixHeight(datumPar.pHFixGrid, BSource, LSource);
                         h = h_utilize - h_north;
 
                     }
@@ -525,10 +524,10 @@ namespace QUADATIA.CoordLib
             {
             if (datumPar.ConvertModel != 3)//不做修订，则由原坐标直接到目标坐标
             {
-                double BNorth = HSource;
-                double LNorth = 0;
-                double HNorth = 0;
-                Coord.Btox((Coord.ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, datumPar.ProjParams, B, L, ref BNorth, ref LNorth, ref HNorth, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
+                double hPlane = HSource;
+                double xPlane = 0;
+                double yPlane = 0;
+                Coord.Btox((Coord.ProjectionEnum)datumPar.ProjModel, tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, datumPar.ProjParams, B, L, ref hPlane, ref xPlane, ref yPlane, datumPar.ProjParams.North, datumPar.ProjParams.Eath);
                 if (datumPar.ConvertModel == 1 || datumPar.ConvertModel == 2)//七参数/高斯7参数变换模型
                 {
                     Coord.BlhToXyz(tempPar.pEllipser[datumPar.SouceEllips].A, tempPar.pEllipser[datumPar.SouceEllips].F, B, L, H, ref Xs, ref Ys, ref Zs);
@@ -620,9 +619,9 @@ namespace QUADATIA.CoordLib
                         }
                         else
                         {
-                            Coord.FourParamXYTransform(datumPar.FourParams, ref LNorth, ref HNorth);
-                            x = LNorth;
-                            y = HNorth;
+                            Coord.FourParamXYTransform(datumPar.FourParams, ref xPlane, ref yPlane);
+                            x = xPlane;
+                            y = yPlane;
                             if (datumPar.UserType < 3) h = h_utilize;
                         }
                     }
@@ -637,9 +636,9 @@ namespace QUADATIA.CoordLib
                     else if (datumPar.PaneModel == 4)
                     {
                         //无地方坐标系模式
-                        Coord.Free_xtox(datumPar.FreeFourParams, ref LNorth, ref HNorth);
-                        x = LNorth;
-                        y = HNorth;
+                        Coord.Free_xtox(datumPar.FreeFourParams, ref xPlane, ref yPlane);
+                        x = xPlane;
+                        y = yPlane;
                     }
                     else if (datumPar.PaneModel == 3)
                     {
@@ -752,8 +751,7 @@ namespace QUADATIA.CoordLib
                         if (File.Exists(applicationPath + "\\data\\" + datumPar.HGridFile))
                             datumPar.pHFixGrid.FilePath = applicationPath + "\\data\\" + datumPar.HGridFile;
                     }
-                    double sfsf = Grid.GridFixHeight(datumPar.pHFixGrid, BSource, LSource);
-                    h_north = sfsf;
+                    h_north = Grid.GridFixHeight(datumPar.pHFixGrid, BSource, LSource);
                     h = h_utilize - h_north;
 
                 }
