@@ -535,8 +535,7 @@ namespace QUADATIA.CoordLib
         public static double GetRadian(int nMode, string str, Boolean bLat)
         {
             // bLat is not used; the sign comes from the text itself.
-            double liangdu = DMSParser(nMode, str);
-            return liangdu;
+            return DMSParser(nMode, str);
         }
         /// <summary>
         /// 转换为字符串
@@ -549,8 +548,7 @@ namespace QUADATIA.CoordLib
         {
             // The hemisphere letter is always added, so the output carries N/S or E/W and never a
             // leading '-'.
-            string liangduzifu = Radian2DMS(nMode, hu, true, bLat);
-            return liangduzifu;
+            return Radian2DMS(nMode, hu, true, bLat);
         }
         /// <summary>
         /// 常高程面拟合

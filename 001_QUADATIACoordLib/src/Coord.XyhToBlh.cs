@@ -280,11 +280,11 @@ namespace QUADATIA.CoordLib
                 {
                     if (datumPar.HGridFile != "")
                     {
-                        double hX = Grid.GridFixHeight(datumPar.pHFixGrid, B, L);
+                        double dGridH = Grid.GridFixHeight(datumPar.pHFixGrid, B, L);
                         // The grid value is read at the final B, L. This method sets neither Model
                         // nor FilePath of pHFixGrid, so the grid used is whatever they already
                         // hold.
-                        H = hX + h;
+                        H = dGridH + h;
                     }
                 }
             }
@@ -726,12 +726,12 @@ namespace QUADATIA.CoordLib
                         {
                             datumPar.pHFixGrid.FilePath = pathApp + "\\data\\" + datumPar.HGridFile;
                         }
-                        double hX = Grid.GridFixHeight(datumPar.pHFixGrid, saveB, saveL);
+                        double dGridH = Grid.GridFixHeight(datumPar.pHFixGrid, saveB, saveL);
                         // The final h is the input ellipsoidal height minus the grid value read at
                         // the uncorrected input B, L, and it replaces every height computed above.
                         // For example, H 50.000 with a grid value of 12.345 gives h 37.655. This
                         // is the reverse of H = grid + h in XyhToBlh.
-                        h = xyHight - hX;
+                        h = xyHight - dGridH;
                     }
                 }
 
