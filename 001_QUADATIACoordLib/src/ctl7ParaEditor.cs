@@ -183,15 +183,15 @@ namespace QUADATIA.CoordLib
             {
                 // Any parse failure is passed on to the caller. Fields assigned before the bad box
                 // keep their new values and the rest keep their old ones.
-                this.SPs.DX = this.t(this.tbdx.Text);
-                this.SPs.DY = this.t(this.tbdy.Text);
-                this.SPs.DZ = this.t(this.tbdz.Text);
+                this.SPs.DX = this.TextToDouble(this.tbdx.Text);
+                this.SPs.DY = this.TextToDouble(this.tbdy.Text);
+                this.SPs.DZ = this.TextToDouble(this.tbdz.Text);
 
-                this.SPs.sWX = this.t(this.tbrx.Text);
-                this.SPs.sWY = this.t(this.tbry.Text);
-                this.SPs.sWZ = this.t(this.tbrz.Text);
+                this.SPs.sWX = this.TextToDouble(this.tbrx.Text);
+                this.SPs.sWY = this.TextToDouble(this.tbry.Text);
+                this.SPs.sWZ = this.TextToDouble(this.tbrz.Text);
 
-                this.SPs.K = this.t(this.tbk.Text);
+                this.SPs.K = this.TextToDouble(this.tbk.Text);
             }
             catch
             {
@@ -204,7 +204,7 @@ namespace QUADATIA.CoordLib
         /// </summary>
         public void Show2UI()
         {
-            // ToString uses the current culture, which matches double.Parse in t, so a value shown
+            // ToString uses the current culture, which matches double.Parse in TextToDouble, so a value shown
             // here reads back the same way on the same device.
             this.tbdx.Text = this.SPs.DX.ToString();
             this.tbdy.Text = this.SPs.DY.ToString();
@@ -221,14 +221,14 @@ namespace QUADATIA.CoordLib
         /// An empty box gives 0. Whitespace or non-numeric text makes double.Parse throw, and
         /// SaveFromUI passes that on. For example, "" gives 0 and "1.5" gives 1.5.
         /// </summary>
-        private double t(string sss)
+        private double TextToDouble(string strText)
         {
             double dValue;
 
-            if (sss == "")
+            if (strText == "")
                 dValue = 0;
             else
-                dValue = double.Parse(sss);
+                dValue = double.Parse(strText);
 
             return dValue;
         }

@@ -277,20 +277,20 @@ namespace QUADATIA.CoordLib
                 // Boxes are read in N, E, U order. The first unparsable box stops the rest, so
                 // earlier coefficients update while later ones keep their previous values. The
                 // catch passes the error on, so the caller keeps its own coefficients.
-                this.PolyRegression.North.A00 = this.t(this.tbna00.Text);
-                this.PolyRegression.North.A01 = this.t(this.tbna01.Text);
-                this.PolyRegression.North.A10 = this.t(this.tbna10.Text);
-                this.PolyRegression.North.A11 = this.t(this.tbna11.Text);
+                this.PolyRegression.North.A00 = this.TextToDouble(this.tbna00.Text);
+                this.PolyRegression.North.A01 = this.TextToDouble(this.tbna01.Text);
+                this.PolyRegression.North.A10 = this.TextToDouble(this.tbna10.Text);
+                this.PolyRegression.North.A11 = this.TextToDouble(this.tbna11.Text);
 
-                this.PolyRegression.East.A00 = this.t(this.tbEa00.Text);                
-                this.PolyRegression.East.A01 = this.t(this.tbEa01.Text);
-                this.PolyRegression.East.A10 = this.t(this.tbEa10.Text);
-                this.PolyRegression.East.A11 = this.t(this.tbEa11.Text);
+                this.PolyRegression.East.A00 = this.TextToDouble(this.tbEa00.Text);                
+                this.PolyRegression.East.A01 = this.TextToDouble(this.tbEa01.Text);
+                this.PolyRegression.East.A10 = this.TextToDouble(this.tbEa10.Text);
+                this.PolyRegression.East.A11 = this.TextToDouble(this.tbEa11.Text);
 
-                this.PolyRegression.Up.A00 = this.t(this.tbua00.Text);
-                this.PolyRegression.Up.A01 = this.t(this.tbua01.Text);
-                this.PolyRegression.Up.A10 = this.t(this.tbua10.Text);
-                this.PolyRegression.Up.A11 = this.t(this.tbua11.Text);
+                this.PolyRegression.Up.A00 = this.TextToDouble(this.tbua00.Text);
+                this.PolyRegression.Up.A01 = this.TextToDouble(this.tbua01.Text);
+                this.PolyRegression.Up.A10 = this.TextToDouble(this.tbua10.Text);
+                this.PolyRegression.Up.A11 = this.TextToDouble(this.tbua11.Text);
             }
             catch
             {
@@ -326,14 +326,14 @@ namespace QUADATIA.CoordLib
         /// An empty box gives 0. Any other text that double.Parse rejects throws through SaveFromUI
         /// to its caller.
         /// </summary>
-        private double t(string sss)
+        private double TextToDouble(string strText)
         {
             double dValue;
 
-            if (sss == "")
+            if (strText == "")
                 dValue = 0;
             else
-                dValue = double.Parse(sss);
+                dValue = double.Parse(strText);
 
             return dValue;
         }
