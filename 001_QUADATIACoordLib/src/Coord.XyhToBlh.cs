@@ -959,12 +959,12 @@ namespace QUADATIA.CoordLib
             // Fixed-point iteration on LatitudeFromIsometric with Aitken's delta-squared
             // acceleration: two plain steps, then an extrapolation from the three values.
             int nDone = 0;
-            int nnn = 0;
+            int nIter = 0;
             double bs1, bs2, cs;
             double bs = dLat;
-            while (nDone == 0 && nnn != nMaxIter)
+            while (nDone == 0 && nIter != nMaxIter)
             {
-                ++nnn;
+                ++nIter;
                 bs1 = LatitudeFromIsometric(dT, dE, bs);
                 bs2 = LatitudeFromIsometric(dT, dE, bs1);
 
@@ -983,8 +983,7 @@ namespace QUADATIA.CoordLib
 
             // Returns the iterations left, and 0 means the cap was reached. For example, nMaxIter
             // 10 converging on the 3rd round returns 7.
-            nnn = nMaxIter - nnn;
-            return nnn;
+            return nMaxIter - nIter;
         }
 
         /// <summary>
