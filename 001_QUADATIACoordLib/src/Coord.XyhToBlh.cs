@@ -842,29 +842,28 @@ namespace QUADATIA.CoordLib
             // both are left partly reduced.
             double dTemp = 0.0;
             double p = 0.0;
-            int nIexIndex = 0;
-            int nnIndex = 0;
-            int numIndex = 0;
-            int numIndex2 = 0;
-            numIndex2 = 0;
-            while (numIndex2 < nLen)
+            int i = 0;
+            int j = 0;
+            int nPivotRow = 0;
+            int k = 0;
+            while (k < nLen)
             {
                 p = 0.0;
-                nIexIndex = numIndex2;
-                while (nIexIndex < nLen)
+                i = k;
+                while (i < nLen)
                 {
-                    nnIndex = numIndex2;
-                    while (nnIndex < nLen)
+                    j = k;
+                    while (j < nLen)
                     {
-                        if (Math.Abs(pd[nIexIndex * nLen + nnIndex]) > p)
+                        if (Math.Abs(pd[i * nLen + j]) > p)
                         {
-                            p = Math.Abs(pd[nIexIndex * nLen + nnIndex]);
-                            pnIndex[numIndex2] = nnIndex;
-                            numIndex = nIexIndex;
+                            p = Math.Abs(pd[i * nLen + j]);
+                            pnIndex[k] = j;
+                            nPivotRow = i;
                         }
-                        nnIndex++;
+                        j++;
                     }
-                    nIexIndex++;
+                    i++;
                 }
                 // The pivot counts as zero when adding it to 1.0 makes no difference, an absolute
                 // threshold of about 1.1e-16.
@@ -874,58 +873,58 @@ namespace QUADATIA.CoordLib
                 }
                 // Column swaps reorder the unknowns. They are recorded in pnIndex and undone at
                 // the end.
-                if (pnIndex[numIndex2] != numIndex2)
+                if (pnIndex[k] != k)
                 {
-                    nIexIndex = 0;
-                    while (nIexIndex < nLen)
+                    i = 0;
+                    while (i < nLen)
                     {
-                        dTemp = pd[nIexIndex * nLen + numIndex2];
-                        pd[nIexIndex * nLen + numIndex2] = pd[nIexIndex * nLen + pnIndex[numIndex2]];
-                        pd[nIexIndex * nLen + pnIndex[numIndex2]] = dTemp;
-                        nIexIndex++;
+                        dTemp = pd[i * nLen + k];
+                        pd[i * nLen + k] = pd[i * nLen + pnIndex[k]];
+                        pd[i * nLen + pnIndex[k]] = dTemp;
+                        i++;
                     }
                 }
                 // Row swaps also swap pB, so each equation keeps its constant.
-                if (numIndex != numIndex2)
+                if (nPivotRow != k)
                 {
-                    nnIndex = numIndex2;
-                    while (nnIndex < nLen)
+                    j = k;
+                    while (j < nLen)
                     {
-                        dTemp = pd[numIndex2 * nLen + nnIndex];
-                        pd[numIndex2 * nLen + nnIndex] = pd[numIndex * nLen + nnIndex];
-                        pd[numIndex * nLen + nnIndex] = dTemp;
-                        nnIndex++;
+                        dTemp = pd[k * nLen + j];
+                        pd[k * nLen + j] = pd[nPivotRow * nLen + j];
+                        pd[nPivotRow * nLen + j] = dTemp;
+                        j++;
                     }
-                    dTemp = pB[numIndex2];
-                    pB[numIndex2] = pB[numIndex];
-                    pB[numIndex] = dTemp;
+                    dTemp = pB[k];
+                    pB[k] = pB[nPivotRow];
+                    pB[nPivotRow] = dTemp;
                 }
-                nnIndex = numIndex2 + 1;
-                while (nnIndex < nLen)
+                j = k + 1;
+                while (j < nLen)
                 {
-                    pd[numIndex2 * nLen + nnIndex] = (1.0 * pd[numIndex2 * nLen + nnIndex]) / pd[numIndex2 * nLen + numIndex2];
-                    nnIndex++;
+                    pd[k * nLen + j] = pd[k * nLen + j] / pd[k * nLen + k];
+                    j++;
                 }
-                pB[numIndex2] = pB[numIndex2] * 1.0 / pd[numIndex2 * nLen + numIndex2];
+                pB[k] = pB[k] / pd[k * nLen + k];
 
                 // Eliminates the pivot column from every other row, above and below, so no
                 // back-substitution is needed.
-                nIexIndex = 0;
-                while (nIexIndex < nLen)
+                i = 0;
+                while (i < nLen)
                 {
-                    if (nIexIndex != numIndex2)
+                    if (i != k)
                     {
-                        nnIndex = numIndex2 + 1;
-                        while (nnIndex < nLen)
+                        j = k + 1;
+                        while (j < nLen)
                         {
-                            pd[nIexIndex * nLen + nnIndex] = pd[nIexIndex * nLen + nnIndex] - pd[nIexIndex * nLen + numIndex2] * pd[numIndex2 * nLen + nnIndex];
-                            nnIndex++;
+                            pd[i * nLen + j] = pd[i * nLen + j] - pd[i * nLen + k] * pd[k * nLen + j];
+                            j++;
                         }
-                        pB[nIexIndex] = pB[nIexIndex] - pd[nIexIndex * nLen + numIndex2] * pB[numIndex2];
+                        pB[i] = pB[i] - pd[i * nLen + k] * pB[k];
                     }
-                    nIexIndex++;
+                    i++;
                 }
-                numIndex2++;
+                k++;
             }
             int nBack = nLen - 1;
             // Swaps are undone in reverse order. Undoing them forward would misplace values when
