@@ -328,8 +328,8 @@ namespace QUADATIA.CoordLib
                     // to row or column start + i - 3.
                     float[] plon = new float[6];
                     float[] plat = new float[6];
-                    int iii = 5;
-                    int jjj = 5;
+                    int nRows = 5;
+                    int nCols = 5;
                     float[,] pz_val = new float[6, 6];
 
                     float[,] G = new float[6, 6];
@@ -353,11 +353,11 @@ namespace QUADATIA.CoordLib
                     // Fills G with second derivatives along each row, using natural ends. The next
                     // call evaluates every row at fL and then splines those values along latitude
                     // at fB.
-                    SplineRowDerivatives(plat, plon, pz_val, iii, jjj, ref G);
+                    SplineRowDerivatives(plat, plon, pz_val, nRows, nCols, ref G);
 
                     // 根据G矩阵插值求改正值z
 
-                    SplineGridValue(plat, plon, pz_val, G, iii, jjj, (float)fB, (float)fL, ref fRet);
+                    SplineGridValue(plat, plon, pz_val, G, nRows, nCols, (float)fB, (float)fL, ref fRet);
                     #endregion 一般情况下
                 }
                 else
@@ -495,8 +495,8 @@ namespace QUADATIA.CoordLib
                     // Index 0 is again unused.
                     float[] plon = new float[4];
                     float[] plat = new float[4];
-                    int iii = 3;
-                    int jjj = 3;
+                    int nRows = 3;
+                    int nCols = 3;
                     float[,] pz_val = new float[4, 4];
 
                     float[,] G = new float[4, 4];
@@ -518,11 +518,11 @@ namespace QUADATIA.CoordLib
                         }
                     }
 
-                    SplineRowDerivatives(plat, plon, pz_val, iii, jjj, ref G);
+                    SplineRowDerivatives(plat, plon, pz_val, nRows, nCols, ref G);
 
                     // 根据G矩阵插值求改正值z
 
-                    SplineGridValue(plat, plon, pz_val, G, iii, jjj, (float)fB, (float)fL, ref fRet);
+                    SplineGridValue(plat, plon, pz_val, G, nRows, nCols, (float)fB, (float)fL, ref fRet);
 
                     #endregion
 
@@ -616,62 +616,62 @@ namespace QUADATIA.CoordLib
         }
 
         /// <summary>
-        /// For each row i in 1..iii, fills G[i, *] with second derivatives along plon. The row is
-        /// copied up to iii while the spline uses jjj points, so iii must equal jjj, as it does in
-        /// both callers.
+        /// For each row i in 1..nRows, fills G[i, *] with second derivatives along plon. The row is
+        /// copied up to nRows while the spline uses nCols points, so nRows must equal nCols, as it
+        /// does in both callers.
         /// </summary>
         static void SplineRowDerivatives(float[] plat, float[] plon, float[,] pz_val,
-            int iii, int jjj, ref float[,] G)
+            int nRows, int nCols, ref float[,] G)
         {
             int i;
-            float[] LAT = new float[iii + 1];
-            float[] ARRAY = new float[iii + 1];
-            for (i = 1; i <= iii; i++)
+            float[] rowZ = new float[nRows + 1];
+            float[] rowG = new float[nRows + 1];
+            for (i = 1; i <= nRows; i++)
             {
                 int m;
-                for (m = 0; m <= iii; m++)
+                for (m = 0; m <= nRows; m++)
                 {
-                    LAT[m] = pz_val[i, m];
-                    ARRAY[m] = G[i, m];
+                    rowZ[m] = pz_val[i, m];
+                    rowG[m] = G[i, m];
                 }
-                SplineSecondDerivatives(plon, LAT, jjj, 1e30, 1e30, ARRAY);
-                for (m = 0; m <= iii; m++)
+                SplineSecondDerivatives(plon, rowZ, nCols, 1e30, 1e30, rowG);
+                for (m = 0; m <= nRows; m++)
                 {
-                    G[i, m] = ARRAY[m];
+                    G[i, m] = rowG[m];
                 }
             }
         }
 
         /// <summary>
-        /// Evaluates each row spline at olon into G_9[1..iii]. It then fits a natural spline to
-        /// those values along plat, with second derivatives in LON_9, and evaluates it at olat into
+        /// Evaluates each row spline at olon into colZ[1..nRows]. It then fits a natural spline to
+        /// those values along plat, with second derivatives in colG, and evaluates it at olat into
         /// z.
         /// </summary>
         static void SplineGridValue(float[] plat, float[] plon, float[,] pz_val, float[,] G,
-            int iii, int jjj, float olat, float olon, ref float z)
+            int nRows, int nCols, float olat, float olon, ref float z)
         {
             int i;
-            float[] LON_9 = new float[iii + 1];
-            float[] G_9 = new float[iii + 1];
-            float[] z_9 = new float[iii + 1];
-            float[] pz_val_9 = new float[iii + 1];
-            for (i = 1; i <= iii; i++)
+            float[] colG = new float[nRows + 1];
+            float[] colZ = new float[nRows + 1];
+            float[] rowG = new float[nRows + 1];
+            float[] rowZ = new float[nRows + 1];
+            for (i = 1; i <= nRows; i++)
             {
                 int m;
-                for (m = 0; m <= iii; m++)
+                for (m = 0; m <= nRows; m++)
                 {
-                    pz_val_9[m] = pz_val[i, m];
-                    z_9[m] = G[i, m];
+                    rowZ[m] = pz_val[i, m];
+                    rowG[m] = G[i, m];
                 }
-                SplineValue(plon, pz_val_9, z_9, jjj, olon, ref G_9[i]);
-                for (m = 0; m <= iii; m++)
+                SplineValue(plon, rowZ, rowG, nCols, olon, ref colZ[i]);
+                for (m = 0; m <= nRows; m++)
                 {
-                    pz_val[i, m] = pz_val_9[m];
-                    G[i, m] = z_9[m];
+                    pz_val[i, m] = rowZ[m];
+                    G[i, m] = rowG[m];
                 }
             }
-            SplineSecondDerivatives(plat, G_9, iii, 1e30, 1e30, LON_9);
-            SplineValue(plat, G_9, LON_9, iii, olat, ref z);
+            SplineSecondDerivatives(plat, colZ, nRows, 1e30, 1e30, colG);
+            SplineValue(plat, colZ, colG, nRows, olat, ref z);
         }
 
         #endregion 专用于平面格网修正（基于大地坐标系的）
