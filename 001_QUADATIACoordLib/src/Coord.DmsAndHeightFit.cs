@@ -923,7 +923,7 @@ namespace QUADATIA.CoordLib
             if(IsEncrypted==1)
                 par.Decrypt(par.EncryptionPWD);
             double result = 0;
-            double[] array = new double[0];
+            double[] aRow = new double[0];
             Algorithm.Matrix _aMatrix = new Algorithm.Matrix(0, 0);
             Algorithm.Matrix _Qxx = new Algorithm.Matrix(0, 0);
             switch (Model)
@@ -932,9 +932,9 @@ namespace QUADATIA.CoordLib
                     result = 0;
                     break;
                 case HFixEnum.Constant:
-                    array = new double[1];
-                    array[0] = (1);
-                    _aMatrix = new Algorithm.Matrix(1, 1, array);
+                    aRow = new double[1];
+                    aRow[0] = 1;
+                    _aMatrix = new Algorithm.Matrix(1, 1, aRow);
                     _Qxx = _aMatrix * D * _aMatrix.Transpose();
                     sigma = Math.Sqrt(_Qxx[0, 0]);//高程异常改正数中误差，单位和数据单位一直，建议都是转化成"米"为单位
                     // The sign of the constant correction depends on processingmode; the plane and
@@ -945,24 +945,24 @@ namespace QUADATIA.CoordLib
                         result = -par.Offset;
                     break;
                 case HFixEnum.Pane:
-                    array = new double[3];
-                    array[0] = (1);
-                    array[1] = (x);
-                    array[2] = (y);
-                    _aMatrix = new Matrix(1, 3, array);
+                    aRow = new double[3];
+                    aRow[0] = 1;
+                    aRow[1] = x;
+                    aRow[2] = y;
+                    _aMatrix = new Matrix(1, 3, aRow);
                     _Qxx = _aMatrix * D * _aMatrix.Transpose();
                     sigma = Math.Sqrt(_Qxx[0, 0]);
                     result = par.Offset + par.Factor1 * x + par.Factor2 * y;
                     break;
                 case HFixEnum.Curve:
-                    array = new double[6];
-                    array[0] = (1);
-                    array[1] = (x);
-                    array[2] = (y);
-                    array[3] = (x * x);
-                    array[4] = (y * y);
-                    array[5] = (x * y);
-                    _aMatrix = new Algorithm.Matrix(1, 6, array);
+                    aRow = new double[6];
+                    aRow[0] = 1;
+                    aRow[1] = x;
+                    aRow[2] = y;
+                    aRow[3] = x * x;
+                    aRow[4] = y * y;
+                    aRow[5] = x * y;
+                    _aMatrix = new Algorithm.Matrix(1, 6, aRow);
                     _Qxx = _aMatrix * D * _aMatrix.Transpose();
                     sigma = Math.Sqrt(_Qxx[0, 0]);
                     result = par.Offset + par.Factor1 * x + par.Factor2 * y + par.Factor3 * Math.Pow(x, 2) + par.Factor4 * Math.Pow(y, 2) + par.Factor5 * x * y;
