@@ -280,8 +280,8 @@ namespace QUADATIA.CoordLib
                         {
                             double dy = 0;
                             double dx = 0;
-                            double fg = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy, ref dx);
-                            if (fg != -1)
+                            double dRet = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy, ref dx);
+                            if (dRet != -1)
                             {
                                 x = x + dx;
                                 y = y + dy;
@@ -339,8 +339,8 @@ namespace QUADATIA.CoordLib
                         {
                             double dy = 0;
                             double dx = 0;
-                            double fg = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
-                            if (fg != -1)
+                            double dRet = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
+                            if (dRet != -1)
                             {
                                 x = x + dx;
                                 y = y + dy;
@@ -646,8 +646,8 @@ namespace QUADATIA.CoordLib
                         {
                             double dy = 0;
                             double dx = 0;
-                            double fg = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy, ref dx);
-                            if (fg != -1)
+                            double dRet = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy, ref dx);
+                            if (dRet != -1)
                             {
                                 x = x + dx;
                                 y = y + dy;
@@ -705,8 +705,8 @@ namespace QUADATIA.CoordLib
                     {
                         double dy = 0;
                         double dx = 0;
-                        double fg = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
-                        if (fg != -1)
+                        double dRet = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
+                        if (dRet != -1)
                         {
                             x = x + dx;
                             y = y + dy;

@@ -58,16 +58,16 @@ namespace QUADATIA.CoordLib
                         dy = 0; dx = 0;
 
                         //先根据原始XY坐标，内插第二区域格网偏差值。
-                        double test = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
-                        if (test != -1.0)
+                        double dRet = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
+                        if (dRet != -1.0)
                         {
                             gx = gx - dx;
                             gy = gy - dy;
                         }
 
                         //根据改正后的XY坐标，再内插一次第二区域格网偏差值，以此更精确地逼近实际内插值。
-                        test = Grid.GridFixXY(datumPar.pXYGrid2, gx, gy, ref dy, ref dx);
-                        if (test != -1.0)
+                        dRet = Grid.GridFixXY(datumPar.pXYGrid2, gx, gy, ref dy, ref dx);
+                        if (dRet != -1.0)
                         {
                             x = x - dx;
                             y = y - dy;
@@ -157,8 +157,8 @@ namespace QUADATIA.CoordLib
                                 double dx2, dy2;
                                 dx2 = 0; dy2 = 0;
 
-                                double test = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
-                                if (test != -1.0)
+                                double dRet = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
+                                if (dRet != -1.0)
                                 {
                                     x = x - dx2;
                                     y = y - dy2;
@@ -612,8 +612,8 @@ namespace QUADATIA.CoordLib
                                     double dx2, dy2;
                                     dx2 = 0; dy2 = 0;
 
-                                    double test = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
-                                    if (test != -1.0)
+                                    double dRet = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
+                                    if (dRet != -1.0)
                                     {
                                         x = x + dx2;
                                         y = y + dy2;
@@ -680,8 +680,8 @@ namespace QUADATIA.CoordLib
                         double dx2, dy2;
                         dx2 = 0; dy2 = 0;
 
-                        double test = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy2, ref dx2);
-                        if (test != -1.0)
+                        double dRet = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy2, ref dx2);
+                        if (dRet != -1.0)
                         {
                             x = x + dx2;
                             y = y + dy2;
