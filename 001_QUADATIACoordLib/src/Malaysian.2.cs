@@ -10,42 +10,22 @@ namespace QUADATIA.CoordLib
         private static double RegressionValue(ParaPolyRegressionOne ST, double B,
             double L)
         {
-            double temp;
-            temp = ST.A00 + ST.A01 * B + ST.A10 * L +
+            return ST.A00 + ST.A01 * B + ST.A10 * L +
                 ST.A11 * L * B;
-            return temp;
         }
         // 多项式拟合正算
         private static double PolyFitForwardValue(ParaPolyFitOne COO, double N,
             double E)
         {
-            double temp;
-            double n;
-            double e;
-
-            n = N;
-            e = E;
-
-            temp = COO.R + n * COO.A1 + e * COO.A2 +
-                n * e * COO.A3 + n * n * COO.A4 + e * e * COO.A5;
-
-            return temp;
+            return COO.R + N * COO.A1 + E * COO.A2 +
+                N * E * COO.A3 + N * N * COO.A4 + E * E * COO.A5;
         }
         // 多项式拟合反算
         private static double PolyFitBackwardValue(ParaPolyFitOne COO, double N,
             double E)
         {
-            double temp;
-            double n;
-            double e;
-
-            n = N;
-            e = E;
-
-            temp = COO.R + n * COO.A1 + e * COO.A2 +
-                n * e * COO.A3 + n * n * COO.A4 + e * e * COO.A5;
-
-            return temp;
+            return COO.R + N * COO.A1 + E * COO.A2 +
+                N * E * COO.A3 + N * N * COO.A4 + E * E * COO.A5;
         }
 
 
