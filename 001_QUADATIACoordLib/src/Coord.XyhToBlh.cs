@@ -39,9 +39,6 @@ namespace QUADATIA.CoordLib
             double saveY = y;
             H = h;
 
-            double saveHellip = x;
-            double saveHellip2 = y;
-
             //第二区域格网XY改正
             if (datumPar.IsEnable2ndXYGrid != 0)
             {
@@ -61,16 +58,16 @@ namespace QUADATIA.CoordLib
                         dy = 0; dx = 0;
 
                         //先根据原始XY坐标，内插第二区域格网偏差值。
-                        double test = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
-                        if (test != -1.0)
+                        double dRet = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy, ref dx);
+                        if (dRet != -1.0)
                         {
                             gx = gx - dx;
                             gy = gy - dy;
                         }
 
                         //根据改正后的XY坐标，再内插一次第二区域格网偏差值，以此更精确地逼近实际内插值。
-                        test = Grid.GridFixXY(datumPar.pXYGrid2, gx, gy, ref dy, ref dx);
-                        if (test != -1.0)
+                        dRet = Grid.GridFixXY(datumPar.pXYGrid2, gx, gy, ref dy, ref dx);
+                        if (dRet != -1.0)
                         {
                             x = x - dx;
                             y = y - dy;
@@ -160,8 +157,8 @@ namespace QUADATIA.CoordLib
                                 double dx2, dy2;
                                 dx2 = 0; dy2 = 0;
 
-                                double test = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
-                                if (test != -1.0)
+                                double dRet = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
+                                if (dRet != -1.0)
                                 {
                                     x = x - dx2;
                                     y = y - dy2;
@@ -186,7 +183,7 @@ namespace QUADATIA.CoordLib
                             // Evaluated at the input x, y before any plane correction. h is
                             // updated as well, so the projection below uses the corrected height,
                             // unlike mode 0 where only H changes.
-                            H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, saveHellip, saveHellip2);
+                            H = h + HFixCalus((HFixEnum)datumPar.HFixModel, datumPar.HFixParams, saveX, saveY);
                             h = H;
                         }
 
@@ -283,11 +280,11 @@ namespace QUADATIA.CoordLib
                 {
                     if (datumPar.HGridFile != "")
                     {
-                        double hX = Grid.GridFixHeight(datumPar.pHFixGrid, B, L);
+                        double dGridH = Grid.GridFixHeight(datumPar.pHFixGrid, B, L);
                         // The grid value is read at the final B, L. This method sets neither Model
                         // nor FilePath of pHFixGrid, so the grid used is whatever they already
                         // hold.
-                        H = hX + h;
+                        H = dGridH + h;
                     }
                 }
             }
@@ -615,8 +612,8 @@ namespace QUADATIA.CoordLib
                                     double dx2, dy2;
                                     dx2 = 0; dy2 = 0;
 
-                                    double test = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
-                                    if (test != -1.0)
+                                    double dRet = Grid.GridFixXY(datumPar.pXYGrid, x, y, ref dy2, ref dx2);
+                                    if (dRet != -1.0)
                                     {
                                         x = x + dx2;
                                         y = y + dy2;
@@ -683,8 +680,8 @@ namespace QUADATIA.CoordLib
                         double dx2, dy2;
                         dx2 = 0; dy2 = 0;
 
-                        double test = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy2, ref dx2);
-                        if (test != -1.0)
+                        double dRet = Grid.GridFixXY(datumPar.pXYGrid2, x, y, ref dy2, ref dx2);
+                        if (dRet != -1.0)
                         {
                             x = x + dx2;
                             y = y + dy2;
@@ -729,12 +726,12 @@ namespace QUADATIA.CoordLib
                         {
                             datumPar.pHFixGrid.FilePath = pathApp + "\\data\\" + datumPar.HGridFile;
                         }
-                        double hX = Grid.GridFixHeight(datumPar.pHFixGrid, saveB, saveL);
+                        double dGridH = Grid.GridFixHeight(datumPar.pHFixGrid, saveB, saveL);
                         // The final h is the input ellipsoidal height minus the grid value read at
                         // the uncorrected input B, L, and it replaces every height computed above.
                         // For example, H 50.000 with a grid value of 12.345 gives h 37.655. This
                         // is the reverse of H = grid + h in XyhToBlh.
-                        h = xyHight - hX;
+                        h = xyHight - dGridH;
                     }
                 }
 
@@ -845,29 +842,28 @@ namespace QUADATIA.CoordLib
             // both are left partly reduced.
             double dTemp = 0.0;
             double p = 0.0;
-            int nIexIndex = 0;
-            int nnIndex = 0;
-            int numIndex = 0;
-            int numIndex2 = 0;
-            numIndex2 = 0;
-            while (numIndex2 < nLen)
+            int i = 0;
+            int j = 0;
+            int nPivotRow = 0;
+            int k = 0;
+            while (k < nLen)
             {
                 p = 0.0;
-                nIexIndex = numIndex2;
-                while (nIexIndex < nLen)
+                i = k;
+                while (i < nLen)
                 {
-                    nnIndex = numIndex2;
-                    while (nnIndex < nLen)
+                    j = k;
+                    while (j < nLen)
                     {
-                        if (Math.Abs(pd[nIexIndex * nLen + nnIndex]) > p)
+                        if (Math.Abs(pd[i * nLen + j]) > p)
                         {
-                            p = Math.Abs(pd[nIexIndex * nLen + nnIndex]);
-                            pnIndex[numIndex2] = nnIndex;
-                            numIndex = nIexIndex;
+                            p = Math.Abs(pd[i * nLen + j]);
+                            pnIndex[k] = j;
+                            nPivotRow = i;
                         }
-                        nnIndex++;
+                        j++;
                     }
-                    nIexIndex++;
+                    i++;
                 }
                 // The pivot counts as zero when adding it to 1.0 makes no difference, an absolute
                 // threshold of about 1.1e-16.
@@ -877,58 +873,58 @@ namespace QUADATIA.CoordLib
                 }
                 // Column swaps reorder the unknowns. They are recorded in pnIndex and undone at
                 // the end.
-                if (pnIndex[numIndex2] != numIndex2)
+                if (pnIndex[k] != k)
                 {
-                    nIexIndex = 0;
-                    while (nIexIndex < nLen)
+                    i = 0;
+                    while (i < nLen)
                     {
-                        dTemp = pd[nIexIndex * nLen + numIndex2];
-                        pd[nIexIndex * nLen + numIndex2] = pd[nIexIndex * nLen + pnIndex[numIndex2]];
-                        pd[nIexIndex * nLen + pnIndex[numIndex2]] = dTemp;
-                        nIexIndex++;
+                        dTemp = pd[i * nLen + k];
+                        pd[i * nLen + k] = pd[i * nLen + pnIndex[k]];
+                        pd[i * nLen + pnIndex[k]] = dTemp;
+                        i++;
                     }
                 }
                 // Row swaps also swap pB, so each equation keeps its constant.
-                if (numIndex != numIndex2)
+                if (nPivotRow != k)
                 {
-                    nnIndex = numIndex2;
-                    while (nnIndex < nLen)
+                    j = k;
+                    while (j < nLen)
                     {
-                        dTemp = pd[numIndex2 * nLen + nnIndex];
-                        pd[numIndex2 * nLen + nnIndex] = pd[numIndex * nLen + nnIndex];
-                        pd[numIndex * nLen + nnIndex] = dTemp;
-                        nnIndex++;
+                        dTemp = pd[k * nLen + j];
+                        pd[k * nLen + j] = pd[nPivotRow * nLen + j];
+                        pd[nPivotRow * nLen + j] = dTemp;
+                        j++;
                     }
-                    dTemp = pB[numIndex2];
-                    pB[numIndex2] = pB[numIndex];
-                    pB[numIndex] = dTemp;
+                    dTemp = pB[k];
+                    pB[k] = pB[nPivotRow];
+                    pB[nPivotRow] = dTemp;
                 }
-                nnIndex = numIndex2 + 1;
-                while (nnIndex < nLen)
+                j = k + 1;
+                while (j < nLen)
                 {
-                    pd[numIndex2 * nLen + nnIndex] = (1.0 * pd[numIndex2 * nLen + nnIndex]) / pd[numIndex2 * nLen + numIndex2];
-                    nnIndex++;
+                    pd[k * nLen + j] = pd[k * nLen + j] / pd[k * nLen + k];
+                    j++;
                 }
-                pB[numIndex2] = pB[numIndex2] * 1.0 / pd[numIndex2 * nLen + numIndex2];
+                pB[k] = pB[k] / pd[k * nLen + k];
 
                 // Eliminates the pivot column from every other row, above and below, so no
                 // back-substitution is needed.
-                nIexIndex = 0;
-                while (nIexIndex < nLen)
+                i = 0;
+                while (i < nLen)
                 {
-                    if (nIexIndex != numIndex2)
+                    if (i != k)
                     {
-                        nnIndex = numIndex2 + 1;
-                        while (nnIndex < nLen)
+                        j = k + 1;
+                        while (j < nLen)
                         {
-                            pd[nIexIndex * nLen + nnIndex] = pd[nIexIndex * nLen + nnIndex] - pd[nIexIndex * nLen + numIndex2] * pd[numIndex2 * nLen + nnIndex];
-                            nnIndex++;
+                            pd[i * nLen + j] = pd[i * nLen + j] - pd[i * nLen + k] * pd[k * nLen + j];
+                            j++;
                         }
-                        pB[nIexIndex] = pB[nIexIndex] - pd[nIexIndex * nLen + numIndex2] * pB[numIndex2];
+                        pB[i] = pB[i] - pd[i * nLen + k] * pB[k];
                     }
-                    nIexIndex++;
+                    i++;
                 }
-                numIndex2++;
+                k++;
             }
             int nBack = nLen - 1;
             // Swaps are undone in reverse order. Undoing them forward would misplace values when
@@ -962,12 +958,12 @@ namespace QUADATIA.CoordLib
             // Fixed-point iteration on LatitudeFromIsometric with Aitken's delta-squared
             // acceleration: two plain steps, then an extrapolation from the three values.
             int nDone = 0;
-            int nnn = 0;
+            int nIter = 0;
             double bs1, bs2, cs;
             double bs = dLat;
-            while (nDone == 0 && nnn != nMaxIter)
+            while (nDone == 0 && nIter != nMaxIter)
             {
-                ++nnn;
+                ++nIter;
                 bs1 = LatitudeFromIsometric(dT, dE, bs);
                 bs2 = LatitudeFromIsometric(dT, dE, bs1);
 
@@ -986,8 +982,7 @@ namespace QUADATIA.CoordLib
 
             // Returns the iterations left, and 0 means the cap was reached. For example, nMaxIter
             // 10 converging on the 3rd round returns 7.
-            nnn = nMaxIter - nnn;
-            return nnn;
+            return nMaxIter - nIter;
         }
 
         /// <summary>
@@ -999,19 +994,16 @@ namespace QUADATIA.CoordLib
         /// <returns>纬度。</returns>
         private static double LatitudeFromIsometric(double a, double b, double c)
         {
-            double result = 0.0;
             // One step of B = π/2 − 2·atan(t·((1 − e·sinB)/(1 + e·sinB))^(e/2)), where a is t, b
             // is e and c is the current latitude.
-            result = 1.5707963267948966 - 2.0 * Math.Atan(a * Math.Pow((1.0 - b * Math.Sin(c)) / (1.0 + b * Math.Sin(c)), b / 2.0));
-            return result;
+            return 1.5707963267948966 - 2.0 * Math.Atan(a * Math.Pow((1.0 - b * Math.Sin(c)) / (1.0 + b * Math.Sin(c)), b / 2.0));
         }
 
-        private static double IsometricLatitudeResidual(double a, double c, double c2)
+        private static double IsometricLatitudeResidual(double dE, double dTarget, double dLat)
         {
-            // Here a is the eccentricity, not t. The result is tan(π/4 + φ/2)·((1 − e·sinφ)/(1 +
-            // e·sinφ))^(e/2) minus c, with φ = c2, and it is zero when c matches φ.
-            double result = Math.Tan(0.7853981633974483 + (c2 / 2.0)) * Math.Pow((1.0 - a * Math.Sin(c2)) / (1.0 + a * Math.Sin(c2)), a / 2.0) - c;
-            return result;
+            // Here dE is the eccentricity, not t. The result is tan(π/4 + φ/2)·((1 − e·sinφ)/(1 +
+            // e·sinφ))^(e/2) minus dTarget, with φ = dLat, and it is zero when dTarget matches φ.
+            return Math.Tan(0.7853981633974483 + (dLat / 2.0)) * Math.Pow((1.0 - dE * Math.Sin(dLat)) / (1.0 + dE * Math.Sin(dLat)), dE / 2.0) - dTarget;
         }
         #endregion
         #endregion

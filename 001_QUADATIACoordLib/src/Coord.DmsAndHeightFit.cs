@@ -6,8 +6,8 @@ namespace QUADATIA.CoordLib
     {        
         /// <summary>
         /// 在区间内逐步搜索并二分求根
-        /// semiMajorAxis:椭球体长半径；
-        /// flattening:扁率；
+        /// eccentricity:椭球第一偏心率；
+        /// target:目标值；
         /// start:搜索起点；
         /// end:搜索终点；
         /// step:搜索步长；
@@ -15,11 +15,11 @@ namespace QUADATIA.CoordLib
         /// roots:根;
         /// maxCount:根的最大个数
         /// </summary>
-        private static int FindRoots(double semiMajorAxis, double flattening, double start, double end, double step, double tolerance, double[] roots, int maxCount)
+        private static int FindRoots(double eccentricity, double target, double start, double end, double step, double tolerance, double[] roots, int maxCount)
         {
             int count = 0;
             double lower = start;
-            double lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+            double lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
             // end + step/2 lets a grid point that lands on end through floating drift still be
             // tested.
             while (lower <= (end + step / 2) && count != maxCount)
@@ -32,18 +32,18 @@ namespace QUADATIA.CoordLib
                     // Restarting half a step past a root keeps the same root from being counted
                     // again on the next step.
                     lower = lower + step / 2.0; //进入下一次迭代
-                    lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                    lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                     continue;
                 }
                 double upper, upperValue;
                 upper = lower + step;
-                upperValue = IsometricLatitudeResidual(semiMajorAxis, flattening, upper);
+                upperValue = IsometricLatitudeResidual(eccentricity, target, upper);
                 if (Math.Abs(upperValue) < tolerance) //如果下一步满足精度直接为解
                 {
                     count = count + 1;
                     roots[count - 1] = upper;
                     lower = upper + step / 2.0; //进入下一次迭代
-                    lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                    lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                     continue;
                 }
                 // Same sign at both ends means no bracketed root in this step, so the scan slides
@@ -64,13 +64,13 @@ namespace QUADATIA.CoordLib
                         count = count + 1;
                         roots[count - 1] = (upper + lower) / 2.0;
                         lower = upper + step / 2.0;
-                        lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                        lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                         found = 1;
                         break;
                     }
                     double middle, middleValue;
                     middle = (upper + lower) / 2.0;
-                    middleValue = IsometricLatitudeResidual(semiMajorAxis, flattening, middle);
+                    middleValue = IsometricLatitudeResidual(eccentricity, target, middle);
                     if (Math.Abs(middleValue) < tolerance)
                     {
                         // Unlike the other branches the root is stored before count is
@@ -78,7 +78,7 @@ namespace QUADATIA.CoordLib
                         roots[count] = middle;
                         count = count + 1;
                         lower = middle + step / 2.0;
-                        lowerValue = IsometricLatitudeResidual(semiMajorAxis, flattening, lower);
+                        lowerValue = IsometricLatitudeResidual(eccentricity, target, lower);
                         found = 1;
                     }
                     else
@@ -535,8 +535,7 @@ namespace QUADATIA.CoordLib
         public static double GetRadian(int nMode, string str, Boolean bLat)
         {
             // bLat is not used; the sign comes from the text itself.
-            double liangdu = DMSParser(nMode, str);
-            return liangdu;
+            return DMSParser(nMode, str);
         }
         /// <summary>
         /// 转换为字符串
@@ -549,8 +548,7 @@ namespace QUADATIA.CoordLib
         {
             // The hemisphere letter is always added, so the output carries N/S or E/W and never a
             // leading '-'.
-            string liangduzifu = Radian2DMS(nMode, hu, true, bLat);
-            return liangduzifu;
+            return Radian2DMS(nMode, hu, true, bLat);
         }
         /// <summary>
         /// 常高程面拟合
@@ -925,7 +923,7 @@ namespace QUADATIA.CoordLib
             if(IsEncrypted==1)
                 par.Decrypt(par.EncryptionPWD);
             double result = 0;
-            double[] array = new double[0];
+            double[] aRow = new double[0];
             Algorithm.Matrix _aMatrix = new Algorithm.Matrix(0, 0);
             Algorithm.Matrix _Qxx = new Algorithm.Matrix(0, 0);
             switch (Model)
@@ -934,9 +932,9 @@ namespace QUADATIA.CoordLib
                     result = 0;
                     break;
                 case HFixEnum.Constant:
-                    array = new double[1];
-                    array[0] = (1);
-                    _aMatrix = new Algorithm.Matrix(1, 1, array);
+                    aRow = new double[1];
+                    aRow[0] = 1;
+                    _aMatrix = new Algorithm.Matrix(1, 1, aRow);
                     _Qxx = _aMatrix * D * _aMatrix.Transpose();
                     sigma = Math.Sqrt(_Qxx[0, 0]);//高程异常改正数中误差，单位和数据单位一直，建议都是转化成"米"为单位
                     // The sign of the constant correction depends on processingmode; the plane and
@@ -947,24 +945,24 @@ namespace QUADATIA.CoordLib
                         result = -par.Offset;
                     break;
                 case HFixEnum.Pane:
-                    array = new double[3];
-                    array[0] = (1);
-                    array[1] = (x);
-                    array[2] = (y);
-                    _aMatrix = new Matrix(1, 3, array);
+                    aRow = new double[3];
+                    aRow[0] = 1;
+                    aRow[1] = x;
+                    aRow[2] = y;
+                    _aMatrix = new Matrix(1, 3, aRow);
                     _Qxx = _aMatrix * D * _aMatrix.Transpose();
                     sigma = Math.Sqrt(_Qxx[0, 0]);
                     result = par.Offset + par.Factor1 * x + par.Factor2 * y;
                     break;
                 case HFixEnum.Curve:
-                    array = new double[6];
-                    array[0] = (1);
-                    array[1] = (x);
-                    array[2] = (y);
-                    array[3] = (x * x);
-                    array[4] = (y * y);
-                    array[5] = (x * y);
-                    _aMatrix = new Algorithm.Matrix(1, 6, array);
+                    aRow = new double[6];
+                    aRow[0] = 1;
+                    aRow[1] = x;
+                    aRow[2] = y;
+                    aRow[3] = x * x;
+                    aRow[4] = y * y;
+                    aRow[5] = x * y;
+                    _aMatrix = new Algorithm.Matrix(1, 6, aRow);
                     _Qxx = _aMatrix * D * _aMatrix.Transpose();
                     sigma = Math.Sqrt(_Qxx[0, 0]);
                     result = par.Offset + par.Factor1 * x + par.Factor2 * y + par.Factor3 * Math.Pow(x, 2) + par.Factor4 * Math.Pow(y, 2) + par.Factor5 * x * y;
