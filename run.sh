@@ -2,7 +2,7 @@
 # Starts OdataP (builds it first when needed).
 set -e
 cd "$(dirname "$0")"
-exe=002_OdataP/bin/Debug/net48/OdataP.exe
+exe=OdataP/bin/Debug/net48/OdataP.exe
 [ -f "$exe" ] || dotnet build OdataP.sln -nologo -v q
 cd "$(dirname "$exe")"
 export MONO_IOMAP=all

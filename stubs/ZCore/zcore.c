@@ -1,6 +1,6 @@
 /*
  * Stand-in for ZCore.dll, the handheld's native device library, which is not available here.
- * It exports the entry points that 001_QUADATIACoordLib/src/ZCore.cs and myZCore.cs import, so
+ * It exports the entry points that QUADATIA.CoordLib/src/ZCore.cs and myZCore.cs import, so
  * their own code runs under Mono on Linux. Mono finds it for DllImport("ZCore.dll") as libZCore.so.
  * Build: gcc -shared -fPIC -o libZCore.so zcore.c  (stubs/Stubs.csproj does this and copies it out)
  *
